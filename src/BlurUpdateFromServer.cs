@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BlurUpdateFromServer : MonoBehaviour
+{
+    [SerializeField]
+    private Image m_BlurImage;
+
+    private void Start()
+    {
+        if(Screen.currentResolution.height < GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurHeightLimit)
+        {
+            m_BlurImage.material.SetFloat("_Radius", GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurAmount);
+        }
+        else
+        {
+            m_BlurImage.material.SetFloat("_Radius", GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurAmountForBigScreen);
+        }        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Dummy : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+}

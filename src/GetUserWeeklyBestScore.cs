@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GetUserWeeklyBestScore 
+{
+    public int Best_Score;
+}

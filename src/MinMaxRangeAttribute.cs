@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class MinMaxRangeAttribute : System.Attribute
+{
+    public float Min { get; private set; }
+    public float Max { get; private set; }
+
+    public MinMaxRangeAttribute(float min, float max)
+    {
+        Min = min;
+        Max = max;
+    }
+}
+
+
+[System.Serializable]
+public struct RangedFloat
+{
+    public float minValue;
+    public float maxValue;
+
+    public RangedFloat(float minValue, float maxValue)
+    {
+        this.minValue = minValue;
+        this.maxValue = maxValue;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RememberGame {
+
+    public int pin;
+
+    public RememberGame () {
+        pin = Random.Range (1000, 9999);
+    }
+	
+}

@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIFacebookStatisticsSharePopupCloseButton : UIButtonHelper
+{
+    public static event Action OnItemClicked = delegate { };
+
+    public override void OnClicked()
+    {
+        base.OnClicked();
+        OnItemClicked();
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UILoginButton : UIButtonHelper
+{
+    [SerializeField]
+    private InputField m_Email;
+
+    [SerializeField]
+    private InputField m_PasswordInput;
+
+    public static event Action OnItemClicked = delegate { };
+
+    public override void OnClicked()
+    {
+        base.OnClicked();
+
+        _button.interactable = false;
+
+        GenericSingletonClass<FirebaseController>.Instance.SignInWithEmailCredential(m_Email.text, m_PasswordInput.text, (bool onTaskEnd) =>
+        {
+            if (onTaskEnd)
+                OnItemClicked();
+
+            _button.interactable = true;
+        });
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UIMainMenuGamesController : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+		
+	}
+}

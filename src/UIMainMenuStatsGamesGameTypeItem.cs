@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+using I2.Loc;
+
+public class UIMainMenuStatsGamesGameTypeItem : MonoBehaviour
+{
+    [SerializeField]
+    private Text m_TypeName;
+
+    [SerializeField]
+    private GameCategories m_GameCategory;
+
+    [SerializeField]
+    private GameObject m_GameStateItemPrefab;
+
+    private List<UIGameStatsGameItem> m_Games = new List<UIGameStatsGameItem>();
+
+    private List<GameItem> m_GameItems = new List<GameItem>();
+
+    private void Start()
+    {
+        m_TypeName.text = LocalizationManager.GetTranslation("UI_" + m_GameCategory.ToString());
+    }
+
+    private void CreateGameItem(float offset)
+    {
+        var item = Instantiate(m_GameStateItemPrefab, transform);
+        m_Games.Add(item.GetComponent<UIGameStatsGameItem>());
+
+        item.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, offset);
+    }
+
+    public float SetItem()
+    {
+        m_GameItems = GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(m_GameCategory);
+
+        var initialSpace = m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height;
+
+        float definedFirstInitialSpace = 110;
+        float definedSecondInitialspace = definedFirstInitialSpace + (m_GameItems.Count * m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height);
+
+        if (m_GameItems.Count > m_Games.Count)
+        {
+            GetComponent<RectTransform>().sizeDelta = new Vector2(0,definedSecondInitialspace);
+
+            for (int i = 0; i < m_GameItems.Count; i++)
+            {
+                CreateGameItem(-(i * initialSpace) - definedFirstInitialSpace);
+            }
+        }
+
+        return definedSecondInitialspace;
+    }
+
+    public void UpdateValues()
+    {
+        for (int i = 0; i < m_Games.Count; i++)
+        {
+            m_Games[i].SetItem(
+                m_GameItems[i].GameStasIconSprite,
+                m_GameItems[i].GameName,
+                GenericSingletonClass<FirebaseController>.Instance.GetPlayerRankPercentageAtGivenGameType(m_GameItems[i].GameCode),
+                GenericSingletonClass<FirebaseController>.Instance.GetPlayerRankAtGivenGameType(m_GameItems[i].GameCode));
+        }
+    }
+}

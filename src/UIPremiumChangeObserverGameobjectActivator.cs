@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class UIPremiumChangeObserverGameobjectActivator : MonoBehaviour {
+
+    [SerializeField]
+    private GameObject m_TargetObject;
+    [SerializeField]
+    private bool m_ToActivate = true;
+
+    private void OnEnable()
+    {
+        FirebaseController.OnPremiumActived += UIGamesController_OnPremiumActive;
+    }
+
+    private void OnDisable()
+    {
+        FirebaseController.OnPremiumActived -= UIGamesController_OnPremiumActive;
+    }
+
+    private void Start()
+    {
+        UIGamesController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
+    }
+
+    private void UIGamesController_OnPremiumActive(bool isPremium)
+    {
+        if (isPremium == m_ToActivate)
+        {
+            m_TargetObject.SetActive(true);
+        }
+        else
+        {
+            m_TargetObject.SetActive(false);
+        }
+    }
+}

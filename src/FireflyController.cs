@@ -213,7 +213,7 @@ public class FireflyController : MonoBehaviour
                 if (isLastScenarioObst)
                 {
                     tempscenario = GetInactiveNumScenario();
-                    isLastOneObstacle = false;
+                    isLastScenarioObst = false;
                 }
                 else
                 {
@@ -230,7 +230,7 @@ public class FireflyController : MonoBehaviour
         else
         {
             tempscenario = GetInactiveNumScenario();
-            isLastOneObstacle = false;
+            isLastScenarioObst = false;
         }
 
         return tempscenario;

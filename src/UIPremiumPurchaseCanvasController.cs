@@ -82,7 +82,7 @@ public class UIPremiumPurchaseCanvasController : MonoBehaviour
         if (!GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {
             if (state == UIMainMenuController.MainMenuTypes.Games || 
-                state == UIMainMenuController.MainMenuTypes.MyWorkout || 
+                state == UIMainMenuController.MainMenuTypes.Workout || 
                 state == UIMainMenuController.MainMenuTypes.Stats)
             {
                 m_MainMenuSelectedActionCount++;

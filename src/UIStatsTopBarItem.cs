@@ -39,7 +39,7 @@ public class UIStatsTopBarItem : MonoBehaviour, IActiveable
 
     private void Start()
     {
-        if (m_ItemType == UIMainMenuStatsController.StatsMenuTypes.m_Info)
+        if (m_ItemType == UIMainMenuStatsController.StatsMenuTypes.SCORE)
         {
             this.Activate();
         }

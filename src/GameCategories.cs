@@ -1,0 +1,8 @@
+public enum GameCategories
+{
+    MemoryGame,
+    ArithmeticGame,
+    LogicGame,
+    VisualGame,
+    None
+}

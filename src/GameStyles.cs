@@ -1,0 +1,8 @@
+public enum GameStyles
+{
+    Non,
+    SingleGame,
+    Workout,
+    Adjustment,
+    WeeklyCompetition
+}

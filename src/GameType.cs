@@ -1,0 +1,25 @@
+public enum GameType
+{
+    NOGAME,
+    BALANCE,
+    CARD,
+    PATH,
+    ORDER,
+    CUBES,
+    THREE,
+    MEMORY_CARD,
+    MATH,
+    EGG,
+    BIGGER,
+    MULTIPLE,
+    PUZZLE,
+    BEE,
+    COLORMATCH,
+    DOUBLEMEMORY,
+    DIFFERENTONE,
+    CORRECT_ONE,
+    MEMORY_GRID,
+    FISHING,
+    FIREFLY,
+    PAPERPLANE
+}

@@ -1,0 +1,6 @@
+public enum Genders
+{
+    None,
+    Male,
+    Female
+}

@@ -1,0 +1,5 @@
+public interface IActiveable
+{
+    void Activate();
+    void DeActivate();
+}

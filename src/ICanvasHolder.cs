@@ -1,0 +1,4 @@
+public interface ICanvasHolder
+{
+    void ChangeAlpha(float f);
+}

@@ -1,0 +1,8 @@
+public enum NavigationToTypes
+{
+    NoNavigation,
+    MainMenu,
+    SplashScreen,
+    LoginScreen,
+    Callback
+}

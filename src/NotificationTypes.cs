@@ -1,0 +1,6 @@
+public enum NotificationTypes
+{
+    Error,
+    Success,
+    Warning
+}

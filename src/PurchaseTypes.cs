@@ -1,0 +1,10 @@
+public enum PurchaseTypes
+{
+    None,
+    Trial,
+    Month,
+    ThreeMonth,
+    SixMonth,
+    TwelveMonth,
+    RemoveAds
+}

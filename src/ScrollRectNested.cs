@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+namespace Rewarded_Runtime_Task
+{
+    public class ScrollRectNested : ScrollRect
+    {
+    }
+}

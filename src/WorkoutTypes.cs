@@ -1,0 +1,9 @@
+public enum WorkoutTypes
+{
+    Non,
+    Daily,
+    Arithmetic,
+    Logical,
+    Visual,
+    Memory
+}

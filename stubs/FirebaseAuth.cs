@@ -20,7 +20,7 @@ namespace Firebase.Auth
 {
     public enum AuthError
     {
-        Failure = 1, InvalidCustomToken, CustomTokenMismatch, UserDisabled, AccountExistsWithDifferentCredentials,
+        InvalidCustomToken = 1, CustomTokenMismatch, UserDisabled, AccountExistsWithDifferentCredentials,
         EmailAlreadyInUse, InvalidEmail, WrongPassword, UserNotFound, InvalidUserToken, UserTokenExpired, UserMismatch,
         WeakPassword, MissingEmail, MissingPassword,
     }

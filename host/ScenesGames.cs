@@ -1,0 +1,167 @@
+// The mini-games' prefabs that GameController instantiates: each game's controller on its root, with the objects it
+// walks (option objects, cells, cards: sprite, box collider, component), placed roughly as the game lays them out.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static T GamePrefab<T>(GameController gc, string field) where T : Component
+    {
+        var go = B.Prefab(typeof(T).Name);
+        B.Set(gc, field, go);
+        return B.Add<T>(go);
+    }
+
+    // n tappable children of parent: a box collider (and a sprite if the game reads the object's own) and T.
+    static List<T> Kids<T>(Transform parent, string name, int n, Func<int, Vector3> at, bool sprite = false, float size = 1.6f, Type also = null) where T : Component
+    {
+        return Enumerable.Range(0, n).Select(i =>
+        {
+            var go = B.Go(name + i, parent);
+            go.transform.localPosition = at(i);
+            if (sprite) B.Add<SpriteRenderer>(go).sprite = B.Spr(name);
+            B.Add<BoxCollider2D>(go).size = new Vector2(size, size);
+            if (also != null) B.Add(go, also);
+            return B.Add<T>(go);
+        }).ToList();
+    }
+
+    static Transform Spot(Component parent, string name, float x, float y)
+    {
+        var t = B.Go(name, parent).transform;
+        t.localPosition = new Vector3(x, y);
+        return t;
+    }
+
+    static Vector3 Grid(int i, int columns, float step, float top) => new Vector3((i % columns - (columns - 1) / 2f) * step, top - i / columns * step);
+
+    static void GamePrefabs(GameController gc)
+    {
+        var bigger = GamePrefab<ChooseBiggerController>(gc, "ChooseBiggerControllerPrefab");
+        string[] sides = { "optionA", "optionEqual", "optionB" };
+        for (int i = 0; i < 3; i++)
+        {
+            var o = Kids<ChooseBiggerOption>(bigger.transform, sides[i], 1, _ => new Vector3(0, 2.54f - 3.84f * i), true, 3)[0];
+            B.Set(o, "myText", B.Obj<TextMesh>(o, "Value"));
+            B.Set(bigger, sides[i], o);
+        }
+
+        var egg = GamePrefab<EggController>(gc, "EggControllerControllerPrefab");
+        B.Set(egg, ("eggsRoot", B.Go("Eggs", egg).transform), ("spreadOrigin", Spot(egg, "SpreadOrigin", 0, 3)));
+        Kids<Egg>(egg.transform.Find("Eggs"), "Egg", 8, i => Grid(i, 4, 2.3f, -2.7f), true);
+
+        var multiple = GamePrefab<MultipleCalculationController>(gc, "MultipleCalculationControllerPrefab");
+        B.Set(multiple, ("optionsRoot", B.Go("Options", multiple).transform), ("obj6StartRef", Spot(multiple, "Obj6Start", -3, 0)), ("obj6EndRef", Spot(multiple, "Obj6End", 3, -6)),
+            ("obj8StartRef", Spot(multiple, "Obj8Start", -3.5f, 0)), ("obj8EndRef", Spot(multiple, "Obj8End", 3.5f, -7)));
+        foreach (var o in Kids<MultipleCalcOption>(multiple.transform.Find("Options"), "Option", 8, i => Grid(i, 2, 2.5f, 0), true))
+            B.Set(o, "myText", B.Obj<TextMesh>(o, "Value"));
+
+        var puzzle = GamePrefab<PuzzleController>(gc, "PuzzleControllerPrefab");
+        B.Add<DragAndDropInteraction>(puzzle.gameObject);
+        B.Set(puzzle, ("optionsRoot", B.Go("Options", puzzle).transform), ("questionPartsRoot", B.Go("QuestionParts", puzzle).transform),
+            ("startPtRef", Spot(puzzle, "StartPt", -3, 4)), ("shiftAmountRef", Spot(puzzle, "ShiftAmount", -2, 3)));
+        Kids<PuzzleOption>(puzzle.transform.Find("Options"), "Option", 8, i => Grid(i, 4, 2, -6.75f));
+        foreach (var part in Kids<SpriteRenderer>(puzzle.transform.Find("QuestionParts"), "Part", 8, i => Grid(i, 4, 1, 3))) B.Add<SpriteMask>(part.gameObject);
+
+        var bee = GamePrefab<BeeController>(gc, "BeeControllerPrefab");
+        B.Set(bee, ("cellsRoot", B.Go("Cells", bee).transform), ("questionCellsRoot", B.Go("QuestionCells", bee).transform));
+        Kids<BeeHexaCell>(bee.transform.Find("QuestionCells"), "QuestionCell", 7, i => new Vector3(-3 + i, 5));
+        var rows = Enumerable.Range(0, 5).Select(r => B.Go("Row" + r, bee.transform.Find("Cells"))).ToList();
+        B.Set(bee, ("rows", rows), ("hexaCells", rows.SelectMany((row, r) => Kids<BeeHexaCell>(row.transform, "Cell", 5, i => new Vector3(-1.6f + 0.82f * r, -2.5f + 0.95f * i + 0.475f * (r % 2)), false, 1))));
+        var template = B.Go("CellTemplate", bee, false);
+        B.Add<BoxCollider2D>(template);
+        B.Set(bee, "cellToDuplicate", B.Add<BeeHexaCell>(template).gameObject);
+
+        var colors = GamePrefab<ColorMatchController>(gc, "ColorMatchControllerPrefab");
+        B.Set(colors, ("meaningText", B.Obj<TextMesh>(B.Go("MeaningTextBar", colors).transform, "Meaning")), ("textColor", B.Obj<TextMesh>(B.Go("TextColorBar", colors).transform, "Word")),
+            ("yesButton", Kids<SpriteRenderer>(colors.transform, "yesButton", 1, _ => new Vector3(2, -5), true, 2.5f)[0].transform),
+            ("noButton", Kids<SpriteRenderer>(colors.transform, "noButton", 1, _ => new Vector3(-2, -5), true, 2.5f)[0].transform));
+        B.Set(colors, ("MeaningTextBarTextRoot", colors.transform.Find("MeaningTextBar").gameObject), ("TextColorBarTextRoot", colors.transform.Find("TextColorBar").gameObject));
+
+        var doubleMemory = GamePrefab<DoubleMemoryController>(gc, "DoubleMemoryControllerPrefab");
+        B.Set(doubleMemory, ("open2CardsRef", Spot(doubleMemory, "Open2Cards", -1.5f, 3)), ("open4CardsRef", Spot(doubleMemory, "Open4Cards", -3.3f, 3)),
+            ("line1", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line1Card", 4, i => new Vector3(-3.3f + 2.2f * i, 1))),
+            ("line2", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line2Card", 4, i => new Vector3(-3.3f + 2.2f * i, -3))));
+
+        var different = GamePrefab<DifferentOneController>(gc, "DifferentOneControllerPrefab");
+        B.Set(different, ("optionsRoot", B.Go("Options", different).transform), ("GridStartPtRef3x3", Spot(different, "Grid3x3", -3, 3)),
+            ("GridStartPtRef4x4", Spot(different, "Grid4x4", -3.3f, 3.3f)), ("GridStartPtRef4x5", Spot(different, "Grid4x5", -3.3f, 4)));
+        Kids<DifferentOneOption>(different.transform.Find("Options"), "Option", 20, _ => Vector3.zero);
+
+        var fishing = GamePrefab<FishingController>(gc, "FishingControllerPrefab");
+        B.Add<PathEditor.PathCreator>(fishing.gameObject);
+        B.Set(fishing, ("fishingOptionsRoot", B.Go("Fishers", fishing).transform), ("marksRoot", B.Go("Marks", fishing).transform));
+        foreach (var o in Kids<FishingOption>(fishing.transform.Find("Fishers"), "Fisher", 6, i => new Vector3(-3.75f + 1.5f * i, 4), false, 1.4f))
+            B.Set(o, "manSprite", B.Obj<SpriteRenderer>(o, "Man"));
+        Kids<FishingMark>(fishing.transform.Find("Marks"), "Mark", 6, i => new Vector3(-3.75f + 1.5f * i, -1));
+        B.Set(fishing, "fish", Kids<FishingMark>(fishing.transform, "Fish", 1, _ => new Vector3(0, -5), true)[0].transform);
+        for (int i = 1; i <= 6; i++) B.Set(fishing, "option" + i + "ref", Spot(fishing, "Option" + i + "Ref", -3.75f + 1.5f * (i - 1), 4));
+
+        var correct = GamePrefab<CorrectOneController>(gc, "CorrectOneControllerPrefab");
+        B.Set(correct, ("rightCardRoot", B.Go("RightCards", correct).transform), ("leftCardRoot", B.Go("LeftCards", correct).transform),
+            ("fakeMidCardsRoot", B.Go("FakeMidCards", correct).transform), ("midCards", Kids<CorrectOneCard>(correct.transform, "MidCard", 3, i => new Vector3(0, -1 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup))),
+            ("rightSideButton", Kids<SpriteRenderer>(correct.transform, "RightSide", 1, _ => new Vector3(3, 0), false, 3)[0].GetComponent<Collider2D>()),
+            ("leftSideButton", Kids<SpriteRenderer>(correct.transform, "LeftSide", 1, _ => new Vector3(-3, 0), false, 3)[0].GetComponent<Collider2D>()));
+        Kids<CorrectOneCard>(correct.transform.Find("RightCards"), "Card", 5, i => new Vector3(3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
+        Kids<CorrectOneCard>(correct.transform.Find("LeftCards"), "Card", 5, i => new Vector3(-3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
+        Kids<CorrectOneCard>(correct.transform.Find("FakeMidCards"), "FakeCard", 2, _ => new Vector3(0, -1), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
+
+        var firefly = GamePrefab<FireflyController>(gc, "FireflyControllerPrefab");
+        void Numbers(Transform root, int n, float x0)
+        {
+            foreach (var num in Kids<FireflyNumber>(root, "Number", n, i => new Vector3(x0 + 2 * i, i % 2 * 2 - 1), false, 1))
+            {
+                Shape("Back", num.transform, "firefly_number");
+                B.Obj<TextMesh>(num, "Value");
+            }
+        }
+        foreach (string root in new[] { "numberRoot", "fakeNumRoot", "tutoNumRoot" })
+        {
+            var t = B.Go(root, firefly).transform;
+            B.Set(firefly, root, t);
+            Numbers(t, 6, 3);
+        }
+        B.Set(firefly, "obstacleRoot", B.Go("obstacleRoot", firefly).transform);
+        Kids<FireflyObstacle>(firefly.transform.Find("obstacleRoot"), "Obstacle", 4, i => new Vector3(4 + 3 * i, 0), true);
+        B.Set(firefly, "containersRoot", B.Go("containersRoot", firefly).transform);
+        foreach (var c in Kids<FireflyContainer>(firefly.transform.Find("containersRoot"), "Container", 3, i => new Vector3(12 * i, 0)))
+        {
+            B.Set(c, "width", 12f);
+            B.Go("RightLimit", c);
+            B.Go("LeftLimit", c);
+        }
+        foreach (string root in new[] { "onlyNumScenariosRoot", "onlyObstScenariosRoot", "mixScenariosRoot" })
+        {
+            var t = B.Go(root, firefly).transform;
+            B.Set(firefly, root, t);
+            for (int k = 0; k < 4; k++)
+            {
+                var scenario = B.Obj<FireflyScenario>(t, "Scenario" + k, false);
+                B.Set(scenario, "width", 12f);
+                if (root != "onlyObstScenariosRoot") Numbers(scenario.transform, 3, -4);
+                if (root != "onlyNumScenariosRoot") foreach (var o in Kids<FireflyObstacle>(scenario.transform, "Obstacle", 1, _ => new Vector3(2, 0))) Shape("Block", o.transform, "firefly_obstacle");
+            }
+        }
+        foreach (string layer in new[] { "tree", "mountain" })
+        {
+            var p = B.Obj<FireflyParalaxer>(firefly, layer);
+            B.Set(firefly, layer, p);
+            for (int i = 0; i < 3; i++) Shape(layer + i, p.transform, layer);
+        }
+        var fly = Kids<FireflyFly>(firefly.transform, "Fly", 1, _ => new Vector3(-3, 0), true)[0];
+        B.Add<Rigidbody2D>(fly.gameObject);
+        B.Set(firefly, "fly", fly);
+
+        var grid = GamePrefab<MemoryGridController>(gc, "MemoryGridControllerPrefab");
+        B.Set(grid, ("gridRoot", B.Go("Grid", grid).transform), ("questionRoot", B.Go("Question", grid).transform),
+            ("scalerFor2Grid", Vector2.one), ("scalerFor3Grid", Vector2.one * 0.8f), ("scalerFor4Grid", Vector2.one * 0.6f));
+        Kids<MemoryGridElement>(grid.transform.Find("Grid"), "Cell", 16, i => Grid(i, 4, 1.8f, 2));
+        Kids<MemoryGridElement>(grid.transform.Find("Question"), "QuestionCell", 4, i => new Vector3(-2.7f + 1.8f * i, 5.5f));
+        for (int i = 2; i <= 4; i++) B.Set(grid, ("startPtFor" + i + "Grid", Spot(grid, "Start" + i, -0.9f * (i - 1), 0.9f * (i - 1) - 1)), ("endPtFor" + i + "Grid", Spot(grid, "End" + i, 0.9f * (i - 1), -0.9f * (i - 1) - 1)));
+
+        B.Set(GamePrefab<PaperPlaneController>(gc, "PaperPlaneControllerPrefab"), "m_GameType", GameType.PAPERPLANE);
+    }
+}

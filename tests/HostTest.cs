@@ -19,7 +19,7 @@ public abstract class HostTest : IDisposable
     // Does each action in turn and returns the screen after the last one.
     protected static string Do(params string[] lines)
     {
-        return lines.Select(Host.Do).Last();
+        return lines.Select(Host.Do).ToList().Last(); // ToList runs every action; Last() alone would run only the last
     }
 
     protected static string SignUp(string name = "Bob", string email = "bob@example.com", string password = "secret1")

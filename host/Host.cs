@@ -151,7 +151,7 @@ public static class Host
         return new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Shown(go.transform.GetChild(i).gameObject)));
     }
 
-    // One line per shown object that shows something: name, position, text, sprite and colour, and what it takes.
+    // One line per shown object that shows something: name, position, text, sprite and colour, line points, and what it takes.
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -167,6 +167,8 @@ public static class Host
                     case TextMesh m when m.text != "": parts.Add(Q(m.text) + Col(m.color)); break;
                     case Image i when i.sprite != null: parts.Add("<" + i.sprite.name + ">" + Col(i.color)); break;
                     case SpriteRenderer s when s.sprite != null: parts.Add("<" + s.sprite.name + ">" + Col(s.color)); break;
+                    case LineRenderer l: parts.Add("[line" + string.Concat(Enumerable.Range(0, l.positionCount).Select(i => l.GetPosition(i) + (l.useWorldSpace ? Vector3.zero : go.transform.position))
+                        .Select(v => " " + N(v.x) + "," + N(v.y))) + "]"); break;
                     case InputField f: parts.Add("[input " + Q(f.text) + "]"); break;
                     case Dropdown d: parts.Add("[dropdown " + d.value + (d.value < d.options.Count ? " " + Q(d.options[d.value].text) : "") + "]"); break;
                     case Button b: parts.Add(b.interactable && Usable(go) ? "[button]" : "[button off]"); break;

@@ -604,11 +604,6 @@ public class GameController : MonoBehaviour
                     {
                         game_state = 5;
 
-                        if (!tutorial_mode && current_levelIndex + 1 >= current_level_data.gameParameters.Count) // Last time
-                        {
-                            timerController.StopAllCoroutines();
-                        }
-
                         foreach (CardController card in current_cards)
                         {
                             if (card.GetHidden())
@@ -860,10 +855,6 @@ public class GameController : MonoBehaviour
                         if(!tutorial_mode)
                         {
                             FloatingTextController.instance.ShowMessage("tap_to_continue");
-							if (!tutorial_mode && current_levelIndex + 1 >= current_level_data.gameParameters.Count) // Last time
-							{
-								timerController.StopAllCoroutines();
-							}
 						}
 						
                     }
@@ -1110,10 +1101,6 @@ public class GameController : MonoBehaviour
                                                 {
                                                     correctWrongIndicatorController.ShowResult(0);
                                                     game_state = 5;
-													if (!tutorial_mode && current_levelIndex + 1 >= current_level_data.gameParameters.Count) // Last time
-													{
-														timerController.StopAllCoroutines();
-													}
 												}
 												else
                                                 {

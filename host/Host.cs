@@ -66,8 +66,8 @@ public static class Host
                 case "tap" when a.Length == 3:
                     Touch(P(a[1], a[2]), P(a[1], a[2]));
                     break;
-                case "drag" when a.Length == 5:
-                    Touch(P(a[1], a[2]), P(a[3], a[4]));
+                case "drag" when a.Length >= 5 && a.Length % 2 == 1:
+                    Touch(Enumerable.Range(0, a.Length / 2).Select(i => P(a[1 + 2 * i], a[2 + 2 * i])).ToArray());
                     break;
                 case "tapon":
                     GameObject t = Find(rest, go => go);
@@ -132,16 +132,19 @@ public static class Host
         return false;
     }
 
-    // A touch from one world point to another: press, a few moves, release, one frame each, then a few frames more.
-    static void Touch(Vector3 from, Vector3 to)
+    // A touch from one world point through the next ones (a drag traces a path): press, a few moves to each next point,
+    // release, one frame each, then a few frames more.
+    static void Touch(params Vector3[] points)
     {
         Camera cam = Camera.main;
         Func<Vector3, Vector3> screen = p => cam != null ? cam.WorldToScreenPoint(p) : p;
         const int moves = 5;
-        UnityEngine.Input.SimulateMouse(screen(from), true);
-        if (from != to) for (int i = 1; i <= moves; i++) UnityEngine.Input.SimulateMouse(screen(Vector3.Lerp(from, to, i / (float)moves)), true);
-        UnityEngine.Input.SimulateMouse(screen(to), false);
-        Engine.Run((from != to ? moves + 2 : 2) * Dt + 0.5f, Dt);
+        UnityEngine.Input.SimulateMouse(screen(points[0]), true);
+        int frames = 2;
+        for (int k = 1; k < points.Length; k++)
+            if (points[k] != points[k - 1]) for (int i = 1; i <= moves; i++, frames++) UnityEngine.Input.SimulateMouse(screen(Vector3.Lerp(points[k - 1], points[k], i / (float)moves)), true);
+        UnityEngine.Input.SimulateMouse(screen(points[^1]), false);
+        Engine.Run(frames * Dt + 0.5f, Dt);
     }
 
     // Objects as the screen shows them: active, and not under a fully transparent CanvasGroup.
@@ -167,6 +170,7 @@ public static class Host
                     case TextMesh m when m.text != "": parts.Add(Q(m.text) + Col(m.color)); break;
                     case Image i when i.sprite != null: parts.Add("<" + i.sprite.name + ">" + Col(i.color)); break;
                     case SpriteRenderer s when s.sprite != null: parts.Add("<" + s.sprite.name + ">" + Col(s.color)); break;
+                    case SpriteMask m when m.sprite != null: parts.Add("<mask " + m.sprite.name + ">"); break;
                     case LineRenderer l: parts.Add("[line" + string.Concat(Enumerable.Range(0, l.positionCount).Select(i => l.GetPosition(i) + (l.useWorldSpace ? Vector3.zero : go.transform.position))
                         .Select(v => " " + N(v.x) + "," + N(v.y))) + "]"); break;
                     case InputField f: parts.Add("[input " + Q(f.text) + "]"); break;

@@ -16,14 +16,14 @@ public static partial class Scenes
     }
 
     // n tappable children of parent: a box collider (and a sprite if the game reads the object's own) and T.
-    static List<T> Kids<T>(Transform parent, string name, int n, Func<int, Vector3> at, bool sprite = false, float size = 1.6f, Type also = null) where T : Component
+    static List<T> Kids<T>(Transform parent, string name, int n, Func<int, Vector3> at, bool sprite = false, float size = 1.6f, Type also = null, bool tappable = true) where T : Component
     {
         return Enumerable.Range(0, n).Select(i =>
         {
             var go = B.Go(name + i, parent);
             go.transform.localPosition = at(i);
             if (sprite) B.Add<SpriteRenderer>(go).sprite = B.Spr(name);
-            B.Add<BoxCollider2D>(go).size = new Vector2(size, size);
+            if (tappable) B.Add<BoxCollider2D>(go).size = new Vector2(size, size);
             if (also != null) B.Add(go, also);
             return B.Add<T>(go);
         }).ToList();
@@ -34,6 +34,13 @@ public static partial class Scenes
         var t = B.Go(name, parent).transform;
         t.localPosition = new Vector3(x, y);
         return t;
+    }
+
+    // A card's back and front as placeholder art, so that the screen shows the card whichever side is up.
+    static T Faces<T>(T card) where T : Component
+    {
+        B.Set(card, ("cardBack", Shape("cardBack", card.transform, "card_back").GetComponent<SpriteRenderer>()), ("cardFront", Shape("cardFront", card.transform, "card_front").GetComponent<SpriteRenderer>()));
+        return card;
     }
 
     static Vector3 Grid(int i, int columns, float step, float top) => new Vector3((i % columns - (columns - 1) / 2f) * step, top - i / columns * step);
@@ -51,7 +58,8 @@ public static partial class Scenes
 
         var egg = GamePrefab<EggController>(gc, "EggControllerControllerPrefab");
         B.Set(egg, ("eggsRoot", B.Go("Eggs", egg).transform), ("spreadOrigin", Spot(egg, "SpreadOrigin", 0, 3)));
-        Kids<Egg>(egg.transform.Find("Eggs"), "Egg", 8, i => Grid(i, 4, 2.3f, -2.7f), true);
+        foreach (var e in Kids<Egg>(egg.transform.Find("Eggs"), "Egg", 8, i => Grid(i, 4, 2.3f, -2.7f), true))
+            B.Set(e, "chafContainer", Shape("Shell", e.transform, null).GetComponent<SpriteRenderer>());
 
         var multiple = GamePrefab<MultipleCalculationController>(gc, "MultipleCalculationControllerPrefab");
         B.Set(multiple, ("optionsRoot", B.Go("Options", multiple).transform), ("obj6StartRef", Spot(multiple, "Obj6Start", -3, 0)), ("obj6EndRef", Spot(multiple, "Obj6End", 3, -6)),
@@ -71,6 +79,7 @@ public static partial class Scenes
         Kids<BeeHexaCell>(bee.transform.Find("QuestionCells"), "QuestionCell", 7, i => new Vector3(-3 + i, 5));
         var rows = Enumerable.Range(0, 5).Select(r => B.Go("Row" + r, bee.transform.Find("Cells"))).ToList();
         B.Set(bee, ("rows", rows), ("hexaCells", rows.SelectMany((row, r) => Kids<BeeHexaCell>(row.transform, "Cell", 5, i => new Vector3(-1.6f + 0.82f * r, -2.5f + 0.95f * i + 0.475f * (r % 2)), false, 1))));
+        for (int n = 3; n <= 7; n++) B.Set(bee, "startPt" + n + "obj", Spot(bee, "StartPt" + n, -0.55f * (n - 1), 4.5f));
         var template = B.Go("CellTemplate", bee, false);
         B.Add<BoxCollider2D>(template);
         B.Set(bee, "cellToDuplicate", B.Add<BeeHexaCell>(template).gameObject);
@@ -83,8 +92,8 @@ public static partial class Scenes
 
         var doubleMemory = GamePrefab<DoubleMemoryController>(gc, "DoubleMemoryControllerPrefab");
         B.Set(doubleMemory, ("open2CardsRef", Spot(doubleMemory, "Open2Cards", -1.5f, 3)), ("open4CardsRef", Spot(doubleMemory, "Open4Cards", -3.3f, 3)),
-            ("line1", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line1Card", 4, i => new Vector3(-3.3f + 2.2f * i, 1))),
-            ("line2", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line2Card", 4, i => new Vector3(-3.3f + 2.2f * i, -3))));
+            ("line1", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line1Card", 4, i => new Vector3(-3.3f + 2.2f * i, 1)).Select(Faces).ToList()),
+            ("line2", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line2Card", 4, i => new Vector3(-3.3f + 2.2f * i, -3)).Select(Faces).ToList()));
 
         var different = GamePrefab<DifferentOneController>(gc, "DifferentOneControllerPrefab");
         B.Set(different, ("optionsRoot", B.Go("Options", different).transform), ("GridStartPtRef3x3", Spot(different, "Grid3x3", -3, 3)),
@@ -102,12 +111,12 @@ public static partial class Scenes
 
         var correct = GamePrefab<CorrectOneController>(gc, "CorrectOneControllerPrefab");
         B.Set(correct, ("rightCardRoot", B.Go("RightCards", correct).transform), ("leftCardRoot", B.Go("LeftCards", correct).transform),
-            ("fakeMidCardsRoot", B.Go("FakeMidCards", correct).transform), ("midCards", Kids<CorrectOneCard>(correct.transform, "MidCard", 3, i => new Vector3(0, -1 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup))),
+            ("fakeMidCardsRoot", B.Go("FakeMidCards", correct).transform), ("midCards", Kids<CorrectOneCard>(correct.transform, "MidCard", 3, i => new Vector3(0, -1 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false)),
             ("rightSideButton", Kids<SpriteRenderer>(correct.transform, "RightSide", 1, _ => new Vector3(3, 0), false, 3)[0].GetComponent<Collider2D>()),
             ("leftSideButton", Kids<SpriteRenderer>(correct.transform, "LeftSide", 1, _ => new Vector3(-3, 0), false, 3)[0].GetComponent<Collider2D>()));
-        Kids<CorrectOneCard>(correct.transform.Find("RightCards"), "Card", 5, i => new Vector3(3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
-        Kids<CorrectOneCard>(correct.transform.Find("LeftCards"), "Card", 5, i => new Vector3(-3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
-        Kids<CorrectOneCard>(correct.transform.Find("FakeMidCards"), "FakeCard", 2, _ => new Vector3(0, -1), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup));
+        Kids<CorrectOneCard>(correct.transform.Find("RightCards"), "Card", 5, i => new Vector3(3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false);
+        Kids<CorrectOneCard>(correct.transform.Find("LeftCards"), "Card", 5, i => new Vector3(-3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false);
+        Kids<CorrectOneCard>(correct.transform.Find("FakeMidCards"), "FakeCard", 2, _ => new Vector3(0, -1), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false);
 
         var firefly = GamePrefab<FireflyController>(gc, "FireflyControllerPrefab");
         void Numbers(Transform root, int n, float x0)
@@ -142,7 +151,7 @@ public static partial class Scenes
                 var scenario = B.Obj<FireflyScenario>(t, "Scenario" + k, false);
                 B.Set(scenario, "width", 12f);
                 if (root != "onlyObstScenariosRoot") Numbers(scenario.transform, 3, -4);
-                if (root != "onlyNumScenariosRoot") foreach (var o in Kids<FireflyObstacle>(scenario.transform, "Obstacle", 1, _ => new Vector3(2, 0))) Shape("Block", o.transform, "firefly_obstacle");
+                if (root != "onlyNumScenariosRoot") foreach (var o in Kids<FireflyObstacle>(scenario.transform, "Obstacle", 1, _ => new Vector3(2, 0))) B.Add<BoxCollider2D>(Shape("Block", o.transform, "firefly_obstacle"));
             }
         }
         foreach (string layer in new[] { "tree", "mountain" })
@@ -153,12 +162,14 @@ public static partial class Scenes
         }
         var fly = Kids<FireflyFly>(firefly.transform, "Fly", 1, _ => new Vector3(-3, 0), true)[0];
         B.Add<Rigidbody2D>(fly.gameObject);
+        fly.GetComponent<BoxCollider2D>().isTrigger = true;
+        B.Set(fly, "tapForce", 120f);
         B.Set(firefly, "fly", fly);
 
         var grid = GamePrefab<MemoryGridController>(gc, "MemoryGridControllerPrefab");
         B.Set(grid, ("gridRoot", B.Go("Grid", grid).transform), ("questionRoot", B.Go("Question", grid).transform),
             ("scalerFor2Grid", Vector2.one), ("scalerFor3Grid", Vector2.one * 0.8f), ("scalerFor4Grid", Vector2.one * 0.6f));
-        Kids<MemoryGridElement>(grid.transform.Find("Grid"), "Cell", 16, i => Grid(i, 4, 1.8f, 2));
+        Kids<MemoryGridElement>(grid.transform.Find("Grid"), "Cell", 16, i => Grid(i, 4, 1.8f, 2)).ForEach(c => Faces(c));
         Kids<MemoryGridElement>(grid.transform.Find("Question"), "QuestionCell", 4, i => new Vector3(-2.7f + 1.8f * i, 5.5f));
         for (int i = 2; i <= 4; i++) B.Set(grid, ("startPtFor" + i + "Grid", Spot(grid, "Start" + i, -0.9f * (i - 1), 0.9f * (i - 1) - 1)), ("endPtFor" + i + "Grid", Spot(grid, "End" + i, 0.9f * (i - 1), -0.9f * (i - 1) - 1)));
 

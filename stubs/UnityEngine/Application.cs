@@ -29,7 +29,7 @@ namespace UnityEngine
         }
 
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "data");
-        public static string identifier => "valmevik.brainup";
+        public static string identifier => "com.example.braingame";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
         // The local stand-ins of the services are always reachable.

@@ -1,0 +1,297 @@
+// The prefab mini-games (issue 6), each started from the games page by a signed-in user (premium through the billing
+// stand-in where the game is locked, Eggs through its rewarded ad) and played as a player: right answers decided
+// from the screen raise the score until the level rises, a wrong one costs time and shows the wrong indicator, and
+// the time running out ends the game with the score.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class PrefabGameTests : HostTest
+{
+    static int s_Score;
+    static FirebaseGameInfo s_Completed;
+    static readonly List<bool> s_Indicated = new List<bool>();
+
+    static PrefabGameTests()
+    {
+        GameController.OnGameScoreUpdated += (_, score) => s_Score = score;
+        GameController.OnGameCompleted += info => s_Completed = info;
+        CorrectWrongIndicatorController.OnAnswerGiven += right => s_Indicated.Add(right);
+    }
+
+    public PrefabGameTests()
+    {
+        s_Score = 0;
+        s_Completed = null;
+        s_Indicated.Clear();
+    }
+
+    // One shown object: its name, position and what it shows.
+    record Item(string Name, float X, float Y, string Look);
+
+    static List<Item> Items(string screen) => screen.Split('\n').Select(l => Regex.Match(l, @"^(\S+) @(-?[\d.]+),(-?[\d.]+) (.*)$"))
+        .Where(m => m.Success).Select(m => new Item(m.Groups[1].Value, F(m.Groups[2].Value), F(m.Groups[3].Value), m.Groups[4].Value)).ToList();
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static string At(Item i) => "tap " + i.X.ToString(CultureInfo.InvariantCulture) + " " + i.Y.ToString(CultureInfo.InvariantCulture);
+    static int Clock(string screen) => Regex.Match(screen, "textMesh \"(\\d\\d):(\\d\\d)\"") is var m && m.Success ? int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value) : -1;
+
+    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
+    static T Game<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+    static string Tap(UnityEngine.Component c) => "tap " + c.transform.position.x.ToString(CultureInfo.InvariantCulture) + " " + c.transform.position.y.ToString(CultureInfo.InvariantCulture);
+    static IEnumerable<T> Under<T>(UnityEngine.Transform t) where T : UnityEngine.Component =>
+        t.Cast<UnityEngine.Transform>().SelectMany(Under<T>).Prepend(t.GetComponent<T>()).Where(c => c != null);
+    static bool Near(UnityEngine.Component a, UnityEngine.Component b) => Math.Abs(a.transform.position.x - b.transform.position.x) < 1 && Math.Abs(a.transform.position.y - b.transform.position.y) < 1;
+    static bool Open(UnityEngine.Component c) => c.GetComponent<UnityEngine.Collider2D>().enabled;
+
+    // From the games page: a locked game after buying premium (the billing stand-in set to paid), then past the tutorial.
+    static string Start(string title, bool premium)
+    {
+        SignUp();
+        string screen = Do("click UIWelcomeSkipTestButton");
+        if (premium)
+        {
+            UnityEngine.Purchasing.StandInStore.Paid = true;
+            screen = Do("click " + title, "click MonthButton", "wait 2");
+        }
+        if (!screen.Contains("UIStartTheGameButton")) screen = Do("click " + title, "wait 1");
+        Assert.Contains("m_GameNameText \"" + title + "\"", screen);
+        return Do("click UIStartTheGameButton", "wait 2", "click UISkipTutorialButton", "wait 4");
+    }
+
+    // Right answers until the level rises (each raising the score, the next puzzle following), then a wrong one,
+    // then the time runs out.
+    static void Play(string title, bool premium, string shows, Func<string, string[]> right, Func<string, string[]> wrong, float settle = 1.5f)
+    {
+        string screen = Start(title, premium);
+        Assert.True(Regex.IsMatch(screen, shows), screen);
+        int level = GameController.instance.current_levelIndex;
+        for (int i = 0; GameController.instance.current_levelIndex == level; i++)
+        {
+            Assert.True(i < 6, "the level does not rise\n" + screen);
+            int score = s_Score;
+            Do(right(screen));
+            Do("wait 0.5");
+            Assert.True(s_Score > score, "no score for the right answer\n" + screen);
+            screen = Do("wait " + settle.ToString(CultureInfo.InvariantCulture));
+        }
+        Assert.DoesNotContain(false, s_Indicated);
+        int before = s_Score, clock = Clock(screen);
+        string after = Do(wrong(screen));
+        Assert.Equal(before, s_Score);
+        Assert.Equal(false, s_Indicated.Last());
+        Assert.True(Clock(after) <= clock - 3, "no time lost: " + clock + " -> " + Clock(after));
+        Do("wait 65");
+        Assert.NotNull(s_Completed);
+        Assert.Equal(FirebaseGameInfo.GameEndTypes.GameCompleted, s_Completed.GameEndingType);
+        Assert.True(s_Completed.EndScore == s_Score && s_Score > 0);
+    }
+
+    static readonly Dictionary<string, string> s_Inks = new Dictionary<string, string>
+    {
+        ["FF0000FF"] = "RED", ["0000FFFF"] = "BLUE", ["000000FF"] = "BLACK", ["FFEB04FF"] = "YELLOW", ["00FF00FF"] = "GREEN",
+        ["FFA300FF"] = "ORANGE", ["9933E6FF"] = "PURPLE", ["808080FF"] = "GREY", ["FFB5C4FF"] = "PINK", ["8B2B13FF"] = "BROWN",
+    };
+
+    [Fact]
+    public void ColorMatch()
+    {
+        // Yes when the upper word names the ink of the lower word.
+        string Answer(string s, bool right)
+        {
+            string meaning = Regex.Match(s, "Meaning [^\"]*\"(\\w+)\"").Groups[1].Value, ink = Regex.Match(s, "Word [^\"]*\"\\w+\" #(\\w+)").Groups[1].Value;
+            return (s_Inks[ink] == meaning) == right ? "tapon yesButton0" : "tapon noButton0";
+        }
+        Play("Color Match", false, "Meaning \"\\w+\"(.|\\n)*Word \"\\w+\" #", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
+    }
+
+    // The tutorial rounds: the hand points at the answer, and answering it scores nothing.
+    [Fact]
+    public void TutorialShowsTheHandAndScoresNothing()
+    {
+        SignUp();
+        Do("click UIWelcomeSkipTestButton", "click Color Match", "wait 1");
+        string screen = Do("click UIStartTheGameButton", "wait 2");
+        Assert.Contains("Hand @", screen);
+        Assert.True(screen.Contains("<tutorial_hand>") && screen.Contains("Word"), screen);
+        string meaning = Regex.Match(screen, "Meaning [^\"]*\"(\\w+)\"").Groups[1].Value, ink = Regex.Match(screen, "Word [^\"]*\"\\w+\" #(\\w+)").Groups[1].Value;
+        Do(s_Inks[ink] == meaning ? "tapon yesButton0" : "tapon noButton0");
+        Assert.Contains("Hand @", Do("wait 1.5"));
+        Assert.Equal(0, s_Score);
+        Assert.Null(s_Completed);
+        Assert.Contains(true, s_Indicated);
+    }
+
+    [Fact]
+    public void ChooseBigger()
+    {
+        double Value(string s, string option) => Convert.ToDouble(new System.Data.DataTable().Compute(
+            Regex.Match(s, option + "0 @[^\\n]*\\nValue @[^\"]*\"([^\"]*)\"").Groups[1].Value.Replace("x", "*"), null));
+        string Answer(string s, bool right)
+        {
+            double a = Value(s, "optionA"), b = Value(s, "optionB");
+            string bigger = a > b ? "optionA0" : a < b ? "optionB0" : "optionEqual0";
+            return right ? "tapon " + bigger : "tapon " + (bigger == "optionA0" ? "optionB0" : "optionA0");
+        }
+        Play("Choose Bigger", false, "optionA0 @.*\\nValue .*\\n(.|\\n)*optionB0 @.*\\nValue ", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
+    }
+
+    [Fact]
+    public void DifferentOne()
+    {
+        // The option whose look (sprite, colour, outline, pattern) no other option shares.
+        List<IGrouping<string, Item>> Looks(string s) => Items(s).Where(i => i.Name.EndsWith("Renderer")).GroupBy(i => i.X + "," + i.Y)
+            .GroupBy(g => string.Join(" ", g.Select(i => i.Name + i.Look))).SelectMany(g => g.Select(o => (look: g.Key, o))).GroupBy(p => p.look, p => p.o.First()).ToList();
+        string Answer(string s, bool right) => At(Looks(s).Where(g => (g.Count() == 1) == right).SelectMany(g => g).First());
+        Play("Different One", false, "spriteRenderer @", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
+    }
+
+    [Fact]
+    public void MultipleCalculation()
+    {
+        // Number, sign, number (tapped in turn) that make the target.
+        string[] Answer(string s, bool right)
+        {
+            var cards = Regex.Matches(s, "(Option\\d) @[^\\n]*\\nValue @[^\"]*\"([^\"]*)\"").Select(m => (name: m.Groups[1].Value, v: m.Groups[2].Value)).ToList();
+            int target = int.Parse(Regex.Match(s, "resultText[^\"]*\"(\\d+)\"").Groups[1].Value);
+            var nums = cards.Where(c => c.v.All(char.IsDigit)).ToList();
+            foreach (var a in nums) foreach (var op in cards.Where(c => !c.v.All(char.IsDigit))) foreach (var b in nums.Where(b => b.name != a.name))
+            {
+                int x = int.Parse(a.v), y = int.Parse(b.v);
+                int r = op.v == "+" ? x + y : op.v == "-" ? x - y : op.v == "x" ? x * y : y != 0 && x % y == 0 ? x / y : int.MinValue;
+                if ((r == target) == right) return new[] { "tapon " + a.name, "tapon " + op.name, "tapon " + b.name };
+            }
+            throw new Exception("no answer on\n" + s);
+        }
+        Play("Multiple Calculation", true, "resultText[^\"]*\"\\d+\"", s => Answer(s, true), s => Answer(s, false));
+    }
+
+    [Fact]
+    public void Eggs()
+    {
+        // The eggs opened in turn (the game's queue of them), tapped in that order once they take taps.
+        string[] Answer(bool right)
+        {
+            Do("wait 4");
+            var order = Get<Queue<Egg>>(Game<EggController>(), "moveQueue").ToArray();
+            return right ? order.Select(Tap).ToArray() : new[] { Tap(Get<List<Egg>>(Game<EggController>(), "eggs").First(e => e.gameObject.activeSelf && e != order[0])) };
+        }
+        Play("Eggs", false, "Egg0 @", s => Answer(true), s => Answer(false), 0.1f);
+    }
+
+    [Fact]
+    public void MemoryGrid()
+    {
+        // The cells that showed the asked icons, in the asked order, once the grid has turned.
+        string[] Answer(bool right)
+        {
+            Do("wait 4");
+            var game = Game<MemoryGridController>();
+            var cells = Get<List<MemoryGridElement>>(game, "gridElements").Where(c => c.gameObject.activeSelf).ToList();
+            var asked = Get<List<UnityEngine.Sprite>>(game, "questionSprites");
+            return right ? asked.Select(icon => Tap(cells.First(c => c.MyIcon == icon))).ToArray() : new[] { Tap(cells.First(c => c.MyIcon != asked[0])) };
+        }
+        Play("Memory Grid", true, "iconContainer @", s => Answer(true), s => Answer(false), 0.1f);
+    }
+
+    [Fact]
+    public void DoubleMemory()
+    {
+        // The cards showing the two remembered pictures, once the cards take taps.
+        string[] Answer(bool right)
+        {
+            Do("wait 4");
+            var game = Game<DoubleMemoryController>();
+            var answers = Get<List<UnityEngine.Sprite>>(game, "answerList");
+            var cards = Get<List<DoubleMemoryOption>>(game, "line1").Concat(Get<List<DoubleMemoryOption>>(game, "line2")).Where(c => c.gameObject.activeSelf && Open(c)).ToList();
+            return right ? cards.Where(c => answers.Contains(c.MyIcon)).Select(Tap).ToArray() : new[] { Tap(cards.First(c => !answers.Contains(c.MyIcon))) };
+        }
+        Play("Double Memory", true, "cardBack @", s => Answer(true), s => Answer(false), 0.1f);
+    }
+
+    [Fact]
+    public void Puzzle()
+    {
+        // Each piece dragged into the hole of its shape (the game's match for it); a wrong one into another hole.
+        string[] Answer(bool right)
+        {
+            var pieces = Get<List<PuzzleOption>>(Game<PuzzleController>(), "options").Where(o => o.gameObject.activeSelf && Open(o)).ToList();
+            string Drag(PuzzleOption o, UnityEngine.Transform hole) => "drag " + Tap(o)[4..] + " " + Tap(hole)[4..];
+            return right ? pieces.Select(o => Drag(o, o.GetMyMatch())).ToArray() : new[] { Drag(pieces[0], pieces[1].GetMyMatch()) };
+        }
+        Play("Puzzle", true, "outline @(.|\\n)*Part0 @[^\\n]*<mask (.|\\n)*questionImage <", s => Answer(true), s => Answer(false));
+    }
+
+    [Fact]
+    public void Bee()
+    {
+        // A trace through neighbouring cells showing the asked icons in order.
+        string[] Answer(bool right)
+        {
+            Do("wait 1");
+            var game = Game<BeeController>();
+            var asked = Get<List<BeeHexaCell>>(game, "question").Take(Get<int>(game, "numberOfItemQuestion")).Select(c => c.MyIcon).ToList();
+            var cells = Get<List<BeeHexaCell>>(game, "hexaCells").Where(c => c.gameObject.activeInHierarchy && Open(c)).ToList();
+            if (!right) return new[] { Tap(cells.First(c => c.MyIcon != asked[0])) };
+            List<BeeHexaCell> Path(List<BeeHexaCell> path) => path.Count == asked.Count ? path : cells
+                .Where(c => !path.Contains(c) && c.MyIcon == asked[path.Count] && (path.Count == 0 || Near(c, path[^1])))
+                .Select(c => Path(path.Append(c).ToList())).FirstOrDefault(p => p != null);
+            return new[] { "drag " + string.Join(" ", Path(new List<BeeHexaCell>()).Select(c => Tap(c)[4..])) };
+        }
+        Play("Bee Hive", true, "QuestionCell|iconContainer @", s => Answer(true), s => Answer(false), 0.5f);
+    }
+
+    [Fact]
+    public void CorrectOne()
+    {
+        // The side whose bar holds a card of the middle card's icon and colour.
+        string[] Answer(bool right)
+        {
+            Do("wait 1");
+            var game = Game<CorrectOneController>();
+            var mid = Get<List<CorrectOneCard>>(game, "midCards")[Get<int>(game, "currentMiddleCardIndex")];
+            bool onRight = Get<List<CorrectOneCard>>(game, "rightBarCards").Any(c => c.MyIcon == mid.MyIcon && c.MyColor == mid.MyColor);
+            return new[] { onRight == right ? "tapon RightSide0" : "tapon LeftSide0" };
+        }
+        Play("Correct One", true, "iconContainer @3,(.|\\n)*iconContainer @-3,(.|\\n)*iconContainer @0,", s => Answer(true), s => Answer(false), 0.5f);
+    }
+
+    [Fact]
+    public void Fishing()
+    {
+        // The fisher whose line runs to the fish (the game's answer).
+        string[] Answer(bool right)
+        {
+            Do("wait 1");
+            var game = Game<FishingController>();
+            var answer = Get<FishingOption>(game, "answerOption");
+            return new[] { Tap(right ? answer : Get<List<FishingOption>>(game, "options").First(o => o != answer && o.gameObject.activeInHierarchy)) };
+        }
+        Play("Fishing", true, "Man @(.|\\n)*Fish0 @", s => Answer(true), s => Answer(false), 0.5f);
+    }
+
+    [Fact]
+    public void Fireflies()
+    {
+        // Flapping to keep the fly in the lower lane while its next number still fits under the target, and dropping
+        // below that number otherwise; a fly left to fall leaves the band.
+        string[] Fly()
+        {
+            var game = Game<FireflyController>();
+            var fly = Game<FireflyFly>();
+            for (int i = 0, score = s_Score; i < 400 && s_Score == score; i++)
+            {
+                int left = Get<int>(game, "target") - Get<int>(game, "currentSum");
+                var next = Under<FireflyNumber>(game.transform).Where(n => n.gameObject.activeInHierarchy && n.transform.position.y < 0
+                    && n.transform.position.x > fly.transform.position.x - 0.8f).OrderBy(n => n.transform.position.x).FirstOrDefault();
+                float lane = next == null || next.transform.position.x > fly.transform.position.x + 5 || next.MyValue <= left ? -1.6f : -3.4f;
+                Do(!fly.IsMoving || fly.transform.position.y < lane - 0.3f ? "tap 0 0" : "wait 0.1");
+            }
+            return new[] { "screen" };
+        }
+        Play("Fireflies", true, "Fly0 .*<Fly>(.|\\n)*targetText \"\\d+\"(.|\\n)*sumText \"0\"", s => Fly(), s => new[] { "wait 4" }, 0.1f);
+    }
+}

@@ -154,7 +154,7 @@ public static class Host
         return new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Shown(go.transform.GetChild(i).gameObject)));
     }
 
-    // One line per shown object that shows something: name, position, text, sprite and colour, line points, and what it takes.
+    // One line per shown object that shows something: name, position, text, sprite and colour, line points, what it takes, and rotation (if any).
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -180,7 +180,9 @@ public static class Host
             }
             if (parts.Count == 0) continue;
             Vector3 p = go.transform.position;
-            sb.Append(go.name).Append(p.x == 0 && p.y == 0 ? "" : " @" + N(p.x) + "," + N(p.y)).Append(' ').AppendJoin(' ', parts).Append('\n');
+            float z = (float)Math.Round(go.transform.eulerAngles.z) % 360; // shown from -180 to 180 degrees, anticlockwise positive
+            sb.Append(go.name).Append(p.x == 0 && p.y == 0 ? "" : " @" + N(p.x) + "," + N(p.y)).Append(' ').AppendJoin(' ', parts)
+                .Append(z == 0 ? "" : " rot " + (z > 180 ? z - 360 : z)).Append('\n');
         }
         return sb.ToString();
     }

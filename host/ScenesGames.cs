@@ -105,8 +105,9 @@ public static partial class Scenes
         B.Set(fishing, ("fishingOptionsRoot", B.Go("Fishers", fishing).transform), ("marksRoot", B.Go("Marks", fishing).transform));
         foreach (var o in Kids<FishingOption>(fishing.transform.Find("Fishers"), "Fisher", 6, i => new Vector3(-3.75f + 1.5f * i, 4), false, 1.4f))
             B.Set(o, "manSprite", B.Obj<SpriteRenderer>(o, "Man"));
-        Kids<FishingMark>(fishing.transform.Find("Marks"), "Mark", 6, i => new Vector3(-3.75f + 1.5f * i, -1));
-        B.Set(fishing, "fish", Kids<FishingMark>(fishing.transform, "Fish", 1, _ => new Vector3(0, -5), true)[0].transform);
+        Kids<FishingMark>(fishing.transform.Find("Marks"), "Mark", 6, i => new Vector3(-3.75f + 1.5f * i, -1), true);
+        var fish = Kids<FishingMark>(fishing.transform, "Fish", 1, _ => new Vector3(0, -5), true)[0].transform;
+        B.Set(fishing, ("fish", fish), ("fishMouth", Spot(fish, "Mouth", 0, 0)), ("areaStart", Spot(fishing, "AreaStart", -3.5f, 3)), ("areaEnd", Spot(fishing, "AreaEnd", 3.5f, 0.5f)));
         for (int i = 1; i <= 6; i++) B.Set(fishing, "option" + i + "ref", Spot(fishing, "Option" + i + "Ref", -3.75f + 1.5f * (i - 1), 4));
 
         var correct = GamePrefab<CorrectOneController>(gc, "CorrectOneControllerPrefab");
@@ -142,6 +143,10 @@ public static partial class Scenes
             B.Go("RightLimit", c);
             B.Go("LeftLimit", c);
         }
+        // Just off the screen's right edge: a container passing it gets numbers that fit the sum left (a still body, so the trigger fires).
+        var regen = Spot(firefly, "RegenNumReqCollider", 10, 0).gameObject;
+        B.Add<BoxCollider2D>(regen).isTrigger = true;
+        B.Add<Rigidbody2D>(regen).gravityScale = 0;
         foreach (string root in new[] { "onlyNumScenariosRoot", "onlyObstScenariosRoot", "mixScenariosRoot" })
         {
             var t = B.Go(root, firefly).transform;

@@ -262,13 +262,13 @@ public class PrefabGameTests : HostTest
     [Fact]
     public void Fishing()
     {
-        // The fisher whose line runs to the fish (the game's answer).
+        // The fisher whose line (shown from the fisher) ends at the fish.
         string[] Answer(bool right)
         {
-            Do("wait 1");
-            var game = Game<FishingController>();
-            var answer = Get<FishingOption>(game, "answerOption");
-            return new[] { Tap(right ? answer : Get<List<FishingOption>>(game, "options").First(o => o != answer && o.gameObject.activeInHierarchy)) };
+            var items = Items(Do("wait 1"));
+            var fish = items.First(i => i.Name == "Fish0");
+            return new[] { At(items.Where(i => i.Name == "lineRenderer").OrderBy(i => Regex.Match(i.Look, @"(\S+),(\S+)\]") is var m
+                && Math.Abs(F(m.Groups[1].Value) - fish.X) + Math.Abs(F(m.Groups[2].Value) - fish.Y) < 0.1 != right).First()) };
         }
         Play("Fishing", true, "Man @(.|\\n)*Fish0 @", s => Answer(true), s => Answer(false), 0.5f);
     }

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the native date picker plug-in (pingak9.NativeDialog): a device dialog is not rebuilt.
- * OpenDatePicker answers on the next frame with the date in NativeDialog.Answer (set by the host,
- * ), or with the date it was opened on when none is set, in the Android form
+ * OpenDatePicker answers on the next frame with the date in NativeDialog.Answer (set by whoever drives
+ * the program), or with the date it was opened on when none is set, in the Android form
  * "year-month-day" with a 0-based month, as UIBirtdatePickerButton parses it.
  */
 using System;

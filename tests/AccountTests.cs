@@ -1,14 +1,10 @@
 // The account jobs: auto-login at start, sign up, sign in, reset password, sign out, and the error popup's navigation.
-using System;
 using System.IO;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 public class AccountTests : HostTest
 {
-    static string DataFile(string name) => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), name);
-    static FirebaseController Firebase => GenericSingletonClass<FirebaseController>.Instance;
 
     static string SignOut() => Do("click UIWelcomeSkipTestButton", "click MoreTab", "click UISignOutButton", "wait 1");
 
@@ -28,8 +24,7 @@ public class AccountTests : HostTest
     public void SignUpWithEmailStoresTheUser()
     {
         Assert.Contains("m_WelcomeText \"Hello Bob\"", SignUp());
-        var db = JObject.Parse(File.ReadAllText(DataFile("firebase_db.json")));
-        Assert.Equal("Bob", (string)db["users"][Firebase.ActiveAuthUser.UserId]["username"]);
+        Assert.Equal("Bob", (string)Me["username"]);
     }
 
     [Fact]

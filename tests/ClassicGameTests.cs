@@ -2,17 +2,12 @@
 // the screen shows. What the game reports (score, streak, right/wrong mark, game end) is heard on its static events.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
 public class ClassicGameTests : HostTest
 {
-    record Item(string Name, float X, float Y, string Show);
-
     static readonly List<int> Scores = new(), Streaks = new();
     static readonly List<bool> Answers = new();
     static readonly List<FirebaseGameInfo> Ends = new();
@@ -88,12 +83,10 @@ public class ClassicGameTests : HostTest
     public void GameAtItsLastRowStillEndsByTime(string code, string game, bool premium)
     {
         // A seed whose row list for the game has one row: the first right answer is given at the last row.
-        var seed = JsonNode.Parse(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "data", "seed.json")));
-        var rows = seed["Game_List"][code]["gameParameters"].AsArray();
+        var seed = Seed;
+        var rows = (Newtonsoft.Json.Linq.JArray)seed["Game_List"][code]["gameParameters"];
         while (rows.Count > 1) rows.RemoveAt(rows.Count - 1);
-        string dir = Directory.CreateDirectory(Environment.GetEnvironmentVariable("GAME_DATA_DIR")).FullName;
-        File.WriteAllText(System.IO.Path.Combine(dir, "firebase_db.json"), seed.ToJsonString());
-        Host.Start();
+        StartWith(("firebase_db.json", seed.ToString()));
 
         StartGame(game, premium);
         (code == "CARD" ? PlayCard : code == "PATH" ? PlayPath : (Action)PlayThree)();
@@ -190,18 +183,6 @@ public class ClassicGameTests : HostTest
 
     // ---- helpers ----
 
-    static string StartGame(string game, bool premium)
-    {
-        SignUp();
-        Do("click UIWelcomeSkipTestButton");
-        if (premium)
-        {
-            UnityEngine.Purchasing.StandInStore.Paid = true;
-            Do("click UIGetPremiumButton", "click SixMonthButton", "wait 1");
-        }
-        return Do("click " + game, "click UIStartTheGameButton", "click UISkipTutorialButton", "wait 4");
-    }
-
     static string Until(Func<string, bool> shows)
     {
         for (int i = 0; i < 100; i++)
@@ -212,16 +193,8 @@ public class ClassicGameTests : HostTest
         throw new Xunit.Sdk.XunitException("not shown:\n" + Host.Screen());
     }
 
-    static string Tap(Item i) => Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", i.X, i.Y));
-
-    static List<Item> Items(string screen) => screen.Split('\n')
-        .Select(l => Regex.Match(l, @"^(\S+)(?: @(-?[\d.]+),(-?[\d.]+))? (.*)$")).Where(m => m.Success)
-        .Select(m => new Item(m.Groups[1].Value, F(m.Groups[2].Value), F(m.Groups[3].Value), m.Groups[4].Value)).ToList();
-
-    static float F(string s) => s == "" ? 0 : float.Parse(s, CultureInfo.InvariantCulture);
+    static string Tap(Item i) => Do(At(i));
     static string Text(Item i) => Regex.Match(i.Show, "^\"(.*?)\"").Groups[1].Value.Trim();
     static string Index(string show) => Regex.Match(show, @"\[(\d+)\]").Groups[1].Value;
     static (float x, float y)[] Points(Item i) => Regex.Matches(i.Show, @"(-?[\d.]+),(-?[\d.]+)").Select(m => (F(m.Groups[1].Value), F(m.Groups[2].Value))).ToArray();
-    static int Clock(string screen) => Regex.Match(screen, "textMesh \"(\\d+):(\\d+)\"") is var m && m.Success
-        ? int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value) : throw new Xunit.Sdk.XunitException("no clock");
 }

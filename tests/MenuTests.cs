@@ -1,6 +1,5 @@
 // The main menu and the flow around the games (issue 4), played through the host as a signed-in user.
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -9,13 +8,8 @@ using Xunit;
 
 public class MenuTests : HostTest
 {
-    static FirebaseController Fc => GenericSingletonClass<FirebaseController>.Instance;
-    static JObject Db => JObject.Parse(File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "firebase_db.json")));
-    static string Uid => Fc.ActiveAuthUser.UserId;
-    static JToken Me => Db["users"][Uid];
+    static string Uid => Firebase.ActiveAuthUser.UserId;
     static GameItem Item(int type) => GameItemsController.Instance.GetSpecificGameItem((GameType)type);
-
-    static string Games() => Do("click UIWelcomeSkipTestButton", "wait 1");
 
     // Skips the tutorial, plays until the time is out and returns the page that follows.
     static string PlayOut() => Do("click UISkipTutorialButton", "wait 66");
@@ -29,7 +23,7 @@ public class MenuTests : HostTest
     {
         SignUp();
         Do("click UIWelcomeStartTestButton");
-        int[] games = Fc.StaticValues.AdjustmentGames.ToArray();
+        int[] games = Firebase.StaticValues.AdjustmentGames.ToArray();
         string summary = "";
         foreach (int g in games)
         {
@@ -106,7 +100,7 @@ public class MenuTests : HostTest
     {
         SignUp();
         Games();
-        Assert.False(Fc.GetSelectedLevel(GameType.ORDER).IsGameAvaliableForNormalUsers);
+        Assert.False(Firebase.GetSelectedLevel(GameType.ORDER).IsGameAvaliableForNormalUsers);
         string page = Do("click Order");
         Assert.Contains("UIPurchasePageCloseButton [button]", page);
         Assert.DoesNotContain("UIStartTheGameButton", page);
@@ -115,8 +109,7 @@ public class MenuTests : HostTest
         Assert.Contains("UIPurchasePageCloseButton [button]", page);
         Assert.DoesNotContain("UIStartTheGameButton", page);
 
-        UnityEngine.Purchasing.StandInStore.Paid = true;
-        Do("click SixMonthButton", "wait 2");
+        BuyPremium();
         Assert.Contains("m_GameCategoryText \"Memory\"", Do("click WorkoutTab", "click MemoryWorkout", "wait 4"));
         Assert.Contains("m_GameNameText \"Order\"", Do("click UIGameStartHomeButton", "click GamesTab", "click Order"));
     }
@@ -157,10 +150,10 @@ public class MenuTests : HostTest
 
         Do("click UIStartChallengeButton");
         int sum = 0;
-        foreach (int g in Fc.StaticValues.WeeklyCompetitionGames)
+        foreach (int g in Firebase.StaticValues.WeeklyCompetitionGames)
         {
             Assert.Contains("m_TutorialDesc \"" + Item(g).TutorialDescription + "\"", Host.Screen());
-            Assert.Contains(string.Format("textMesh \"00:{0:00}\"", Fc.GetSelectedLevel((GameType)g).competitionDuration), Do("click UISkipTutorialButton"));
+            Assert.Contains(string.Format("textMesh \"00:{0:00}\"", Firebase.GetSelectedLevel((GameType)g).competitionDuration), Do("click UISkipTutorialButton"));
             string summary = Do("wait 62");
             sum += int.Parse(Texts(summary, "Amount")[Texts(summary, "Name").ToList().IndexOf(Item(g).GameCategoryName)]);
             Do("click UIContinueButton");
@@ -169,7 +162,7 @@ public class MenuTests : HostTest
         string result = Do("click UIAfterGamePurchasePageCloseButton");
         Assert.Contains("m_BestScore \"Best Score : " + sum + "\"", result);
         Assert.Contains("m_ScoreText @0,-20 \"" + sum + "\"", result);
-        Assert.Equal(sum, (int)Db["WeeklyCompetitionLeaderboards"][Fc.StaticValues.WeeklyCompetitionId.ToString()][Uid]["Best_Score"]);
+        Assert.Equal(sum, (int)Db["WeeklyCompetitionLeaderboards"][Firebase.StaticValues.WeeklyCompetitionId.ToString()][Uid]["Best_Score"]);
         Assert.Contains("m_BestScore \"Best Score : " + sum + "\"", Do("click UIGameStartHomeButton", "click UICompetitionButton"));
     }
 
@@ -196,8 +189,8 @@ public class MenuTests : HostTest
         Assert.True(audio.isPlaying);
         string more = Do("select SoundSwitch 0", "select NotificationSwitch 0");
         Assert.Equal(new[] { "<switch_off>", "<switch_off>" }, Regex.Matches(more, "m_ItemImage (<switch_\\w+>)").Select(m => m.Groups[1].Value));
-        Assert.False(Fc.Current_Player.isGameSoundsEnabled);
-        Assert.False(Fc.Current_Player.isNotificationsEnabled);
+        Assert.False(Firebase.Current_Player.isGameSoundsEnabled);
+        Assert.False(Firebase.Current_Player.isNotificationsEnabled);
         Assert.Null(Me["isGameSoundsEnabled"]);
 
         audio.Stop();
@@ -231,9 +224,8 @@ public class MenuTests : HostTest
         Assert.Contains("Name \"Logic\"\nAmount \"--\"", locked);
         Assert.All(Texts(locked, "m_AmountText"), t => Assert.Equal("--", t));
 
-        UnityEngine.Purchasing.StandInStore.Paid = true;
-        Do("click GamesTab", "click UIGetPremiumButton", "click SixMonthButton", "wait 2");
-        Assert.True(Fc.IsPremiumUser);
+        BuyPremium("click GamesTab", "click UIGetPremiumButton");
+        Assert.True(Firebase.IsPremiumUser);
         string score = Do("click StatsTab", "wait 4");
         Assert.Contains("Name \"Logic\"\nAmount \"" + best + "\"", score);
         Assert.Contains("Name \"Memory\"\nAmount \"0\"", score);

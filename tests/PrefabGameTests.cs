@@ -29,16 +29,6 @@ public class PrefabGameTests : HostTest
         s_Indicated.Clear();
     }
 
-    // One shown object: its name, position and what it shows.
-    record Item(string Name, float X, float Y, string Look);
-
-    static List<Item> Items(string screen) => screen.Split('\n').Select(l => Regex.Match(l, @"^(\S+) @(-?[\d.]+),(-?[\d.]+) (.*)$"))
-        .Where(m => m.Success).Select(m => new Item(m.Groups[1].Value, F(m.Groups[2].Value), F(m.Groups[3].Value), m.Groups[4].Value)).ToList();
-
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-    static string At(Item i) => "tap " + i.X.ToString(CultureInfo.InvariantCulture) + " " + i.Y.ToString(CultureInfo.InvariantCulture);
-    static int Clock(string screen) => Regex.Match(screen, "textMesh \"(\\d\\d):(\\d\\d)\"") is var m && m.Success ? int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value) : -1;
-
     static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
     static T Game<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     static string Tap(UnityEngine.Component c) => "tap " + c.transform.position.x.ToString(CultureInfo.InvariantCulture) + " " + c.transform.position.y.ToString(CultureInfo.InvariantCulture);
@@ -47,26 +37,11 @@ public class PrefabGameTests : HostTest
     static bool Near(UnityEngine.Component a, UnityEngine.Component b) => Math.Abs(a.transform.position.x - b.transform.position.x) < 1 && Math.Abs(a.transform.position.y - b.transform.position.y) < 1;
     static bool Open(UnityEngine.Component c) => c.GetComponent<UnityEngine.Collider2D>().enabled;
 
-    // From the games page: a locked game after buying premium (the billing stand-in set to paid), then past the tutorial.
-    static string Start(string title, bool premium)
-    {
-        SignUp();
-        string screen = Do("click UIWelcomeSkipTestButton");
-        if (premium)
-        {
-            UnityEngine.Purchasing.StandInStore.Paid = true;
-            screen = Do("click " + title, "click MonthButton", "wait 2");
-        }
-        if (!screen.Contains("UIStartTheGameButton")) screen = Do("click " + title, "wait 1");
-        Assert.Contains("m_GameNameText \"" + title + "\"", screen);
-        return Do("click UIStartTheGameButton", "wait 2", "click UISkipTutorialButton", "wait 4");
-    }
-
     // Right answers until the level rises (each raising the score, the next puzzle following), then a wrong one,
     // then the time runs out.
     static void Play(string title, bool premium, string shows, Func<string, string[]> right, Func<string, string[]> wrong, float settle = 1.5f)
     {
-        string screen = Start(title, premium);
+        string screen = StartGame(title, premium);
         Assert.True(Regex.IsMatch(screen, shows), screen);
         int level = GameController.instance.current_levelIndex;
         for (int i = 0; GameController.instance.current_levelIndex == level; i++)
@@ -144,7 +119,7 @@ public class PrefabGameTests : HostTest
     {
         // The option whose look (sprite, colour, outline, pattern) no other option shares.
         List<IGrouping<string, Item>> Looks(string s) => Items(s).Where(i => i.Name.EndsWith("Renderer")).GroupBy(i => i.X + "," + i.Y)
-            .GroupBy(g => string.Join(" ", g.Select(i => i.Name + i.Look))).SelectMany(g => g.Select(o => (look: g.Key, o))).GroupBy(p => p.look, p => p.o.First()).ToList();
+            .GroupBy(g => string.Join(" ", g.Select(i => i.Name + i.Show))).SelectMany(g => g.Select(o => (look: g.Key, o))).GroupBy(p => p.look, p => p.o.First()).ToList();
         string Answer(string s, bool right) => At(Looks(s).Where(g => (g.Count() == 1) == right).SelectMany(g => g).First());
         Play("Different One", false, "spriteRenderer @", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
     }
@@ -267,7 +242,7 @@ public class PrefabGameTests : HostTest
         {
             var items = Items(Do("wait 1"));
             var fish = items.First(i => i.Name == "Fish0");
-            return new[] { At(items.Where(i => i.Name == "lineRenderer").OrderBy(i => Regex.Match(i.Look, @"(\S+),(\S+)\]") is var m
+            return new[] { At(items.Where(i => i.Name == "lineRenderer").OrderBy(i => Regex.Match(i.Show, @"(\S+),(\S+)\]") is var m
                 && Math.Abs(F(m.Groups[1].Value) - fish.X) + Math.Abs(F(m.Groups[2].Value) - fish.Y) < 0.1 != right).First()) };
         }
         Play("Fishing", true, "Man @(.|\\n)*Fish0 @", s => Answer(true), s => Answer(false), 0.5f);

@@ -1,7 +1,6 @@
 // Purchases, ads, Facebook and sharing, played through the host. The billing stand-in answers unpaid unless a test
 // sets StandInStore.Paid; ads and shares are read from the stand-ins' records.
 using System;
-using System.IO;
 using System.Linq;
 using GoogleMobileAds.Api;
 using NatShareU;
@@ -11,12 +10,7 @@ using Xunit;
 
 public class StoreTests : HostTest
 {
-    static string DataFile(string name) => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), name);
-    static FirebaseController Firebase => GenericSingletonClass<FirebaseController>.Instance;
-    static JToken Me => JObject.Parse(File.ReadAllText(DataFile("firebase_db.json")))["users"]?[Firebase.ActiveAuthUser.UserId];
     const string Unpaid = "m_InformationText \"The purchase could not be completed (PaymentDeclined)\"";
-
-    static string Games() => Do("click UIWelcomeSkipTestButton", "wait 2");
 
     static string FacebookSignIn()
     {
@@ -27,21 +21,6 @@ public class StoreTests : HostTest
     // Plays GAME from the games page to its end and returns the screen of each page after it.
     static string[] Play(string game) => new[] { Do("click " + game, "click UIStartTheGameButton", "click UISkipTutorialButton", "wait 64"),
         Do("click UIGameStatsContinueButton"), Do("click UIStatisticsContinueButton"), Do("click UIAfterGamePurchasePageCloseButton") };
-
-    // Files in the data folder, then a fresh start that reads them.
-    static void StartWith(params (string name, string json)[] files)
-    {
-        Directory.CreateDirectory(DataFile(""));
-        foreach (var (name, json) in files) File.WriteAllText(DataFile(name), json);
-        Host.Start();
-    }
-
-    static void BuyPremium()
-    {
-        StandInStore.Paid = true;
-        Do("click UIGetPremiumButton", "click MonthButton", "wait 1");
-        Assert.True(Firebase.IsPremiumUser);
-    }
 
     [Fact]
     public void BuyingPremiumEndsUnpaidUnlessTheStorePays()
@@ -56,8 +35,7 @@ public class StoreTests : HostTest
         Assert.False(Firebase.IsPremiumUser);
         Assert.Null(Me["premiumInfo"]);
 
-        StandInStore.Paid = true;
-        string paid = Do("click UIGetPremiumButton", "click MonthButton", "wait 1");
+        string paid = BuyPremium("click UIGetPremiumButton");
         Assert.DoesNotContain("MonthButton", paid);
         Assert.DoesNotContain("Premium only", paid);
         Assert.True((bool)Me["premiumInfo"]["IsPremiumUser"]);
@@ -98,7 +76,8 @@ public class StoreTests : HostTest
         Assert.DoesNotContain("Watch an ad to play", Do("wait 1"));
         Assert.Contains("LockText @350,-1000 \"Watch an ad to play\"", Do("wait 40"));
 
-        BuyPremium();
+        BuyPremium("click UIGetPremiumButton");
+        Assert.True(Firebase.IsPremiumUser);
         Play("Balance");
         Assert.Equal(new[] { "rewarded", "interstitial" }, MobileAds.Shown);
     }
@@ -118,7 +97,7 @@ public class StoreTests : HostTest
     [Fact]
     public void AfterAGameAFacebookUserSeesTheRegisteredFriends()
     {
-        var db = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "seed.json")));
+        var db = Seed;
         db["users"] = JObject.Parse("{\"friend1\": {\"user_id\": \"friend1\", \"username\": \"Ann\", \"facebook_id\": \"200\"}}");
         db["Game_Histories"] = JObject.Parse("{\"friend1\": {\"BALANCE\": {\"GameCode\": 1, \"Best_Score\": 55}}}");
         StartWith(("firebase_db.json", db.ToString()), ("facebook_friends.json", "[{\"id\": \"200\", \"name\": \"Ann\"}, {\"id\": \"300\", \"name\": \"Carl\"}]"));
@@ -135,7 +114,8 @@ public class StoreTests : HostTest
     {
         FacebookSignIn();
         Games();
-        BuyPremium();
+        BuyPremium("click UIGetPremiumButton");
+        Assert.True(Firebase.IsPremiumUser);
         string stats = Play("Balance")[1];
         Assert.Contains("UIShareStatisticOnFacebookButton [button]", stats);
         Do("click UIShareStatisticOnFacebookButton");

@@ -47,6 +47,9 @@ public static partial class Scenes
 
     static void GamePrefabs(GameController gc)
     {
+        // Three cups: the cup's art stands on its base point (the game takes a tap 1 unit above it), so its placeholder's pivot is at the bottom.
+        B.Set(gc, "three_cup_sprite", new Sprite { name = "three_cup_sprite", rect = new Rect(0, 0, 100, 100), pivot = new Vector2(0.5f, 0) });
+
         var bigger = GamePrefab<ChooseBiggerController>(gc, "ChooseBiggerControllerPrefab");
         string[] sides = { "optionA", "optionEqual", "optionB" };
         for (int i = 0; i < 3; i++)
@@ -63,7 +66,8 @@ public static partial class Scenes
 
         var multiple = GamePrefab<MultipleCalculationController>(gc, "MultipleCalculationControllerPrefab");
         B.Set(multiple, ("optionsRoot", B.Go("Options", multiple).transform), ("obj6StartRef", Spot(multiple, "Obj6Start", -3, 0)), ("obj6EndRef", Spot(multiple, "Obj6End", 3, -6)),
-            ("obj8StartRef", Spot(multiple, "Obj8Start", -3.5f, 0)), ("obj8EndRef", Spot(multiple, "Obj8End", 3.5f, -7)));
+            ("obj8StartRef", Spot(multiple, "Obj8Start", -3.5f, 0)), ("obj8EndRef", Spot(multiple, "Obj8End", 3.5f, -7)),
+            ("possibleColors", new[] { Color.red, Color.green, Color.blue, Color.yellow, new Color(0, 1, 1), new Color(1, 0, 1), new Color(1, 0.5f, 0), new Color(0.5f, 0, 1) }));
         foreach (var o in Kids<MultipleCalcOption>(multiple.transform.Find("Options"), "Option", 8, i => Grid(i, 2, 2.5f, 0), true))
             B.Set(o, "myText", B.Obj<TextMesh>(o, "Value"));
 
@@ -175,7 +179,9 @@ public static partial class Scenes
         B.Set(grid, ("gridRoot", B.Go("Grid", grid).transform), ("questionRoot", B.Go("Question", grid).transform),
             ("scalerFor2Grid", Vector2.one), ("scalerFor3Grid", Vector2.one * 0.8f), ("scalerFor4Grid", Vector2.one * 0.6f));
         Kids<MemoryGridElement>(grid.transform.Find("Grid"), "Cell", 16, i => Grid(i, 4, 1.8f, 2)).ForEach(c => Faces(c));
-        Kids<MemoryGridElement>(grid.transform.Find("Question"), "QuestionCell", 4, i => new Vector3(-2.7f + 1.8f * i, 5.5f));
+        // One question cell more than the largest question (4): after the last answer the game selects the next one.
+        Kids<MemoryGridElement>(grid.transform.Find("Question"), "QuestionCell", 5, i => new Vector3(-2.7f + 1.8f * i, 5.5f));
+        for (int i = 1; i <= 4; i++) B.Set(grid, "questionRefFor" + i, Spot(grid, "QuestionRef" + i, -0.9f * (i - 1), 5.5f));
         for (int i = 2; i <= 4; i++) B.Set(grid, ("startPtFor" + i + "Grid", Spot(grid, "Start" + i, -0.9f * (i - 1), 0.9f * (i - 1) - 1)), ("endPtFor" + i + "Grid", Spot(grid, "End" + i, 0.9f * (i - 1), -0.9f * (i - 1) - 1)));
 
         B.Set(GamePrefab<PaperPlaneController>(gc, "PaperPlaneControllerPrefab"), "m_GameType", GameType.PAPERPLANE);

@@ -11,25 +11,25 @@ public class BalanceController : MonoBehaviour
     public GameObject left_sack;
     public GameObject right_sack;
 
-    private LineRenderer m_Bar;
-    private float m_Angle;
-    private float m_TargetAngle;
+    private LineRenderer bar;
+    private float angle;
+    private float target_angle;
 
-    private const float k_TiltAngle = 15f;
-    private const float k_HalfLength = 1.5f;
-    private const float k_HangHeight = 0.8f;
+    private const float tilt_angle = 15f;
+    private const float unscaled_half_length = 1.5f;
+    private const float hang_height = 0.8f;
 
     private void Start()
     {
         GameObject bar_object = new GameObject("BalanceBar");
         bar_object.transform.parent = transform;
         bar_object.transform.localPosition = Vector3.zero;
-        m_Bar = bar_object.AddComponent<LineRenderer>();
-        m_Bar.material = bar_material;
-        m_Bar.useWorldSpace = false;
-        m_Bar.positionCount = 2;
-        m_Bar.widthMultiplier = 0.15f * distance_between_sacks_scale;
-        m_Bar.sortingOrder = 5;
+        bar = bar_object.AddComponent<LineRenderer>();
+        bar.material = bar_material;
+        bar.useWorldSpace = false;
+        bar.positionCount = 2;
+        bar.widthMultiplier = 0.15f * distance_between_sacks_scale;
+        bar.sortingOrder = 5;
         PlaceBeam();
     }
 
@@ -37,34 +37,34 @@ public class BalanceController : MonoBehaviour
     {
         if (balance_status == 1)
         {
-            m_TargetAngle = k_TiltAngle;
+            target_angle = tilt_angle;
         }
         else if (balance_status == 2)
         {
-            m_TargetAngle = -k_TiltAngle;
+            target_angle = -tilt_angle;
         }
         else
         {
-            m_TargetAngle = 0;
+            target_angle = 0;
         }
     }
 
     private void Update()
     {
-        m_Angle = Mathf.Lerp(m_Angle, m_TargetAngle, 5 * Time.deltaTime);
+        angle = Mathf.Lerp(angle, target_angle, 5 * Time.deltaTime);
         PlaceBeam();
     }
 
     // A positive angle takes the left end down and the right end up; the sacks hang under the ends.
     private void PlaceBeam()
     {
-        float half_length = k_HalfLength * distance_between_sacks_scale;
-        float hang = k_HangHeight * distance_between_sacks_scale;
+        float half_length = unscaled_half_length * distance_between_sacks_scale;
+        float hang = hang_height * distance_between_sacks_scale;
         Vector3 pivot = Vector3.up * hang;
-        Vector3 arm = new Vector3(Mathf.Cos(m_Angle * Mathf.Deg2Rad), Mathf.Sin(m_Angle * Mathf.Deg2Rad)) * half_length;
+        Vector3 arm = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * half_length;
 
-        m_Bar.SetPosition(0, pivot - arm);
-        m_Bar.SetPosition(1, pivot + arm);
+        bar.SetPosition(0, pivot - arm);
+        bar.SetPosition(1, pivot + arm);
         left_sack.transform.localPosition = pivot - arm + Vector3.down * hang;
         right_sack.transform.localPosition = pivot + arm + Vector3.down * hang;
     }

@@ -13,32 +13,32 @@ public class CardController : MonoBehaviour
     public Sprite card_front_sprite;
     public float scale_multiplier = 1;
 
-    private SpriteRenderer m_SpriteRenderer;
-    private bool m_IsHidden;
-    private float m_FlipProgress = 1;
+    private SpriteRenderer sprite_renderer;
+    private bool is_hidden;
+    private float flip_progress = 1;
 
-    private const float k_FlipTime = 0.25f;
+    private const float flip_time = 0.25f;
 
     public void Init()
     {
-        m_SpriteRenderer = GetComponent<SpriteRenderer>();
-        m_SpriteRenderer.sprite = m_IsHidden ? card_back_sprite : card_front_sprite;
+        sprite_renderer = GetComponent<SpriteRenderer>();
+        sprite_renderer.sprite = is_hidden ? card_back_sprite : card_front_sprite;
     }
 
     public bool GetHidden()
     {
-        return m_IsHidden;
+        return is_hidden;
     }
 
     public void SetHidden(bool hidden)
     {
-        m_IsHidden = hidden;
+        is_hidden = hidden;
     }
 
     public void FlipCard()
     {
-        m_IsHidden = !m_IsHidden;
-        m_FlipProgress = 0;
+        is_hidden = !is_hidden;
+        flip_progress = 0;
     }
 
     public IEnumerator FlipCardAfter(float time)
@@ -55,9 +55,9 @@ public class CardController : MonoBehaviour
             transform.localPosition = Vector3.Lerp(transform.localPosition, position_to_go, 10 * Time.deltaTime);
         }
 
-        m_FlipProgress = Mathf.Min(1, m_FlipProgress + Time.deltaTime / k_FlipTime);
-        bool shows_back = m_FlipProgress < 0.5f ? !m_IsHidden : m_IsHidden;
-        m_SpriteRenderer.sprite = shows_back ? card_back_sprite : card_front_sprite;
-        transform.localScale = new Vector3(Mathf.Abs(1 - 2 * m_FlipProgress) * scale_multiplier, scale_multiplier, 1);
+        flip_progress = Mathf.Min(1, flip_progress + Time.deltaTime / flip_time);
+        bool shows_back = flip_progress < 0.5f ? !is_hidden : is_hidden;
+        sprite_renderer.sprite = shows_back ? card_back_sprite : card_front_sprite;
+        transform.localScale = new Vector3(Mathf.Abs(1 - 2 * flip_progress) * scale_multiplier, scale_multiplier, 1);
     }
 }

@@ -8,32 +8,32 @@ public class CubeController : MonoBehaviour
     public SpriteRenderer shadow_renderer;
     public bool has_shadow;
 
-    private Vector3 m_StartPosition;
-    private Vector3 m_TargetPosition;
-    private float m_MoveProgress = 1;
+    private Vector3 start_position;
+    private Vector3 target_position;
+    private float move_progress = 1;
 
-    private const float k_FallTime = 0.3f;
+    private const float fall_time = 0.3f;
 
     public void MoveToTargetPosition(Vector3 target)
     {
-        m_StartPosition = transform.localPosition;
-        m_TargetPosition = target;
-        m_MoveProgress = 0;
+        start_position = transform.localPosition;
+        target_position = target;
+        move_progress = 0;
     }
 
     private void Update()
     {
-        if (m_MoveProgress >= 1)
+        if (move_progress >= 1)
         {
             return;
         }
 
-        m_MoveProgress = Mathf.Min(1, m_MoveProgress + Time.deltaTime / k_FallTime);
-        transform.localPosition = Vector3.Lerp(m_StartPosition, m_TargetPosition, m_MoveProgress * m_MoveProgress);
+        move_progress = Mathf.Min(1, move_progress + Time.deltaTime / fall_time);
+        transform.localPosition = Vector3.Lerp(start_position, target_position, move_progress * move_progress);
         if (has_shadow)
         {
-            shadow_renderer.color = new Color(1, 1, 1, m_MoveProgress);
-            shadow_renderer.transform.localScale = Vector3.one * m_MoveProgress;
+            shadow_renderer.color = new Color(1, 1, 1, move_progress);
+            shadow_renderer.transform.localScale = Vector3.one * move_progress;
         }
     }
 }

@@ -12,66 +12,66 @@ public class CupController : MonoBehaviour
     public GameObject ball_gameobject;
     public bool has_ball;
 
-    private Vector3 m_MoveStart;
-    private float m_MoveProgress = 1;
-    private float m_AnimationSpeed = 1;
-    private bool m_IsLifted;
-    private float m_Lift;
+    private Vector3 move_start;
+    private float move_progress = 1;
+    private float animation_speed = 1;
+    private bool is_lifted;
+    private float lift;
 
-    private const float k_LiftHeight = 1.5f;
-    private const float k_ArcHeight = 0.6f;
-    private const float k_BallHeight = 0.5f;
+    private const float lift_height = 1.5f;
+    private const float arc_height = 0.6f;
+    private const float ball_height = 0.5f;
 
     private void Start()
     {
         if (ball_gameobject != null)
         {
-            ball_gameobject.GetComponent<SpriteRenderer>().enabled = m_IsLifted;
+            ball_gameobject.GetComponent<SpriteRenderer>().enabled = is_lifted;
         }
     }
 
     public void ToggleCup()
     {
-        m_IsLifted = !m_IsLifted;
+        is_lifted = !is_lifted;
         if (ball_gameobject != null)
         {
-            ball_gameobject.GetComponent<SpriteRenderer>().enabled = m_IsLifted;
+            ball_gameobject.GetComponent<SpriteRenderer>().enabled = is_lifted;
         }
     }
 
     public void SetAnimationSpeed(float speed)
     {
-        m_AnimationSpeed = speed;
+        animation_speed = speed;
     }
 
     public void MoveToTarget()
     {
-        m_MoveStart = current_position;
+        move_start = current_position;
         current_position = target_position;
-        m_MoveProgress = 0;
+        move_progress = 0;
     }
 
     private void Update()
     {
-        m_Lift = Mathf.Lerp(m_Lift, m_IsLifted ? k_LiftHeight : 0, 10 * Time.deltaTime);
+        lift = Mathf.Lerp(lift, is_lifted ? lift_height : 0, 10 * Time.deltaTime);
 
         Vector3 ground_position = current_position;
-        if (m_MoveProgress < 1)
+        if (move_progress < 1)
         {
-            m_MoveProgress = Mathf.Min(1, m_MoveProgress + Time.deltaTime * m_AnimationSpeed);
-            float side = current_position.x > m_MoveStart.x ? 1 : -1;
-            ground_position = Vector3.Lerp(m_MoveStart, current_position, m_MoveProgress)
-                + Vector3.up * side * k_ArcHeight * Mathf.Sin(m_MoveProgress * 180 * Mathf.Deg2Rad);
+            move_progress = Mathf.Min(1, move_progress + Time.deltaTime * animation_speed);
+            float side = current_position.x > move_start.x ? 1 : -1;
+            ground_position = Vector3.Lerp(move_start, current_position, move_progress)
+                + Vector3.up * side * arc_height * Mathf.Sin(move_progress * 180 * Mathf.Deg2Rad);
         }
 
-        transform.localPosition = ground_position + Vector3.up * m_Lift;
+        transform.localPosition = ground_position + Vector3.up * lift;
         if (reflection != null)
         {
             reflection.transform.localPosition = ground_position + Vector3.down * transform.localScale.y;
         }
         if (ball_gameobject != null)
         {
-            ball_gameobject.transform.localPosition = new Vector3(0, k_BallHeight - m_Lift / transform.localScale.y, 10);
+            ball_gameobject.transform.localPosition = new Vector3(0, ball_height - lift / transform.localScale.y, 10);
         }
     }
 }

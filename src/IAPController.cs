@@ -12,7 +12,6 @@ public class IAPController : GenericSingletonClass<IAPController>, IStoreListene
 {
     public static event Action<Product[]> OnProductsUpdated = delegate { };
     public static event Action<bool> OnPurchaseResulted = delegate { };
-    public static event Action<NotificationTypes, string, NavigationToTypes> OnNeedsToShowNotification = delegate { };
 
     private static readonly Dictionary<PurchaseTypes, string> productIds = new Dictionary<PurchaseTypes, string>()
     {
@@ -104,7 +103,6 @@ public class IAPController : GenericSingletonClass<IAPController>, IStoreListene
     {
         Debug.Log("IAP OnPurchaseFailed: " + (product != null ? product.definition.id : "-") + " " + reason);
         OnPurchaseResulted(false);
-        OnNeedsToShowNotification(NotificationTypes.Error, I2.Loc.LocalizationManager.GetTranslation("IAPError_PurchaseFailed") + " (" + reason + ")", NavigationToTypes.NoNavigation);
     }
     #endregion
 }

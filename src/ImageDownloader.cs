@@ -1,10 +1,10 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using UnityEngine.Networking;
 
 /// <summary>
-/// Hands each requested picture to its callback on the next frame. There is no network here, so a
-/// link of any kind, or none, gives a blank sprite named after the link.
+/// Downloads the picture at a link and hands it to the callback as a sprite.
 /// </summary>
 public class ImageDownloader : GenericSingletonClass<ImageDownloader>
 {
@@ -15,11 +15,16 @@ public class ImageDownloader : GenericSingletonClass<ImageDownloader>
 
     private IEnumerator DownloadImageIE(string url, Action<Sprite> onDownloaded)
     {
-        yield return null;
-
-        Texture2D texture = new Texture2D(2, 2);
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100f);
-        sprite.name = url;
-        onDownloaded(sprite);
+        using (UnityWebRequest request = UnityWebRequestTexture.GetTexture(url))
+        {
+            yield return request.SendWebRequest();
+            if (!string.IsNullOrEmpty(request.error))
+            {
+                Debug.Log("DownloadImageFromLink " + url + " " + request.error);
+                yield break;
+            }
+            Texture2D texture = DownloadHandlerTexture.GetContent(request);
+            onDownloaded(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100f));
+        }
     }
 }

@@ -9,10 +9,9 @@ public class MathEquationGame
 {
     public string equation_string; // the equation with its last operator blank
 
-    private string m_EquationWithAnswer;
+    private string equation_with_answer;
 
-    private static readonly char[] s_Operators = { '+', '-', 'x', '/' };
-    private const int k_MaxAttempts = 200;
+    private static readonly char[] all_operators = { '+', '-', 'x', '/' };
 
     /// <param name="extra_operations">operators before the blank one</param>
     /// <param name="operator_kinds">how many of + - x / may appear (1..4)</param>
@@ -22,7 +21,7 @@ public class MathEquationGame
         int[] numbers = new int[extra_operations + 2];
         char[] operators = new char[extra_operations + 1];
 
-        for (int attempt = 0; attempt < k_MaxAttempts; attempt++)
+        while (true)
         {
             for (int i = 0; i < numbers.Length; i++)
             {
@@ -30,7 +29,7 @@ public class MathEquationGame
             }
             for (int i = 0; i < operators.Length; i++)
             {
-                operators[i] = s_Operators[Random.Range(0, kinds)];
+                operators[i] = all_operators[Random.Range(0, kinds)];
             }
 
             int result;
@@ -40,13 +39,11 @@ public class MathEquationGame
                 return;
             }
         }
-
-        Build(new int[] { 3, 4 }, new char[] { '+' }, 7);
     }
 
     public string GetEquationWithAnswer()
     {
-        return m_EquationWithAnswer;
+        return equation_with_answer;
     }
 
     private void Build(int[] numbers, char[] operators, int result)
@@ -58,7 +55,7 @@ public class MathEquationGame
         }
         string right = " " + numbers[numbers.Length - 1] + " = " + result;
 
-        m_EquationWithAnswer = left + " " + operators[operators.Length - 1] + right;
+        equation_with_answer = left + " " + operators[operators.Length - 1] + right;
         equation_string = left + " _" + right;
     }
 
@@ -66,7 +63,7 @@ public class MathEquationGame
     {
         char[] tried = (char[])operators.Clone();
         int count = 0;
-        foreach (char op in s_Operators)
+        foreach (char op in all_operators)
         {
             tried[tried.Length - 1] = op;
             int value;

@@ -12,14 +12,14 @@ public class ThreeGame
     public int[] swap_array; // pairs of cup indices, one pair a swap
     public bool shuffle_finished = false;
 
-    private const float k_ShuffleTime = 3f;
+    private const float shuffle_time = 3f;
 
     public ThreeGame(int _cup_count, int _start, float _wait_time)
     {
         cup_count = _cup_count;
         start = _start;
         wait_time = _wait_time;
-        iterations = cup_count < 2 ? 0 : Mathf.CeilToInt(k_ShuffleTime / wait_time);
+        iterations = cup_count < 2 ? 0 : Mathf.CeilToInt(shuffle_time / wait_time);
 
         swap_array = new int[2 * iterations];
         for (int i = 0; i < iterations; i++)

@@ -27,7 +27,6 @@ public class UINotificationTextPopupController : MonoBehaviour, ICanvasHolder
     private void OnEnable()
     {
         FacebookController.OnNeedsToShowNotification += FacebookController_OnErrorHappend;
-        IAPController.OnNeedsToShowNotification += FacebookController_OnErrorHappend;
         FirebaseController.OnNeedsToShowNotification += FirebaseController_OnErrorHappend;
         FirebaseController.OnNeedsToShowNotificationWithCallback += FirebaseController_OnNeedsToShowNotificationWithCallback;
 
@@ -40,7 +39,6 @@ public class UINotificationTextPopupController : MonoBehaviour, ICanvasHolder
     {
         FirebaseController.OnNeedsToShowNotification -= FirebaseController_OnErrorHappend;
         FacebookController.OnNeedsToShowNotification -= FacebookController_OnErrorHappend;
-        IAPController.OnNeedsToShowNotification -= FacebookController_OnErrorHappend;
         FirebaseController.OnNeedsToShowNotificationWithCallback -= FirebaseController_OnNeedsToShowNotificationWithCallback;
         AutoLoginController.OnNeedsToShowNotificationWithCallback -= AutoLoginController_OnNeedsToShowNotificationWithCallback;
 

@@ -3,7 +3,8 @@
 //   { "provider": "password", "email": ..., "salt": <the user id>, "hash": base64 PBKDF2-SHA256(password, salt, 10000), "displayName": ... }
 //   { "provider": "facebook.com", "facebookId": ..., "displayName": ..., "photoUrl": "https://graph.facebook.com/<id>/picture" }
 // Email sign-up refuses an empty email/password and a taken email; sign-in refuses an unknown email or a wrong password;
-// a Facebook token (the Facebook stand-in's "...-<facebook user id>") signs in, or first creates, that Facebook user.
+// a Facebook token (the Facebook stand-in's "...-<facebook user id>") signs in, or first creates, that Facebook user
+// and, as the game's server does, its users/<uid> record (user_id, username and the facebook_* fields).
 // A password reset checks the email and sends nothing. Errors are FirebaseException with ErrorCode = (int)AuthError.
 // Answers arrive on the next frame (Firebase.Later). The signed-in user is kept in memory only (cleared on Engine.OnReset).
 using System;
@@ -126,11 +127,16 @@ namespace Firebase.Auth
             string facebookId = token.Substring(token.LastIndexOf('-') + 1);
             if (FindAccount("facebookId", facebookId) is JProperty known) return known.Name;
             string uid = NewUserId();
+            string name = facebookId == Facebook.Unity.FB.TestUserId ? Facebook.Unity.FB.TestUserName : facebookId;
+            string photoUrl = "https://graph.facebook.com/" + facebookId + "/picture";
             LocalStore.Put("__auth/" + uid, new JObject
             {
-                ["provider"] = "facebook.com", ["facebookId"] = facebookId,
-                ["displayName"] = facebookId == Facebook.Unity.FB.TestUserId ? Facebook.Unity.FB.TestUserName : facebookId,
-                ["photoUrl"] = "https://graph.facebook.com/" + facebookId + "/picture",
+                ["provider"] = "facebook.com", ["facebookId"] = facebookId, ["displayName"] = name, ["photoUrl"] = photoUrl,
+            });
+            // The game's server keeps the player's record from the Facebook profile (the client writes none on this path).
+            LocalStore.Put("users/" + uid, new JObject
+            {
+                ["user_id"] = uid, ["username"] = name, ["facebook_id"] = facebookId, ["facebook_name"] = name, ["facebook_photo_string"] = photoUrl,
             });
             LocalStore.Commit();
             return uid;

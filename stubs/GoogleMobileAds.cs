@@ -1,17 +1,14 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api), only what AdmobController uses.
 // Ads always load (on the next frame) and, when shown, play on the loop one frame per step:
 // rewarded video: opening -> started -> rewarded (watched to its end) -> closed; interstitial: closed two frames after Show.
-// MobileAds.Shown records each ad shown ("rewarded", "interstitial") for the tests.
+// Each ad shown is logged ("Ad shown: rewarded", "Ad shown: interstitial").
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static readonly List<string> Shown = new List<string>();
-        static MobileAds() { Engine.OnReset += Shown.Clear; }
         public static void Initialize(string appId) { }
     }
 
@@ -55,7 +52,7 @@ namespace GoogleMobileAds.Api
         {
             if (!m_Loaded) return;
             m_Loaded = false;
-            MobileAds.Shown.Add("rewarded");
+            Debug.Log("Ad shown: rewarded");
             Engine.Post(() =>
             {
                 OnAdOpening?.Invoke(this, EventArgs.Empty);
@@ -90,7 +87,7 @@ namespace GoogleMobileAds.Api
         {
             if (!m_Loaded) return;
             m_Loaded = false;
-            MobileAds.Shown.Add("interstitial");
+            Debug.Log("Ad shown: interstitial");
             Engine.Post(() => Engine.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty)));
         }
 

@@ -27,7 +27,6 @@ public class ClassicGameTests : HostTest
 
     // ---- one test per game: the puzzle shows, the right answer scores and starts a streak ----
 
-    [Fact] public void Balance() => RightAnswerScores("Balance", false, "balance_item_sprites", PlayBalance);
     [Fact] public void Order() => RightAnswerScores("Order", true, "balloon", PlayOrder);
     [Fact] public void Cubes() => RightAnswerScores("Cubes", true, "Cube_", PlayCubes);
     [Fact] public void Path() => RightAnswerScores("Train Path", false, "Path_", PlayPath);
@@ -46,7 +45,7 @@ public class ClassicGameTests : HostTest
         Assert.Contains("m_ScoreText \"" + Scores.Last() + "\"", Do("wait 1"));
     }
 
-    // ---- the shared rules, on Balance: a wrong answer, the level rise, the time-out ----
+    // ---- Balance, and the shared rules on it: a wrong answer, the level rise, the time-out ----
 
     [Fact]
     public void WrongAnswerCostsTime_LevelRisesAfterIncreaseAmount_TimeOutEndsWithScore()

@@ -13,10 +13,13 @@ using Xunit;
 public abstract class HostTest : IDisposable
 {
     readonly string m_DataDir = Path.Combine(Path.GetTempPath(), "braingame-test-" + Guid.NewGuid().ToString("N"));
+    static readonly StringWriter s_Log = new StringWriter();
 
     protected HostTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_DataDir);
+        s_Log.GetStringBuilder().Clear();
+        Console.SetError(s_Log);
         Host.Start();
     }
 
@@ -52,6 +55,10 @@ public abstract class HostTest : IDisposable
         Assert.Contains("m_GameNameText \"" + title + "\"", screen);
         return Do("click UIStartTheGameButton", "click UISkipTutorialButton", "wait 4");
     }
+
+    // What the game logged (stderr) in lines that start with PREFIX, the prefix cut off.
+    protected static string[] Logged(string prefix) => s_Log.ToString().Split('\n')
+        .Where(l => l.StartsWith(prefix)).Select(l => l[prefix.Length..].TrimEnd()).ToArray();
 
     protected static string DataFile(string name) => Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), name);
     protected static JObject Db => JObject.Parse(File.ReadAllText(DataFile("firebase_db.json")));

@@ -172,9 +172,9 @@ public class MenuTests : HostTest
         SignUp();
         Games();
         Do("click MoreTab", "click UIProfileButton", "select Gender 1", "select Education 2", "select Work 3");
-        pingak9.NativeDialog.Answer = new DateTime(1985, 7, 14);
+        Environment.SetEnvironmentVariable("PICKED_DATE", "1985-07-14");
         try { Assert.Contains("m_DateText \"14/07/1985\"", Do("click UIBirtdatePickerButton")); }
-        finally { pingak9.NativeDialog.Answer = null; }
+        finally { Environment.SetEnvironmentVariable("PICKED_DATE", null); }
         Assert.Contains("m_InformationText \"Your profile has been saved.\"", Do("click UIProfilKaydetButton", "wait 1"));
         Assert.Equal(new object[] { 1L, 2L, 3L, "1985/7/14" }, new[] { "Gender", "Education", "Work", "BirthDateString" }.Select(k => ((JValue)Me[k]).Value));
     }
@@ -207,8 +207,8 @@ public class MenuTests : HostTest
         Games();
         Do("click MoreTab", "click UIShareAppButton", "click UIRateAppButton", "click UIPrivacyAndTermsButton");
         var values = Db["Static_Values"];
-        Assert.Equal(new[] { (string)values["ShareLink"] }, NatShareU.NatShare.SharedTexts);
-        Assert.Equal(new[] { "market://details?id=" + Application.identifier, (string)values["PrivacyLink"] }, Application.OpenedUrls);
+        Assert.Equal(new[] { (string)values["ShareLink"] }, Logged("ShareText "));
+        Assert.Equal(new[] { "market://details?id=" + Application.identifier, (string)values["PrivacyLink"] }, Logged("OpenURL "));
     }
 
     [Fact]

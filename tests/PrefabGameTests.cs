@@ -169,7 +169,22 @@ public class PrefabGameTests : HostTest
             var asked = Get<List<UnityEngine.Sprite>>(game, "questionSprites");
             return right ? asked.Select(icon => Tap(cells.First(c => c.MyIcon == icon))).ToArray() : new[] { Tap(cells.First(c => c.MyIcon != asked[0])) };
         }
-        Play("Memory Grid", true, "iconContainer @", s => Answer(true), s => Answer(false), 0.1f);
+        // The first right answer goes on up to a 4-item question (level 3): each scores, and the question after it comes.
+        string[] UpToFour()
+        {
+            for (int n = 0; n < 4; )
+            {
+                var taps = Answer(true);
+                n = Get<List<UnityEngine.Sprite>>(Game<MemoryGridController>(), "questionSprites").Count;
+                int score = s_Score;
+                Do(taps);
+                Do("wait 0.5");
+                Assert.True(s_Score > score, "no score for the right answer to a " + n + "-item question");
+            }
+            return Answer(true);
+        }
+        int calls = 0;
+        Play("Memory Grid", true, "iconContainer @", s => calls++ == 0 ? UpToFour() : Answer(true), s => Answer(false), 0.1f);
     }
 
     [Fact]

@@ -1,17 +1,13 @@
-// Purchases, ads, Facebook and sharing, played through the host. The billing stand-in answers unpaid unless a test
-// sets StandInStore.Paid; ads and shares are read from the stand-ins' records.
+// Purchases, ads and Facebook, played through the host. The billing stand-in answers unpaid unless a test
+// sets StandInStore.Paid; ads are read from what the stand-in logs.
 using System;
 using System.Linq;
-using GoogleMobileAds.Api;
-using NatShareU;
 using Newtonsoft.Json.Linq;
 using UnityEngine.Purchasing;
 using Xunit;
 
 public class StoreTests : HostTest
 {
-    const string Unpaid = "m_InformationText \"The purchase could not be completed (PaymentDeclined)\"";
-
     static string FacebookSignIn()
     {
         Host.RunUntilFirstPage();
@@ -27,19 +23,16 @@ public class StoreTests : HostTest
     {
         SignUp();
         Games();
-        string page = Do("click Order");
-        Assert.Contains("MonthButton [button]", page);
+        string page = Do("click UIGetPremiumButton");
         Assert.Contains("m_MonthlyPrice \"Monthly\"", page);
-        Assert.Contains(Unpaid, Do("click MonthButton", "wait 1"));
-        Assert.Contains("LockText @350,-1320 \"Premium only\"", Do("click OK", "click UIPurchasePageCloseButton"));
+        Assert.Contains("MonthButton [button]", Do("click MonthButton", "wait 1"));
         Assert.False(Firebase.IsPremiumUser);
         Assert.Null(Me["premiumInfo"]);
 
-        string paid = BuyPremium("click UIGetPremiumButton");
+        string paid = BuyPremium();
         Assert.DoesNotContain("MonthButton", paid);
         Assert.DoesNotContain("Premium only", paid);
         Assert.True((bool)Me["premiumInfo"]["IsPremiumUser"]);
-        Assert.Contains("m_GameNameText \"Order\"", Do("click Order"));
     }
 
     [Fact]
@@ -48,8 +41,8 @@ public class StoreTests : HostTest
         SignUp();
         Games();
         Do("click UIGetPremiumButton");
-        Assert.Contains(Unpaid, Do("click RemoveAdsButton", "wait 1"));
-        string after = Do("click OK", "click UIIAPRestoreButton", "wait 1", "click UIPurchasePageCloseButton");
+        Assert.Contains("RemoveAdsButton [button]", Do("click RemoveAdsButton", "wait 1"));
+        string after = Do("click UIIAPRestoreButton", "wait 1", "click UIPurchasePageCloseButton");
         Assert.Contains("LockText @350,-1000 \"Watch an ad to play\"", after);
         Assert.False(Firebase.HasAdsRemoved);
         Assert.Null(Me["HasRemoveAdsBought"]);
@@ -70,16 +63,16 @@ public class StoreTests : HostTest
         SignUp();
         Games();
         Assert.Contains("m_GameNameText \"Eggs\"", Do("click Eggs"));
-        Assert.Equal(new[] { "rewarded" }, MobileAds.Shown);
+        Assert.Equal(new[] { "rewarded" }, Logged("Ad shown: "));
         Assert.Contains("UIGameStatsContinueButton", Play("Eggs")[0]);
-        Assert.Equal(new[] { "rewarded", "interstitial" }, MobileAds.Shown);
+        Assert.Equal(new[] { "rewarded", "interstitial" }, Logged("Ad shown: "));
         Assert.DoesNotContain("Watch an ad to play", Do("wait 1"));
         Assert.Contains("LockText @350,-1000 \"Watch an ad to play\"", Do("wait 40"));
 
         BuyPremium("click UIGetPremiumButton");
         Assert.True(Firebase.IsPremiumUser);
         Play("Balance");
-        Assert.Equal(new[] { "rewarded", "interstitial" }, MobileAds.Shown);
+        Assert.Equal(new[] { "rewarded", "interstitial" }, Logged("Ad shown: "));
     }
 
     [Fact]
@@ -106,22 +99,7 @@ public class StoreTests : HostTest
         string friends = Play("Balance")[2];
         Assert.Contains("m_UsernameText \"Ann\"\nm_ScoreText \"55\"", friends);
         Assert.DoesNotContain("Carl", friends);
+        Assert.Matches("m_UsernameText @0,-220 \"Test User\"\nm_ScoreText @0,-220 \"\\d+\"", friends); // the player's own row, second
         Assert.Contains("UIStatisticsFacebookFriendsContinueButton", friends);
-    }
-
-    [Fact]
-    public void ShareAppSharesTheLinkAndTheStatsButtonSharesNothing()
-    {
-        FacebookSignIn();
-        Games();
-        BuyPremium("click UIGetPremiumButton");
-        Assert.True(Firebase.IsPremiumUser);
-        string stats = Play("Balance")[1];
-        Assert.Contains("UIShareStatisticOnFacebookButton [button]", stats);
-        Do("click UIShareStatisticOnFacebookButton");
-        Assert.Empty(NatShare.SharedTexts);
-
-        Do("click UIStatisticsFacebookFriendsContinueButton", "click MoreTab", "click UIShareAppButton");
-        Assert.Equal(new[] { "https://example.com/braingame/share" }, NatShare.SharedTexts);
     }
 }

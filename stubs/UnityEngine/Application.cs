@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.Application, Screen (+Resolution), SystemInfo and RuntimePlatform, plus
 // UnityEngine.Rendering.GraphicsDeviceType. Host-facing: the data dir comes from env GAME_DATA_DIR
-// (else ~/.local/share/braingame); OpenURL opens nothing and only appends to Application.OpenedUrls;
+// (else ~/.local/share/braingame); OpenURL opens nothing and only logs the link ("OpenURL ...");
 // Screen.width/height are settable by the host (default 1080x1920).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -13,9 +12,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static readonly List<string> OpenedUrls = new List<string>();
-        static Application() { Engine.OnReset += OpenedUrls.Clear; }
-
         public static string persistentDataPath
         {
             get
@@ -35,7 +31,7 @@ namespace UnityEngine
         // The local stand-ins of the services are always reachable.
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static void OpenURL(string url) => OpenedUrls.Add(url);
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public struct Resolution

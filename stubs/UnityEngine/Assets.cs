@@ -35,8 +35,9 @@ namespace UnityEngine
             }
         }
 
+        // Named after its texture, so the screen shows which picture it is.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-            => new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            => new Sprite { name = texture.name, texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
     }
 
     public class Material : Object

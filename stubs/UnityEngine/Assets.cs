@@ -1,7 +1,6 @@
 // Stand-in for Unity asset types (Sprite, Texture, Texture2D, Material, Font, TextAsset): plain holders
 // with public constructors for the host's placeholders.
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -13,7 +12,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
@@ -50,9 +48,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text ?? ""; }
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
 }

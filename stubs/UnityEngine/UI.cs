@@ -27,7 +27,6 @@ namespace UnityEngine.UI
     {
         public virtual string text { get; set; } = "";
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
         public int resizeTextMaxSize { get; set; } = 40;
     }
 

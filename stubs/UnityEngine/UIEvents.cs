@@ -11,7 +11,6 @@ namespace UnityEngine.Events
         [System.NonSerialized] private readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_Calls.Add(call);
         public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
-        public void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke() { foreach (var c in m_Calls.ToArray()) c(); }
     }
 }
@@ -22,5 +21,5 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData { }
 
-    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerClickHandler { }
 }

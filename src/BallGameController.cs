@@ -36,6 +36,10 @@ public class BallGameController : MonoBehaviour
     {
         CrossInput.OnTouchStartDetected -= CrossInput_OnTouchStartDetected;
         CrossInput.OnTouchEndDetected -= CrossInput_OnTouchEndDetected;
+        foreach (BallGameBall ball in balls)
+        {
+            ball.OnBallHit -= Handle_OnBallHit;
+        }
     }
 
     void OnDestroy()
@@ -121,6 +125,7 @@ public class BallGameController : MonoBehaviour
 
     void InitBalls()
     {
+        balls.Clear();
         for (int i = 0; i < ballsRoot.childCount; i++)
         {
             balls.Add(ballsRoot.GetChild(i).GetComponent<BallGameBall>());
@@ -136,6 +141,7 @@ public class BallGameController : MonoBehaviour
 
     void InitTargets()
     {
+        targets.Clear();
         foreach (Transform t in targetRoot)
         {
             targets.Add(t.GetComponent<BallGameTarget>());

@@ -26,11 +26,11 @@ public class Egg : MonoBehaviour
     }
 
     public void OpenEgg() {
+        StopAllCoroutines();
         StartCoroutine(OpenEggRoutine());
     }
 
     IEnumerator OpenEggRoutine() {
-        StopAllCoroutines();
         spriteRenderer.sprite = openEgg;
         yield return new WaitForSeconds(0.1f);
         spriteRenderer.sprite = blinkEgg;

@@ -101,12 +101,14 @@ public class FireflyController : MonoBehaviour
         GameController.OnGameCompleted += GameController_OnGameCompleted;
         isFirstHand = true;
         GameController.OnGamePauseStateChanged += GameController_OnGamePauseStateChanged;
+        numbers.Clear();
         for (int i = 0; i < numberRoot.childCount; i++)
         {
             numbers.Add(numberRoot.GetChild(i).GetComponent<FireflyNumber>());
             numbers[i].gameObject.SetActive(false);
         }
 
+        obstacles.Clear();
         for (int i = 0; i < obstacleRoot.childCount; i++)
         {
             obstacles.Add(obstacleRoot.GetChild(i).GetComponent<FireflyObstacle>());
@@ -129,6 +131,7 @@ public class FireflyController : MonoBehaviour
         rightLight.gameObject.SetActive(false);
         wrongLight.gameObject.SetActive(false);
         stars.SetActive(false);
+        fakeNumbers.Clear();
         for (int i = 0; i < fakeNumRoot.childCount; i++)
         {
             fakeNumbers.Add(fakeNumRoot.GetChild(i).GetComponent<FireflyNumber>());
@@ -136,6 +139,7 @@ public class FireflyController : MonoBehaviour
             fakeNumbers[i].IsTutorial = true;
             fakeNumbers[i].ColliderState(false);
         }
+        tutoNumbers.Clear();
         for (int i = 0; i < tutoNumRoot.childCount; i++)
         {
             tutoNumbers.Add(tutoNumRoot.GetChild(i).GetComponent<FireflyNumber>());
@@ -159,6 +163,7 @@ public class FireflyController : MonoBehaviour
     private void InitContainers()
     {
         containersRoot.gameObject.SetActive(true);
+        containers.Clear();
         foreach (Transform item in containersRoot)
         {
             containers.Add(item.GetComponent<FireflyContainer>());
@@ -294,6 +299,9 @@ public class FireflyController : MonoBehaviour
         onlyNumScenariosRoot.gameObject.SetActive(true);
         onlyObstScenariosRoot.gameObject.SetActive(true);
         mixScenariosRoot.gameObject.SetActive(true);
+        onlyNumScenarios.Clear();
+        onlyObstScenarios.Clear();
+        mixScenarios.Clear();
         for (int i = 0; i < onlyNumScenariosRoot.childCount; i++)
         {
             onlyNumScenarios.Add(onlyNumScenariosRoot.GetChild(i).GetComponent<FireflyScenario>());
@@ -412,6 +420,7 @@ public class FireflyController : MonoBehaviour
         foreach (FireflyContainer item in containers)
         {
             item.OnDispose -= Item_OnDispose;
+            item.OnRegenerateMyNumRequest -= Item_OnRegenerateMyNumRequest;
         }
     }
 

@@ -75,12 +75,12 @@ public class FireflyParalaxer : MonoBehaviour
         else
         {
             transform.position = new Vector3(0, screenCorner.y + extents.y);
-            for (int i = 0; i < mySpriteRenderers.Count; i++)
-            {
-                // Tiles sit at (2i - 1) times the half-width. With extents.x = 5 they land at -5,
-                // 5 and 15.
-                mySpriteRenderers[i].transform.localPosition = Vector3.right * (2 * i - 1) * extents.x;
-            }
+        }
+        for (int i = 0; i < mySpriteRenderers.Count; i++)
+        {
+            // Tiles sit at (2i - 1) times the half-width. With extents.x = 5 they land at -5,
+            // 5 and 15.
+            mySpriteRenderers[i].transform.localPosition = Vector3.right * (2 * i - 1) * extents.x;
         }
     }
 

@@ -80,18 +80,21 @@ public class FishingController : MonoBehaviour
         pathCreator = GetComponent<PathCreator>();
         CrossInput.OnTouchStartDetected += CrossInput_OnTouchStartDetected;
 
+        options.Clear();
         foreach (Transform op in fishingOptionsRoot)
         {
             if (op.GetComponent<FishingOption>())
                 options.Add(op.GetComponent<FishingOption>());
         }
 
+        marks.Clear();
         foreach (Transform item in marksRoot)
         {
             marks.Add(item);
         }
 
-        for (int i = 0; i < bucketsToChangePos.Count; i++)
+        // Recorded on the first enable only: later the buckets may stand moved for a two-fisher puzzle.
+        for (int i = bucketOriginalPos.Count; i < bucketsToChangePos.Count; i++)
         {
             bucketOriginalPos.Add(bucketsToChangePos[i].transform.localPosition);
         }

@@ -18,7 +18,7 @@ public class FishingMark : MonoBehaviour
     {
         animation_random = Random.value;
         current_position = transform.localPosition;
-        current_rotation = transform.eulerAngles;
+        current_rotation = transform.localEulerAngles;
         if (transform.childCount > 0)
         {
             wave = transform.GetChild(0).GetComponent<SpriteRenderer>();
@@ -48,7 +48,7 @@ public class FishingMark : MonoBehaviour
     public void SetCurrentPosAndRot()
     {
         current_position = transform.localPosition;
-        current_rotation = transform.eulerAngles;
+        current_rotation = transform.localEulerAngles;
     }
 
 

@@ -64,6 +64,7 @@ public class MultipleCalculationController : MonoBehaviour
 
     private void OnEnable()
     {
+        options.Clear();
         foreach (Transform childTransform in optionsRoot)
         {
             MultipleCalcOption multipleCalcOption = childTransform.GetComponent<MultipleCalcOption>();
@@ -355,7 +356,7 @@ public class MultipleCalculationController : MonoBehaviour
         
         for (int i = correctOptsCount; i < numberOfOptsShuoldClick + 2; i++)
         {
-            options[i].SetMyValue(Random.Range(10, 30).ToString());
+            options[i].SetMyValue(Random.Range(10, randomMaxNum).ToString());
             options[i].gameObject.SetActive(true);
         }
 

@@ -252,9 +252,11 @@ public class PrefabGameTests : HostTest
     [Fact]
     public void Fishing()
     {
-        // The fisher whose line (shown from the fisher) ends at the fish.
+        // The fisher whose line (shown from the fisher) ends at the fish; the game is switched off and on again once.
+        bool switched = false;
         string[] Answer(bool right)
         {
+            if (!switched) { switched = true; var game = Game<FishingController>().gameObject; game.SetActive(false); game.SetActive(true); }
             var items = Items(Do("wait 1"));
             var fish = items.First(i => i.Name == "Fish0");
             return new[] { At(items.Where(i => i.Name == "lineRenderer").OrderBy(i => Regex.Match(i.Show, @"(\S+),(\S+)\]") is var m

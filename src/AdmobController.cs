@@ -69,7 +69,8 @@ public class AdmobController : GenericSingletonClass<AdmobController>
 
         if (!isNewRewardedAdsRequestNeeded)
         {
-            loadListener(true);
+            if (IsRewardedAdsLoaded) loadListener(true);
+            else rewardedAdsLoadListener = loadListener;
             return;
         }
 
@@ -105,6 +106,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
         }
 
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+        RemoveInterstitialBasedAdsListeners();
         interstitialBasedAds = new InterstitialAd(adUnitId);
         interstitialBasedAds.OnAdClosed += PassableBasedVideo_OnAdClosed;
         interstitialBasedAds.OnAdLoaded += InterstitialAds_Loaded;
@@ -221,6 +223,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
             "HandleRewardBasedVideoFailedToLoad event received with message: "
                              + args.Message);
 
+        isNewRewardedAdsRequestNeeded = true;
         if (rewardedAdsLoadListener != null)
         {
             rewardedAdsLoadListener(false);
@@ -247,6 +250,12 @@ public class AdmobController : GenericSingletonClass<AdmobController>
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
         print("HandleRewardBasedVideoClosed event received");
+
+        if (OnRewardedAdsReturns != null)
+        {
+            OnRewardedAdsReturns(false);
+            OnRewardedAdsReturns = null;
+        }
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
@@ -257,6 +266,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
         if (OnRewardedAdsReturns != null)
         {
             OnRewardedAdsReturns(true);
+            OnRewardedAdsReturns = null;
         }
 
         MonoBehaviour.print(
@@ -289,6 +299,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
             interstitialBasedAds.OnAdLoaded -= InterstitialAds_Loaded;
             interstitialBasedAds.OnAdFailedToLoad -= InsterstitialBasedAds_OnAdFailedToLoad;
             interstitialBasedAds.Destroy();
+            interstitialBasedAds = null;
         }
     }
 

@@ -1,8 +1,8 @@
 /*
  * The splash scene's start: once Firebase is ready it signs the last user back in from what
- * FirebaseController stored in PlayerPrefs (fToken for Facebook, else uName/uPass), reports the
- * loading percentage while that user's informations load, and then opens the login scene. With no
- * stored user the login scene opens at once.
+ * FirebaseController stored in PlayerPrefs (fToken for Facebook, else uName with the session that
+ * Firebase Auth keeps), reports the loading percentage while that user's informations load, and then
+ * opens the login scene. With no stored user the login scene opens at once.
  */
 using System;
 using System.Collections;
@@ -39,7 +39,8 @@ public class AutoLoginController : MonoBehaviour
         }
         else if (!string.IsNullOrEmpty(email))
         {
-            GenericSingletonClass<FirebaseController>.Instance.SignInWithEmailCredential(email, PlayerPrefs.GetString("uPass"), OnSignInEnded);
+            PlayerPrefs.DeleteKey("uPass");
+            GenericSingletonClass<FirebaseController>.Instance.SignInWithStoredUser(OnSignInEnded);
         }
         else
         {

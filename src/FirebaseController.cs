@@ -1,6 +1,7 @@
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Functions;
 using Facebook;
 using Facebook.Unity;
@@ -336,10 +337,15 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
         try
         {
-            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(task =>
+            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
             {
                 Debug.Log("CheckAndFixDependenciesAsync");
                 OnLoadingPercentageUpdated(1);
+                if (task.IsFaulted)
+                {
+                    StartCoroutine(InitFirebase(1));
+                    return;
+                }
                 var dependencyStatus = task.Result;
                 if (dependencyStatus == Firebase.DependencyStatus.Available)
                 {
@@ -445,7 +451,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         .Child(ActiveAuthUser.UserId)
         .Child(gameInfo.Game_Type_string)
         .SetRawJsonValueAsync(JsonUtility.ToJson(newHistory))
-        .ContinueWith(task =>
+        .ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -453,8 +459,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                 FirebaseConnectionErrorToMainMenu();
                 UpdateErrorLog("Firebase Games", "CreateGameAtDatabaseHistory cant create Game History");
             }
-
-            if (task.IsCompleted)
+            else if (task.IsCompleted)
             {
                 AddGameHistoryToPlayerGameHistory(newHistory);
                 PushGameInfoToDatabase(gameInfo);
@@ -476,7 +481,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
        .Child(ActiveAuthUser.UserId)
        .Child("AdjustmentScoreList")
        .SetRawJsonValueAsync(JsonUtility.ToJson(Current_Player.m_AdjustmentScoreController.Scores))
-       .ContinueWith(task =>
+       .ContinueWithOnMainThread(task =>
        {
            if (task.IsFaulted)
            {
@@ -484,8 +489,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                FirebaseConnectionErrorToMainMenu();
                UpdateErrorLog("Firebase Games", "UpdateAdjustmentGameInfo cant set Adjustment Game History");
            }
-
-           if (task.IsCompleted)
+           else if (task.IsCompleted)
            {
                Current_Player.AdjustmentScoreList = Current_Player.m_AdjustmentScoreController.Scores;
            }
@@ -507,7 +511,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
        .Child(ActiveAuthUser.UserId)
        .Child("AdjustmentScoreList")
        .SetRawJsonValueAsync(JsonUtility.ToJson(Current_Player.m_AdjustmentScoreController.Scores))
-       .ContinueWith(task =>
+       .ContinueWithOnMainThread(task =>
        {
            if (task.IsFaulted)
            {
@@ -515,8 +519,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                FirebaseConnectionErrorToMainMenu();
                UpdateErrorLog("Firebase Games", "UpdateAdjustmentGameInfo cant set Adjustment Game History");
            }
-
-           if (task.IsCompleted)
+           else if (task.IsCompleted)
            {
                Current_Player.AdjustmentScoreList = Current_Player.m_AdjustmentScoreController.Scores;
            }
@@ -533,7 +536,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        GetLeaderboardCompare(gametype).ContinueWith(task =>
+        GetLeaderboardCompare(gametype).ContinueWithOnMainThread(task =>
         {
             compareWaitingLoadingCount--;
             if (task.IsFaulted)
@@ -747,7 +750,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             return;
         }
 
-        PushFinishedGameInfo(gameInfo.ToDictionary()).ContinueWith(task =>
+        PushFinishedGameInfo(gameInfo.ToDictionary()).ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -812,7 +815,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         }
         sendData.Add("TotalScore", sum);
 
-        PushWeeklyCompetitionGameResult(sendData).ContinueWith(task =>
+        PushWeeklyCompetitionGameResult(sendData).ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -863,7 +866,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
         Dictionary<string, object> sendData = new Dictionary<string, object>();
 
-        GetWeeklyCompetitionBestResult(sendData).ContinueWith(task =>
+        GetWeeklyCompetitionBestResult(sendData).ContinueWithOnMainThread(task =>
         {
             hasWeeklyCompetitionBestResultSet = true;
             if (task.IsFaulted)
@@ -911,7 +914,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             return;
         }
 
-        GetTotalPlayers().ContinueWith(task =>
+        GetTotalPlayers().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -966,7 +969,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.MainMenu);
             return;
         }
-        WeeklyCompetitionTopTenlayers().ContinueWith(task =>
+        WeeklyCompetitionTopTenlayers().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -1019,7 +1022,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     }
     private void PushPurchaseInfoToDatabase(SubcriptionPurchaseInfo purchaseInfo)
     {
-        OnSubscriptionPurchased(purchaseInfo.ToDictionary()).ContinueWith(task =>
+        OnSubscriptionPurchased(purchaseInfo.ToDictionary()).ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -1094,7 +1097,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     private void PushSubscriptionInfoToInfoToDatabase(SubscriptionInfo subscriptionIfo)
     {
-        RecordSubscription(subscriptionIfo).ContinueWith(task =>
+        RecordSubscription(subscriptionIfo).ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -1152,11 +1155,6 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     private void PushWorkoutListToDatabase(FirebaseWorkoutList workoutList)
     {
-        if (!ConnectionController.Instance.IsConnected)
-        {
-            FirebaseConnectionErrorNoInternet(NavigationToTypes.MainMenu);
-            return;
-        }
         //update local worklist
         if (_dailyWorkouts.ContainsKey(workoutList.workoutType))
         {
@@ -1166,6 +1164,11 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         {
             _dailyWorkouts.Add(workoutList.workoutType, workoutList);
         }
+        if (!ConnectionController.Instance.IsConnected)
+        {
+            FirebaseConnectionErrorNoInternet(NavigationToTypes.MainMenu);
+            return;
+        }
 
         //Add or update the new work out items   
         databaseRef.Child("WorkoutsHistory")
@@ -1173,7 +1176,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             .Child(ActiveAuthUser.UserId)
             .Child(workoutList.workoutType.ToString())
             .SetRawJsonValueAsync(JsonUtility.ToJson(workoutList))
-            .ContinueWith(task =>
+            .ContinueWithOnMainThread(task =>
             {
                 if (task.IsFaulted)
                 {
@@ -1690,7 +1693,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             return;
         }
 
-        auth.CreateUserWithEmailAndPasswordAsync(email, password).ContinueWith(task =>
+        auth.CreateUserWithEmailAndPasswordAsync(email, password).ContinueWithOnMainThread(task =>
         {
             if (task.IsCanceled)
             {
@@ -1714,7 +1717,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             UpdateUserDisplayNameOnAuth(displayName, result =>
             {
                 SetUserInfo();
-                StoreUserInfo(email, password);
+                StoreUserInfo(email);
 
                 if (OnTaskEnded != null)
                 {
@@ -1736,7 +1739,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
         Credential credential = Firebase.Auth.EmailAuthProvider.GetCredential(email, password);
         OnLoadingPercentageUpdated(8);
-        auth.SignInWithCredentialAsync(credential).ContinueWith(task =>
+        auth.SignInWithCredentialAsync(credential).ContinueWithOnMainThread(task =>
         {
             if (task.IsCanceled)
             {
@@ -1759,7 +1762,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             IsFacebookLogin = false;
             ActiveAuthUser = task.Result;
             OnLoadingPercentageUpdated(2);
-            StoreUserInfo(email, password);
+            StoreUserInfo(email);
 
             if (OnTaskEnded != null)
             {
@@ -1768,10 +1771,40 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         });
     }
 
-    void StoreUserInfo(string email, string pass)
+    // Signs the last email user in again through the session Firebase Auth keeps across starts; no password is stored.
+    public void SignInWithStoredUser(Action<bool> OnTaskEnded)
+    {
+        if (!IsFirebaseReady) { return; }
+
+        if (!ConnectionController.Instance.IsConnected)
+        {
+            FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
+            return;
+        }
+
+        OnLoadingPercentageUpdated(8);
+        if (auth.CurrentUser == null)
+        {
+            if (OnTaskEnded != null)
+            {
+                OnTaskEnded(false);
+            }
+            return;
+        }
+
+        IsFacebookLogin = false;
+        ActiveAuthUser = auth.CurrentUser;
+        OnLoadingPercentageUpdated(2);
+
+        if (OnTaskEnded != null)
+        {
+            OnTaskEnded(true);
+        }
+    }
+
+    void StoreUserInfo(string email)
     {
         PlayerPrefs.SetString("uName", email);
-        PlayerPrefs.SetString("uPass", pass);
     }
 
     public void SignInWithFacebookCredential(string accessToken, Action<bool> OnTaskEnded)
@@ -1785,7 +1818,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         Credential credential = Firebase.Auth.FacebookAuthProvider.GetCredential(accessToken);
         OnLoadingPercentageUpdated(8);
 
-        auth.SignInWithCredentialAsync(credential).ContinueWith(task =>
+        auth.SignInWithCredentialAsync(credential).ContinueWithOnMainThread(task =>
         {
             if (task.IsCanceled)
             {
@@ -1838,7 +1871,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             return;
         }
 
-        auth.SendPasswordResetEmailAsync(email).ContinueWith(task =>
+        auth.SendPasswordResetEmailAsync(email).ContinueWithOnMainThread(task =>
         {
             if (task.IsCanceled)
             {
@@ -1935,7 +1968,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         UserProfile profile = new UserProfile();
         profile.DisplayName = displayName;
 
-        auth.CurrentUser.UpdateUserProfileAsync(profile).ContinueWith(task =>
+        auth.CurrentUser.UpdateUserProfileAsync(profile).ContinueWithOnMainThread(task =>
         {
             if (task.IsCanceled)
             {
@@ -1995,7 +2028,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         databaseRef.Child("users")
             .Child(ActiveAuthUser.UserId)
             .UpdateChildrenAsync(userProfileInfo)
-            .ContinueWith(task =>
+            .ContinueWithOnMainThread(task =>
             {
                 if (task.IsCanceled)
                 {
@@ -2004,7 +2037,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                 if (task.IsFaulted)
                 {
                 }
-                if (task.IsCompleted)
+                else if (task.IsCompleted)
                 {
                     OnNeedsToShowNotification(NotificationTypes.Success, I2.Loc.LocalizationManager.GetTranslation("UI_ProfileSaveInformationText"), NavigationToTypes.NoNavigation);
                 }
@@ -2079,7 +2112,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         print("GetCurrentPlayerInfo");
         DatabaseReference playerInformationRef = databaseRef.Child("users").Child(ActiveAuthUser.UserId);
         string json_value = string.Empty;
-        playerInformationRef.GetValueAsync().ContinueWith(task =>
+        playerInformationRef.GetValueAsync().ContinueWithOnMainThread(task =>
         {
             hasPlayerInformationLoaded = true;
             OnLoadingPercentageUpdated(4);
@@ -2124,7 +2157,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        databaseRef.Child("users").OrderByChild("facebook_id").EqualTo(facebook_id).GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("users").OrderByChild("facebook_id").EqualTo(facebook_id).GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -2197,7 +2230,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        databaseRef.Child("WeeklyCompetitionLeaderboards/" + StaticValues.WeeklyCompetitionId).OrderByKey().EqualTo(uid).GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("WeeklyCompetitionLeaderboards/" + StaticValues.WeeklyCompetitionId).OrderByKey().EqualTo(uid).GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -2258,7 +2291,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.SplashScreen);
             return;
         }
-        databaseRef.Child("Game_List").GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("Game_List").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             hasGameLevelsLoaded = true;
             OnLoadingPercentageUpdated(4);
@@ -2297,7 +2330,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             return;
         }
         staticValueLoadingAttempt++;
-        databaseRef.Child("Static_Values").GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("Static_Values").GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -2365,7 +2398,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        databaseRef.Child("Game_Histories").Child(ActiveAuthUser.UserId).GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("Game_Histories").Child(ActiveAuthUser.UserId).GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -2415,7 +2448,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        databaseRef.Child("WorkoutsHistory").Child(TODAYSTRING).Child(ActiveAuthUser.UserId).GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("WorkoutsHistory").Child(TODAYSTRING).Child(ActiveAuthUser.UserId).GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {
@@ -2491,7 +2524,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.NoNavigation);
             return;
         }
-        databaseRef.Child("Game_Histories").Child(firendUserId).GetValueAsync().ContinueWith(task =>
+        databaseRef.Child("Game_Histories").Child(firendUserId).GetValueAsync().ContinueWithOnMainThread(task =>
         {
             if (task.IsFaulted)
             {

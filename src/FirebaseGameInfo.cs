@@ -54,6 +54,7 @@ public class FirebaseGameInfo
         result["Player_Global_Rank"] = Player_Global_Rank;
         result["Player_Better_Than"] = Player_Better_Than;
         result["IsWorkoutGame"] = IsWorkoutGame;
+        result["WorkoutType"] = (int) WorkoutType;
         result["GameEndingType"] = (int) GameEndingType;
         result["GameStyle"] = (int) GameStyle;
         result["GameEndingType_string"] = GameEndingType_string;

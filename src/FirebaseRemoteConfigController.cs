@@ -8,6 +8,7 @@
 using System;
 using Firebase;
 using Firebase.Auth;
+using Firebase.Extensions;
 using Firebase.RemoteConfig;
 using TMPro;
 using UnityEngine;
@@ -94,8 +95,8 @@ public class FirebaseRemoteConfigController : GenericSingletonClass<FirebaseRemo
     public void FetchFromServer(Action<bool> OnTaskEnded)
     {
         // The one-minute span is the cache expiration, so a repeat fetch within a minute may be
-        // served from cache; the continuation may run off Unity's main thread.
-        FirebaseRemoteConfig.FetchAsync(TimeSpan.FromMinutes(1)).ContinueWith((task) =>
+        // served from cache; the continuation runs on Unity's main thread.
+        FirebaseRemoteConfig.FetchAsync(TimeSpan.FromMinutes(1)).ContinueWithOnMainThread((task) =>
         {
             if (task.IsCanceled)
             {

@@ -13,7 +13,7 @@ public class FirebaseWorkoutList
 
     public int CompletedWorkoutCount
     {
-        get { return workoutList.Where(x => x.gameScore > 0).ToList().Count(); }
+        get { return workoutList.Where(x => x.hasCompleted).ToList().Count(); }
     }
 
     public int NotCompletedWorkoutCount
@@ -58,8 +58,8 @@ public class FirebaseWorkoutList
     {
         Dictionary<string, object> result = new Dictionary<string, object>();
         result["workoutTypeInt"] = workoutTypeInt;
-        Debug.LogError("ToDictionary workoutList " + JsonUtility.ToJson(workoutList));
-        result["workoutList"] = JsonUtility.ToJson(workoutList);
+        result["workoutList"] = "[" + string.Join(",", workoutList.Select(x => JsonUtility.ToJson(x))) + "]";
+        Debug.LogError("ToDictionary workoutList " + result["workoutList"]);
 
         return result;
     }

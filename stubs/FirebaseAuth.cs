@@ -6,7 +6,8 @@
 // a Facebook token (the Facebook stand-in's "...-<facebook user id>") signs in, or first creates, that Facebook user
 // and, as the game's server does, its users/<uid> record (user_id, username and the facebook_* fields).
 // A password reset checks the email and sends nothing. Errors are FirebaseException with ErrorCode = (int)AuthError.
-// Answers arrive on the next frame (Firebase.Later). The signed-in user is kept in memory only (cleared on Engine.OnReset).
+// Answers arrive on the next frame (Firebase.Later). As the real service does, the signed-in user is kept across starts
+// (its id under the hidden top node "__session") until SignOut; an account that is gone from the store signs nobody in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,9 +89,11 @@ namespace Firebase.Auth
     public sealed class FirebaseAuth : IDisposable
     {
         public static FirebaseAuth DefaultInstance { get; } = new FirebaseAuth();
-        static FirebaseAuth() { Engine.OnReset += () => DefaultInstance.CurrentUser = null; }
-
-        public FirebaseUser CurrentUser { get; private set; }
+        public FirebaseUser CurrentUser
+        {
+            get => (string)LocalStore.Get("__session") is string uid && LocalStore.Get("__auth/" + uid) != null ? new FirebaseUser(uid) : null;
+            private set { LocalStore.Put("__session", value == null ? null : new JValue(value.UserId)); LocalStore.Commit(); }
+        }
 
         public Task<FirebaseUser> CreateUserWithEmailAndPasswordAsync(string email, string password) => Later.Answer(() =>
         {

@@ -12,6 +12,7 @@ public class AccountTests : HostTest
     public void StoredUserSignsInByItselfAtTheNextStart()
     {
         SignUp();
+        Assert.DoesNotContain("secret1", File.ReadAllText(DataFile("PlayerPrefs.json")));
         Host.Start();
         string seen = "";
         for (int i = 0; i < 100 && !seen.Contains("Hello Bob"); i++) seen += Do("wait 0.1");
@@ -36,6 +37,7 @@ public class AccountTests : HostTest
             "type Email bob@example.com", "type Password secret1", "click UILoginButton", "wait 3"));
         Assert.True(Firebase.FirebaseInformationsLoaded);
         Assert.Equal("Bob", Firebase.Current_Player.username);
+        Assert.DoesNotContain("secret1", File.ReadAllText(DataFile("PlayerPrefs.json")));
     }
 
     [Fact]

@@ -132,6 +132,8 @@ public class MenuTests : HostTest
             start = Do("click UIGameStatsContinueButton", "click UIStatisticsContinueButton");
             var item = Daily()[i.ToString()];
             Assert.True((bool)item["hasCompleted"]);
+            var played = Db["Game_Histories"][Uid][((GameType)list[i]).ToString()]["Game_Info"].Children<JProperty>().Last().Value;
+            Assert.Equal((int)WorkoutTypes.Daily, (int?)played["WorkoutType"]);
             Assert.Equal(Texts(stats, "m_ScoreText")[0], (string)item["gameScore"]);
             if (i + 1 < list.Length) Assert.False((bool)Daily()[(i + 1).ToString()]["hasCompleted"]);
         }

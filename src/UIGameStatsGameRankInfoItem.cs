@@ -74,6 +74,7 @@ public class UIGameStatsGameRankInfoItem : MonoBehaviour
     private void UpdateGlobalRankText(int finalValue)
     {
         storedGlobalRank = finalValue;
+        globalRankTextTween.Kill();
 
         if (GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {
@@ -100,6 +101,7 @@ public class UIGameStatsGameRankInfoItem : MonoBehaviour
     private void UpdatePercentageText(int finalValue)
     {
         storedPercentageValue = finalValue;
+        percantageTextTween.Kill();
 
         if (GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {

@@ -50,6 +50,7 @@ public class UILoadingInfoInputBlockerController : MonoBehaviour, ICanvasHolder 
 	{
 		ChangeAlpha(1f);
 
+		m_LoadingIndicatorTween.Kill();
 		m_LoadingIndicatorTween = m_LoadingIndicator.transform.DORotate(new Vector3(0f, 0f, -360f), 2f, RotateMode.FastBeyond360).SetLoops(-1).SetEase(Ease.Linear);
 	}
 }

@@ -39,6 +39,7 @@ public class UILoginPageController : MonoBehaviour, ICanvasHolder {
 
 	private void ResetAnimation()
 	{
+		StopAllCoroutines();
 		foreach (var item in m_SkillItems)
 		{
 			item.ResetAnimation();

@@ -48,6 +48,9 @@ public class UILoginPageSkillItem : MonoBehaviour {
 
     public void ResetAnimation()
     {
+        m_ItemImage.transform.DOKill();
+        m_SkillAreaMask.DOKill();
+        m_CheckMarkMask.DOKill();
         m_ItemImage.transform.localScale = Vector2.zero;
         m_SkillAreaMask.fillAmount = 0;
         m_CheckMarkMask.fillAmount = 0;

@@ -139,6 +139,7 @@ public class UIProgressLineItem : MonoBehaviour
         m_StartingTime = startingTime;
         m_ItemScore = rank;
 
+        savedorderNumber = orderNumber;
         savedpreviousRank = previousRank;
         savedgameCategory = gameCategory;
         bool isBetter = false;

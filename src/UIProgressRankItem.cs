@@ -82,7 +82,7 @@ public class UIProgressRankItem : MonoBehaviour
         string peakStartingTime = string.Empty;
         if (listingRank.Count > 0)
         {
-            var peakValue = 10000;
+            var peakValue = int.MaxValue;
             foreach (var key in listingRank.Keys)
             {
                 if (peakValue > listingRank[key].Player_Global_Rank)

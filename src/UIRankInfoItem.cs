@@ -59,6 +59,8 @@ public class UIRankInfoItem : MonoBehaviour
 
     public void SetValuesPremium()
     {
+        globalRankTextTween.Kill();
+        percantageTextTween.Kill();
         m_GlobalRankText.text = "--";
         m_PercentageText.text = "--%";
     }
@@ -86,6 +88,7 @@ public class UIRankInfoItem : MonoBehaviour
     
         finalValue = Mathf.Max(finalValue, 1);
         
+        globalRankTextTween.Kill();
         globalRankTextTween = DOTween.To(() => targetRank, (x) => targetRank = x, finalValue, animationDuration).SetEase(m_EaseType)
             .OnUpdate(() =>
             {
@@ -108,6 +111,7 @@ public class UIRankInfoItem : MonoBehaviour
         }
         
         finalValue = Mathf.Min(finalValue, 100);
+        percantageTextTween.Kill();
         percantageTextTween = DOTween.To(() => targetPercantage, (x) => targetPercantage = x, finalValue, animationDuration).SetEase(m_EaseType)
             .OnUpdate(() =>
             {

@@ -51,7 +51,7 @@ public class UISimpleProgressBarItem : MonoBehaviour
 
         var nonRelatedAmount = (int) (percantage * 100.0f);
         var sizeShouldBe = -(1.0f - percantage) * _sizeOfBar;
-        m_FillerImage.GetComponent<RectTransform>().DOSizeDelta(new Vector2(sizeShouldBe, 0), 1f);
+        fillAmountTween = m_FillerImage.GetComponent<RectTransform>().DOSizeDelta(new Vector2(sizeShouldBe, 0), 1f);
         
         this.UpdateTargetAmountText(nonRelatedAmount, "%");
     }
@@ -63,7 +63,7 @@ public class UISimpleProgressBarItem : MonoBehaviour
     
         var sizeShouldBe = -(1.0f - percantage) * _sizeOfBar;
 
-        m_FillerImage.GetComponent<RectTransform>().DOSizeDelta(new Vector2(sizeShouldBe, 0), 1f);
+        fillAmountTween = m_FillerImage.GetComponent<RectTransform>().DOSizeDelta(new Vector2(sizeShouldBe, 0), 1f);
         
         this.UpdateTargetAmountText(amount, string.Empty);
     }

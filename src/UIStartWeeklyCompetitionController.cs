@@ -63,6 +63,7 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
 
     private void OnTopTenRetrieved() {
         TerminateLoadingIndicator();
+        if( m_CanvasGroup.alpha < 1f ) return;
         SetCompetitors( GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionTopTenPlayers );
     }
 

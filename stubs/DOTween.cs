@@ -116,6 +116,14 @@ namespace DG.Tweening
 
         internal static void Add(Tween t) => s_Tweens.Add(t);
 
+        internal static int KillTarget(object target)
+        {
+            int killed = 0;
+            foreach (var t in s_Tweens)
+                if (!t.killed && ReferenceEquals(t.target, target)) { t.killed = true; killed++; }
+            return killed;
+        }
+
         static void Update()
         {
             float dt = Time.deltaTime;
@@ -175,6 +183,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        // Kills every tween started on this component (its shortcuts' target); returns how many.
+        public static int DOKill(this Component target) => DOTween.KillTarget(target);
+
         static Tweener V3(Transform tr, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false) =>
             new Tweener<Vector3>(tr, get, snapping ? v => set(new Vector3(DOTween.Round(v.x), DOTween.Round(v.y), DOTween.Round(v.z))) : set,
                 end, duration, DOTween.Lerp);

@@ -140,6 +140,7 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
 
     private void StartLoadingIndicator(){
         m_LoadingIndicator.gameObject.SetActive( true );
+        m_LoadingTween.Kill();
         m_LoadingTween = m_LoadingIndicator.transform
         .DOLocalRotate( new Vector3( 0,0,360 ),3,RotateMode.LocalAxisAdd )
         .SetLoops( -1 );

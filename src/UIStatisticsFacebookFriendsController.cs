@@ -80,7 +80,7 @@ public class UIStatisticsFacebookFriendsController : MonoBehaviour , ICanvasHold
 
     private void AddFriendItem( FirebaseFacebookFriend friend ) {
         GameObject item = Instantiate( m_FriendItemPrefab , m_ParentTransform , true );
-        item.GetComponent<RectTransform>().anchoredPosition = new Vector2( 0 , -friendItemHeight * m_CreatedFriendsItems.Count );
+        item.GetComponent<RectTransform>().anchoredPosition = new Vector2( 0 , -( friendItemHeight + friendItemSpace ) * m_CreatedFriendsItems.Count );
         item.GetComponent<UIFacebookStatisticsMemberItem>().SetItem( friend.Username , friend.score , friend.order , friend.photo );
         item.transform.localScale = new Vector3( 1, 1 );
         m_CreatedFriendsItems.Add( item );

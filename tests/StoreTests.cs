@@ -99,7 +99,7 @@ public class StoreTests : HostTest
         string friends = Play("Balance")[2];
         Assert.Contains("m_UsernameText \"Ann\"\nm_ScoreText \"55\"", friends);
         Assert.DoesNotContain("Carl", friends);
-        Assert.Matches("m_UsernameText @0,-220 \"Test User\"\nm_ScoreText @0,-220 \"\\d+\"", friends); // the player's own row, second
+        Assert.Matches("m_UsernameText @0,-240 \"Test User\"\nm_ScoreText @0,-240 \"\\d+\"", friends); // the player's own row, second
         Assert.Contains("UIStatisticsFacebookFriendsContinueButton", friends);
     }
 }

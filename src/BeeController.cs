@@ -85,6 +85,7 @@ public class BeeController : MonoBehaviour {
     };
 
     private void OnEnable() {
+        question.Clear();
         foreach (Transform questionCell in questionCellsRoot) {
             question.Add(questionCell.GetComponent<BeeHexaCell>());
         }
@@ -414,7 +415,7 @@ public class BeeController : MonoBehaviour {
         int numberOfSameCellsWithAnswer = 1;
 
 
-        if (rowNumber > 3) {
+        if (rowNumber == 4) {
             numberOfSameCellsWithAnswer = 2;
         } else if (rowNumber > 4) {
             numberOfSameCellsWithAnswer = 3;

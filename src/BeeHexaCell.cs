@@ -108,7 +108,7 @@ public class BeeHexaCell : MonoBehaviour {
     }
 
     public Vector2 BoundSize() {
-        print(background.bounds.size.x * background.transform.localScale.x);
-        return Vector2.Scale(background.bounds.size, background.transform.localScale);
+        print(background.bounds.size.x);
+        return background.bounds.size;
     }
 }

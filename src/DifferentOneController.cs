@@ -69,6 +69,7 @@ public class DifferentOneController : MonoBehaviour {
     private float cardsSpreadAnimTime = 0.2f;
 
     private void OnEnable() {
+        options.Clear();
         foreach (Transform item in optionsRoot) {
             options.Add(item.GetComponent<DifferentOneOption>());
         }
@@ -164,11 +165,11 @@ public class DifferentOneController : MonoBehaviour {
             foreach (var item in possibleSpritesGr1) {
                 possibleSprites.Add(item);
             }
-        } else if (gameDifficultyLevel > 2) {
+        } else if (gameDifficultyLevel <= 5) {
             foreach (var item in possibleSpriteGr2) {
                 possibleSprites.Add(item);
             }
-        } else if (gameDifficultyLevel > 5) {
+        } else if (gameDifficultyLevel <= 8) {
             foreach (var item in possibleSpriteGr3) {
                 possibleSprites.Add(item);
             }
@@ -494,6 +495,8 @@ public class DifferentOneController : MonoBehaviour {
                 int answerIndex = UnityEngine.Random.Range(0, groups[0].Count);
                 groups[0][answerIndex]
                     .SetColor(tmpPossibleColors[UnityEngine.Random.Range(0, tmpPossibleColors.Count)]);
+                groups[0][answerIndex].SetIsAnswer(true);
+                answer = groups[0][answerIndex];
 
             } else {
                 int answerGroupNumber = UnityEngine.Random.Range(0, groups.Count);
@@ -527,6 +530,8 @@ public class DifferentOneController : MonoBehaviour {
                 int tmpSpriteIndex = UnityEngine.Random.Range(0, tmpPossibleSprites.Count);
                 groups[0][answerIndex].SetSprite(tmpPossibleSprites[tmpSpriteIndex].sprite);
                 groups[0][answerIndex].SetOutline(tmpPossibleSprites[tmpSpriteIndex].outline);
+                groups[0][answerIndex].SetIsAnswer(true);
+                answer = groups[0][answerIndex];
             } else {
                 List<SpriteOutlineCouple> tmpPossibleSprites2 = new List<SpriteOutlineCouple>(possibleSprites) ;
                 foreach (var item in groups) {

@@ -122,6 +122,10 @@ public class DoubleMemoryController : MonoBehaviour
 
     public IEnumerator CreatePuzzleWithDelay(bool isLatestAnswerWrong, bool isFirstRequest = false)
     {
+        for (int i = 0; i < line1.Count; i++)
+        {
+            line1[i].SetColliderState(false);
+        }
         yield return new WaitForSeconds(0.1f);
         if (isFirstRequest)
         {
@@ -237,7 +241,7 @@ public class DoubleMemoryController : MonoBehaviour
             sprites.RemoveAt(index);
         }
 
-        if (firstHand)
+        if (firstHand || answerList.Count != nextAnswerList.Count)
         {
             answerList = nextAnswerList;
             for (int i = 0; i < answerList.Count; i++)

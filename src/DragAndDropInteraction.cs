@@ -15,6 +15,13 @@ public class DragAndDropInteraction : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        CrossInput.OnTouchStartDetected -= OnTouchStartDetected;
+        CrossInput.OnTouchMoveDetected -= OnTouchMoveDetected;
+        CrossInput.OnTouchEndDetected -= OnTouchEndDetected;
+    }
+
     public event OnDrop2DHandler On2DDropMatch;
     public event OnDrop2DHandler On2DDropNowhere;
     public event OnDrop2DUnMatchHandler On2DDropUnMatch;

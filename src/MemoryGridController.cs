@@ -79,6 +79,8 @@ public class MemoryGridController : MonoBehaviour
     {
         CrossInput.OnTouchStartDetected += CrossInput_OnTouchStartDetected;
         UpdateLevelDifficultiesFromServer();
+        gridElements.Clear();
+        questionElements.Clear();
         foreach (Transform _child in gridRoot)
         {
            
@@ -179,7 +181,8 @@ public class MemoryGridController : MonoBehaviour
         }
         if (m_animateGridCardsFlipBackCO != null)
         {
-            StartCoroutine(m_animateGridCardsFlipBackCO);
+            StopCoroutine(m_animateGridCardsFlipBackCO);
+            m_animateGridCardsFlipBackCO = null;
         }
     }
     #region CreatelevelMethods

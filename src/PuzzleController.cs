@@ -151,6 +151,8 @@ public class PuzzleController : MonoBehaviour
 
     private void OnEnable()
     {
+        options.Clear();
+        questionParts.Clear();
         foreach (Transform child in optionsRoot)
         {
             options.Add(child.GetComponent<PuzzleOption>());
@@ -273,7 +275,7 @@ public class PuzzleController : MonoBehaviour
             Debug.LogError("yok oyle bir comp");
         }
         draggingObject.transform.DOMove(targetObject.transform.position, .5f);
-        draggingObject.transform.DORotate(targetObject.transform.position, .5f);
+        draggingObject.transform.DORotate(targetObject.transform.eulerAngles, .5f);
         targetObject.gameObject.SetActive(false);
 
         bool isRightWay = true;

@@ -114,14 +114,36 @@ public class PrefabGameTests : HostTest
         Play("Choose Bigger", false, "optionA0 @.*\\nValue .*\\n(.|\\n)*optionB0 @.*\\nValue ", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
     }
 
+    // The option whose look (sprite, colour, outline, pattern) no other option shares.
+    static List<IGrouping<string, Item>> Looks(string s) => Items(s).Where(i => i.Name.EndsWith("Renderer")).GroupBy(i => i.X + "," + i.Y)
+        .GroupBy(g => string.Join(" ", g.Select(i => i.Name + i.Show))).SelectMany(g => g.Select(o => (look: g.Key, o))).GroupBy(p => p.look, p => p.o.First()).ToList();
+    static string DifferentOneAnswer(string s, bool right) => At(Looks(s).Where(g => (g.Count() == 1) == right).SelectMany(g => g).First());
+
     [Fact]
     public void DifferentOne()
     {
-        // The option whose look (sprite, colour, outline, pattern) no other option shares.
-        List<IGrouping<string, Item>> Looks(string s) => Items(s).Where(i => i.Name.EndsWith("Renderer")).GroupBy(i => i.X + "," + i.Y)
-            .GroupBy(g => string.Join(" ", g.Select(i => i.Name + i.Show))).SelectMany(g => g.Select(o => (look: g.Key, o))).GroupBy(p => p.look, p => p.o.First()).ToList();
-        string Answer(string s, bool right) => At(Looks(s).Where(g => (g.Count() == 1) == right).SelectMany(g => g).First());
-        Play("Different One", false, "spriteRenderer @", s => new[] { Answer(s, true) }, s => new[] { Answer(s, false) });
+        Play("Different One", false, "spriteRenderer @", s => new[] { DifferentOneAnswer(s, true) }, s => new[] { DifferentOneAnswer(s, false) });
+    }
+
+    // A seed whose first six rows hold one group of shapes, each row left after one right answer: the odd shape of the
+    // one group (by its shape, its colour or its turn) scores, and the seventh row shows the shapes of its own set.
+    [Fact]
+    public void DifferentOneWithOneGroupThenTheHarderShapes()
+    {
+        var seed = Seed;
+        var rows = (Newtonsoft.Json.Linq.JArray)seed["Game_List"]["DIFFERENTONE"]["gameParameters"];
+        for (int i = 0; i < rows.Count; i++) { rows[i]["difficultyIncreaseAmount"] = 1; if (i < 6) rows[i]["var1"] = 1; }
+        StartWith(("firebase_db.json", seed.ToString()));
+        string screen = StartGame("Different One", false);
+        for (int level = 0; level < 6; level++)
+        {
+            int score = s_Score;
+            Do(DifferentOneAnswer(screen, true));
+            screen = Do("wait 1");
+            Assert.True(s_Score > score, "no score at level " + level + "\n" + screen);
+        }
+        Assert.Equal(6, GameController.instance.current_levelIndex);
+        Assert.Contains("<possibleSpriteGr3[", screen);
     }
 
     [Fact]
@@ -187,30 +209,72 @@ public class PrefabGameTests : HostTest
         Play("Memory Grid", true, "iconContainer @", s => calls++ == 0 ? UpToFour() : Answer(true), s => Answer(false), 0.1f);
     }
 
+    // The cards showing the remembered pictures, once the cards take taps.
+    static string[] DoubleMemoryAnswer(bool right)
+    {
+        Do("wait 4");
+        var game = Game<DoubleMemoryController>();
+        var answers = Get<List<UnityEngine.Sprite>>(game, "answerList");
+        var cards = Get<List<DoubleMemoryOption>>(game, "line1").Concat(Get<List<DoubleMemoryOption>>(game, "line2")).Where(c => c.gameObject.activeSelf && Open(c)).ToList();
+        return right ? cards.Where(c => answers.Contains(c.MyIcon)).Select(Tap).ToArray() : new[] { Tap(cards.First(c => !answers.Contains(c.MyIcon))) };
+    }
+
     [Fact]
     public void DoubleMemory()
     {
-        // The cards showing the two remembered pictures, once the cards take taps.
-        string[] Answer(bool right)
+        Play("Double Memory", true, "cardBack @", s => DoubleMemoryAnswer(true), s => DoubleMemoryAnswer(false), 0.1f);
+    }
+
+    // A seed whose second row opens four cards, left after one right answer: each card shown after the rise shows a
+    // picture of its round, and the rounds still score.
+    [Fact]
+    public void DoubleMemoryWithMoreCards()
+    {
+        var seed = Seed;
+        var rows = (Newtonsoft.Json.Linq.JArray)seed["Game_List"]["DOUBLEMEMORY"]["gameParameters"];
+        rows[0]["difficultyIncreaseAmount"] = 1;
+        rows[1]["var1"] = 4;
+        StartWith(("firebase_db.json", seed.ToString()));
+        StartGame("Double Memory", true);
+        for (int round = 0; round < 3; round++)
         {
-            Do("wait 4");
+            int score = s_Score;
+            var taps = DoubleMemoryAnswer(true);
             var game = Game<DoubleMemoryController>();
-            var answers = Get<List<UnityEngine.Sprite>>(game, "answerList");
-            var cards = Get<List<DoubleMemoryOption>>(game, "line1").Concat(Get<List<DoubleMemoryOption>>(game, "line2")).Where(c => c.gameObject.activeSelf && Open(c)).ToList();
-            return right ? cards.Where(c => answers.Contains(c.MyIcon)).Select(Tap).ToArray() : new[] { Tap(cards.First(c => !answers.Contains(c.MyIcon))) };
+            var pictures = Get<List<UnityEngine.Sprite>>(game, "answerList").Concat(Get<List<UnityEngine.Sprite>>(game, "nextAnswerList")).ToList();
+            Assert.All(Get<List<DoubleMemoryOption>>(game, "line1").Where(c => c.gameObject.activeSelf), c => Assert.Contains(c.MyIcon, pictures));
+            Do(taps);
+            Do("wait 0.5");
+            Assert.True(s_Score > score, "no score in round " + round);
         }
-        Play("Double Memory", true, "cardBack @", s => Answer(true), s => Answer(false), 0.1f);
     }
 
     [Fact]
     public void Puzzle()
     {
-        // Each piece dragged into the hole of its shape (the game's match for it); a wrong one into another hole.
+        // Each piece dragged into the hole of its shape (the game's match for it); a wrong one into another hole. First the
+        // game's object is hidden and shown again (the game screen reopened) and the game gives its next puzzle; a piece
+        // that fills its hole then lies as the hole does.
+        bool reopened = false;
         string[] Answer(bool right)
         {
+            if (!reopened)
+            {
+                reopened = true;
+                var game = Game<PuzzleController>().gameObject;
+                game.SetActive(false);
+                game.SetActive(true);
+                GameController.instance.GoToNextLevel(true);
+                Do("wait 1");
+            }
             var pieces = Get<List<PuzzleOption>>(Game<PuzzleController>(), "options").Where(o => o.gameObject.activeSelf && Open(o)).ToList();
             string Drag(PuzzleOption o, UnityEngine.Transform hole) => "drag " + Tap(o)[4..] + " " + Tap(hole)[4..];
-            return right ? pieces.Select(o => Drag(o, o.GetMyMatch())).ToArray() : new[] { Drag(pieces[0], pieces[1].GetMyMatch()) };
+            if (!right) return new[] { Drag(pieces[0], pieces[1].GetMyMatch()) };
+            var filling = pieces.Where(o => o.GetMyMatch().gameObject.activeSelf).ToList();
+            Do(pieces.Select(o => Drag(o, o.GetMyMatch())).ToArray());
+            Do("wait 0.55");
+            Assert.All(filling, o => Assert.True(o.transform.eulerAngles == o.GetMyMatch().eulerAngles, o.transform.eulerAngles.ToString()));
+            return new[] { "screen" };
         }
         Play("Puzzle", true, "outline @(.|\\n)*Part0 @[^\\n]*<mask (.|\\n)*questionImage <", s => Answer(true), s => Answer(false));
     }
@@ -218,11 +282,15 @@ public class PrefabGameTests : HostTest
     [Fact]
     public void Bee()
     {
-        // A trace through neighbouring cells showing the asked icons in order.
+        // A trace through neighbouring cells showing the asked icons in order. Before the first answer the game's object is
+        // hidden and shown again (the game screen reopened); each question shows every asked icon.
+        bool reopened = false;
         string[] Answer(bool right)
         {
             Do("wait 1");
             var game = Game<BeeController>();
+            Assert.All(Get<List<BeeHexaCell>>(game, "question").Take(Get<int>(game, "numberOfItemQuestion")), c => Assert.True(c.gameObject.activeSelf, c.name));
+            if (!reopened && (reopened = true)) { game.gameObject.SetActive(false); game.gameObject.SetActive(true); }
             var asked = Get<List<BeeHexaCell>>(game, "question").Take(Get<int>(game, "numberOfItemQuestion")).Select(c => c.MyIcon).ToList();
             var cells = Get<List<BeeHexaCell>>(game, "hexaCells").Where(c => c.gameObject.activeInHierarchy && Open(c)).ToList();
             if (!right) return new[] { Tap(cells.First(c => c.MyIcon != asked[0])) };

@@ -79,7 +79,7 @@ public static partial class Scenes
         foreach (var part in Kids<SpriteRenderer>(puzzle.transform.Find("QuestionParts"), "Part", 8, i => Grid(i, 4, 1, 3))) B.Add<SpriteMask>(part.gameObject);
 
         var bee = GamePrefab<BeeController>(gc, "BeeControllerPrefab");
-        B.Set(bee, ("cellsRoot", B.Go("Cells", bee).transform), ("questionCellsRoot", B.Go("QuestionCells", bee).transform));
+        B.Set(bee, ("cellsRoot", B.Go("Cells", bee).transform), ("questionCellsRoot", B.Go("QuestionCells", bee).transform), ("possibleCellIcons", B.Sprs("possibleCellIcons", 8)));
         Kids<BeeHexaCell>(bee.transform.Find("QuestionCells"), "QuestionCell", 7, i => new Vector3(-3 + i, 5));
         var rows = Enumerable.Range(0, 5).Select(r => B.Go("Row" + r, bee.transform.Find("Cells"))).ToList();
         B.Set(bee, ("rows", rows), ("hexaCells", rows.SelectMany((row, r) => Kids<BeeHexaCell>(row.transform, "Cell", 5, i => new Vector3(-1.6f + 0.82f * r, -2.5f + 0.95f * i + 0.475f * (r % 2)), false, 1))));

@@ -14,6 +14,7 @@ public class ButtonAnimatorUtil : GenericSingletonClass<ButtonAnimatorUtil> {
 
     public void ButtonPressAnimation(Transform button)
     {
+        button.DOKill(true);
         Vector3 loc = button.localScale;
         button.localScale = loc * 0.6f;
         button.DOScale(loc, 0.5f);

@@ -11,6 +11,7 @@ public class ScoreListener : MonoBehaviour {
     private bool _isAnimating = false;
     private float _animationTime = 1f;
     private int waitingScore = 0;
+    private int latestTotal = 0;
 
     private void Awake()
     {
@@ -29,6 +30,7 @@ public class ScoreListener : MonoBehaviour {
 
     private void GameController_OnGameScoreUpdated(int additional, int total)
     {
+        latestTotal = total;
         if (total == 0)
         {
             m_ScoreText.text = total.ToString();
@@ -49,7 +51,7 @@ public class ScoreListener : MonoBehaviour {
             m_AdditionalTextRect.transform.DOScale(new Vector3(1f, 1f), _animationTime);
             m_AdditionalTextRect.DOAnchorPos(Vector2.zero, _animationTime).OnComplete(()=>
             {
-                m_ScoreText.text = total.ToString();
+                m_ScoreText.text = latestTotal.ToString();
                 m_AdditionalText.gameObject.SetActive(false);
                 _isAnimating = false;
             });

@@ -144,6 +144,7 @@ public class UIGameAreaController : MonoBehaviour
                 break;
             case GameAreaStates.ResultStatistics:
                 m_LevelSummaryController.ChangeAlpha(0);
+                m_GameStatsPageController.ChangeAlpha(0);
                 m_ResultStatistics.ChangeAlpha(1);
                 break;
             case GameAreaStates.GameStatsPage:

@@ -75,7 +75,7 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 					}
 					else if (i == 4)
 					{
-						if (!isCurrentRecordAdded)
+						if (!isCurrentRecordAdded || isCurrentRecord)
 						{
 							if (isCurrentRecord)
 							{

@@ -116,12 +116,12 @@ namespace DG.Tweening
 
         internal static void Add(Tween t) => s_Tweens.Add(t);
 
-        internal static int KillTarget(object target)
+        // The target's live tweens killed (complete: each first jumps to its end); how many there were
+        internal static int Kill(object target, bool complete)
         {
-            int killed = 0;
-            foreach (var t in s_Tweens)
-                if (!t.killed && ReferenceEquals(t.target, target)) { t.killed = true; killed++; }
-            return killed;
+            var found = s_Tweens.FindAll(t => !t.killed && ReferenceEquals(t.target, target));
+            found.ForEach(t => t.Kill(complete));
+            return found.Count;
         }
 
         static void Update()
@@ -183,15 +183,14 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        // Kills every tween started on this component (its shortcuts' target); returns how many.
-        public static int DOKill(this Component target) => DOTween.KillTarget(target);
-
         static Tweener V3(Transform tr, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false) =>
             new Tweener<Vector3>(tr, get, snapping ? v => set(new Vector3(DOTween.Round(v.x), DOTween.Round(v.y), DOTween.Round(v.z))) : set,
                 end, duration, DOTween.Lerp);
 
         static Tweener F(object target, Func<float> get, Action<float> set, float end, float duration) =>
             new Tweener<float>(target, get, set, end, duration, DOTween.Lerp);
+
+        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
             V3(target, () => target.position, v => target.position = v, endValue, duration, snapping);

@@ -73,6 +73,29 @@ public class ClassicGameTests : HostTest
         Assert.Contains("UIGameStatsContinueButton [button]", Host.Screen());
     }
 
+    // Two answers within the first one's score animation: the score shows the latest total.
+    [Fact]
+    public void QuickRightAnswersShowTheLatestTotal()
+    {
+        StartGame("Quick Math", false);
+        Do(MathTap());
+        Do(MathTap(), "wait 2");
+        Assert.Equal(new[] { true, true }, Answers);
+        Assert.Contains("m_ScoreText \"" + Scores.Last() + "\"", Host.Screen());
+    }
+
+    // A button pressed again before its press animation ends grows back to its own size.
+    [Fact]
+    public void ButtonPressedTwiceQuicklyGrowsBackToItsSize()
+    {
+        UnityEngine.Transform button = new UnityEngine.GameObject("Button").transform;
+        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button);
+        Do("wait 0.1");
+        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button);
+        Do("wait 1");
+        Assert.Equal(UnityEngine.Vector3.one, button.localScale);
+    }
+
     // ---- the fault: at the last row of gameParameters, CARD, PATH and THREE stopped the clock, so time never ran out ----
 
     [Theory]
@@ -141,13 +164,15 @@ public class ClassicGameTests : HostTest
     }
 
     // "a _ b = c": the operator that makes it true.
-    void PlayMath()
+    void PlayMath() => Do(MathTap(), "wait 1");
+
+    static string MathTap()
     {
         List<Item> s = Items(Host.Screen());
         int[] n = Regex.Matches(Text(s.First(i => i.Name == "leftEq")) + " " + Text(s.First(i => i.Name == "rightEq")), @"\d+")
             .Select(m => int.Parse(m.Value)).ToArray();
         string op = n[0] + n[1] == n[2] ? "plus" : n[0] - n[1] == n[2] ? "minus" : n[0] * n[1] == n[2] ? "mul" : "div";
-        Do("tapon " + op, "wait 1");
+        return "tapon " + op;
     }
 
     // See which cup the ball is under when it is lifted, follow that cup through the shuffle, tap it (the cup's

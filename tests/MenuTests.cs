@@ -61,7 +61,9 @@ public class MenuTests : HostTest
         Assert.Contains("textMesh \"01:00\"", Do("click UISkipTutorialButton"));
         string stats = Do("wait 62");
         Assert.Contains("UIGameStatsContinueButton [button]", stats);
-        Assert.Contains("UIStatisticsContinueButton [button]", Do("click UIGameStatsContinueButton"));
+        string statistics = Do("click UIGameStatsContinueButton");
+        Assert.Contains("UIStatisticsContinueButton [button]", statistics);
+        Assert.DoesNotContain("UIGameStatsContinueButton", statistics);
         Assert.Contains("UIAfterGamePurchasePageCloseButton [button]", Do("click UIStatisticsContinueButton"));
         Assert.Contains("GamesTab [button off]", Do("click UIAfterGamePurchasePageCloseButton"));
 
@@ -70,6 +72,19 @@ public class MenuTests : HostTest
         Assert.Equal("GameCompleted", (string)played["GameEndingType_string"]);
         Assert.Equal(Texts(stats, "m_ScoreText")[0], (string)played["EndScore"]);
         Assert.Equal((int)played["EndScore"], (int)history["Best_Score"]);
+    }
+
+    // Four restarted games score 0 as the played one does; it comes fifth and its row is the current one.
+    [Fact]
+    public void LatestGameRankedFifthIsTheCurrentRow()
+    {
+        SignUp();
+        Games();
+        Do("click Balance", "click UIStartTheGameButton");
+        for (int i = 0; i < 4; i++) Do("click UISkipTutorialButton", "wait 4", "click PauseButton", "click UIRestartGameButton");
+        System.Threading.Thread.Sleep(1100); // a game's starting time is kept to the second
+        string stats = PlayOut();
+        Assert.Contains("m_RankBackground <m_RankBackgrounds[1]>\nm_ScoreText \"0\"\nm_RankText \"5\"", stats);
     }
 
     [Fact]

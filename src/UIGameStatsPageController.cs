@@ -126,7 +126,7 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 		{
 			if (gameList[i].EndScore == score)
 			{
-				rankAmount = i + 1;
+				rankAmount = i;
 				break;
 			}
 		}

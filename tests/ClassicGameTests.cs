@@ -73,6 +73,21 @@ public class ClassicGameTests : HostTest
         Assert.Contains("UIGameStatsContinueButton [button]", Host.Screen());
     }
 
+    // Five restarted games with a right answer each, then one played out without: the stats page ranks it sixth.
+    [Fact]
+    public void LatestGameBelowTheTopFiveShowsItsRank()
+    {
+        StartGame("Balance", false);
+        for (int i = 0; i < 5; i++)
+        {
+            PlayBalance();
+            Do("click PauseButton", "click UIRestartGameButton");
+            if (i == 4) System.Threading.Thread.Sleep(1100); // a game's starting time is kept to the second
+            Do("click UISkipTutorialButton", "wait 4");
+        }
+        Assert.Contains("m_RankBackground <m_RankBackgrounds[1]>\nm_ScoreText \"0\"\nm_RankText \"6\"", Do("wait 62"));
+    }
+
     // Two answers within the first one's score animation: the score shows the latest total.
     [Fact]
     public void QuickRightAnswersShowTheLatestTotal()

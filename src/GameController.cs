@@ -2857,6 +2857,7 @@ public class GameController : MonoBehaviour
         balance_index++;
         balance_index %= balanceGame.balance_puzzle_datas.Count;
 
+        current_balances.Clear();
         for (int i = 0; i < balancePuzzleData.balance_count; i++)
         {
             Balance current_balance = balancePuzzleData.balances[i];

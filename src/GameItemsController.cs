@@ -78,7 +78,8 @@ public class GameItemsController : GenericSingletonClass<GameItemsController>
 
     public int GetBaseScore(GameType gameType)
     {
-        return GameItems.Where(x => x.GameCode == gameType).FirstOrDefault().GameBaseScore;
+        GameItem item = GameItems.Where(x => x.GameCode == gameType).FirstOrDefault();
+        return item != null ? item.GameBaseScore : 0;
     }
 
 

@@ -39,7 +39,7 @@ public class NumpadController : MonoBehaviour {
             ToggleNumpad ();
         }
 
-        if (Input.touchCount > 0 && !touch_down && is_hidden && !GameController.instance.tutorial_mode) {
+        if (Input.touchCount > 0 && !touch_down && !is_hidden && !GameController.instance.tutorial_mode) {
             touch_down = true;
 
             Touch t = Input.GetTouch (0);
@@ -49,7 +49,7 @@ public class NumpadController : MonoBehaviour {
             touch_down = false;
 
             OnTouchRelease ();
-        } else if (Input.touchCount > 0 && touch_down && is_hidden && !GameController.instance.tutorial_mode) {
+        } else if (Input.touchCount > 0 && touch_down && !is_hidden && !GameController.instance.tutorial_mode) {
             Touch t = Input.GetTouch (0);
 
             OnTouch (t);

@@ -162,6 +162,9 @@ public class UINumpadController : MonoBehaviour
     #region Listener Functions
     private void UINumpadNumberItem_OnItemClicked(NumpadNumbers number)
     {
+        if (current_index >= 5)
+            return;
+
         current_data[current_index] = (int)number;
         current_index++;
 

@@ -4,9 +4,8 @@ using UnityEngine;
 public static class Helpers
 {
     public static List<T> RandomizeList<T>(ref List<T> lhs) {
-        int r = Random.Range(0, 5) % 2;
-        for (int i = lhs.Count - 1; i > r; --i) {
-            int j = Random.Range(0, i);
+        for (int i = lhs.Count - 1; i > 0; --i) {
+            int j = Random.Range(0, i + 1);
             T temp = lhs[i];
             lhs[i] = lhs[j];
             lhs[j] = temp;

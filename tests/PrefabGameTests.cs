@@ -252,7 +252,7 @@ public class PrefabGameTests : HostTest
     [Fact]
     public void Puzzle()
     {
-        // Each piece dragged into the hole of its shape (the game's match for it); a wrong one into another hole. First the
+        // Each piece whose hole shows dragged into it (the game's match for it); a wrong one into another hole. First the
         // game's object is hidden and shown again (the game screen reopened) and the game gives its next puzzle; a piece
         // that fills its hole then lies as the hole does.
         bool reopened = false;
@@ -271,7 +271,7 @@ public class PrefabGameTests : HostTest
             string Drag(PuzzleOption o, UnityEngine.Transform hole) => "drag " + Tap(o)[4..] + " " + Tap(hole)[4..];
             if (!right) return new[] { Drag(pieces[0], pieces[1].GetMyMatch()) };
             var filling = pieces.Where(o => o.GetMyMatch().gameObject.activeSelf).ToList();
-            Do(pieces.Select(o => Drag(o, o.GetMyMatch())).ToArray());
+            Do(filling.Select(o => Drag(o, o.GetMyMatch())).ToArray());
             Do("wait 0.55");
             Assert.All(filling, o => Assert.True(o.transform.eulerAngles == o.GetMyMatch().eulerAngles, o.transform.eulerAngles.ToString()));
             return new[] { "screen" };

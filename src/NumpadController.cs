@@ -24,6 +24,7 @@ public class NumpadController : MonoBehaviour {
     private void Start() {
         currentTextMesh = textMesh;
         transform.localPosition = hide_position;
+        is_hidden = true;
         current_index = 0;
 
         buttons [10].gameObject.SetActive (false);

@@ -19,7 +19,7 @@ public class UIProgressRankButton : UIButtonHelper
     private int m_DeActiveMaxFontSize = 38; 
 
     string greyColorCode = "#666666";
-    Color activeColor = Color.white;
+    Color inactiveColor = Color.white;
 
     public override void OnEnable()
     {
@@ -62,8 +62,8 @@ public class UIProgressRankButton : UIButtonHelper
     {
         _button.interactable = true;
 
-        ColorUtility.TryParseHtmlString(greyColorCode, out activeColor);
-        m_MainText.color = activeColor;
+        ColorUtility.TryParseHtmlString(greyColorCode, out inactiveColor);
+        m_MainText.color = inactiveColor;
         m_MainText.resizeTextMaxSize = m_DeActiveMaxFontSize;
         m_MainText.font = m_DeActiveFont;
     }

@@ -49,11 +49,11 @@ public class UISimpleProgressBarItem : MonoBehaviour
         ResetValues();
         percantage = Mathf.Min(percantage, 1.0f);
 
-        var nonRelatedAmount = (int) (percantage * 100.0f);
+        var percentageOfBar = (int) (percantage * 100.0f);
         var sizeShouldBe = -(1.0f - percantage) * _sizeOfBar;
         fillAmountTween = m_FillerImage.GetComponent<RectTransform>().DOSizeDelta(new Vector2(sizeShouldBe, 0), 1f);
         
-        this.UpdateTargetAmountText(nonRelatedAmount, "%");
+        this.UpdateTargetAmountText(percentageOfBar, "%");
     }
 
     private void SetProgressBar(float percantage, int amount)

@@ -50,10 +50,10 @@ public class UIWelcomeAnimationProgressBarItem : MonoBehaviour
     {
         percantage = Mathf.Min(percantage, 1.0f);
 
-        var nonRelatedAmount = (int) (percantage * 100.0f);
+        var percentageOfBar = (int) (percantage * 100.0f);
         m_FillerTween = m_FillerMask.DOFillAmount(percantage, 1);
         
-        this.UpdateTargetAmountText(nonRelatedAmount, "%");
+        this.UpdateTargetAmountText(percentageOfBar, "%");
     }
     
     public void StopAnimation()

@@ -9,20 +9,20 @@ public class UIPremiumChangeObserverGameobjectActivator : MonoBehaviour {
 
     private void OnEnable()
     {
-        FirebaseController.OnPremiumActived += UIGamesController_OnPremiumActive;
+        FirebaseController.OnPremiumActived += FirebaseController_OnPremiumActive;
     }
 
     private void OnDisable()
     {
-        FirebaseController.OnPremiumActived -= UIGamesController_OnPremiumActive;
+        FirebaseController.OnPremiumActived -= FirebaseController_OnPremiumActive;
     }
 
     private void Start()
     {
-        UIGamesController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
     }
 
-    private void UIGamesController_OnPremiumActive(bool isPremium)
+    private void FirebaseController_OnPremiumActive(bool isPremium)
     {
         if (isPremium == m_ToActivate)
         {

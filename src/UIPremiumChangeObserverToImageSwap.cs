@@ -10,21 +10,21 @@ public class UIPremiumChangeObserverToImageSwap : MonoBehaviour {
 
     private void OnEnable()
     {
-        FirebaseController.OnPremiumActived += UIGamesController_OnPremiumActive;
-        UIGamesController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
+        FirebaseController.OnPremiumActived += FirebaseController_OnPremiumActive;
+        FirebaseController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
     }
 
     private void OnDisable()
     {
-        FirebaseController.OnPremiumActived -= UIGamesController_OnPremiumActive;
+        FirebaseController.OnPremiumActived -= FirebaseController_OnPremiumActive;
     }
 
     private void Start()
     {
-        UIGamesController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(FirebaseController.Instance.IsPremiumUser);
     }
 
-    private void UIGamesController_OnPremiumActive(bool isPremium)
+    private void FirebaseController_OnPremiumActive(bool isPremium)
     {
         if (isPremium)
         {

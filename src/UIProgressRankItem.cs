@@ -37,9 +37,9 @@ public class UIProgressRankItem : MonoBehaviour
 
     public void SetItems(List<FirebaseGameInfo> gameInfos)
     {
-        string rank = I2.Loc.LocalizationManager.GetTranslation("UI_Rank").ToLower();
-        rank = FirstLetterToUpper(rank);
-        m_GraphItem.SetGraphName(rank);
+        string graphName = I2.Loc.LocalizationManager.GetTranslation("UI_Rank").ToLower();
+        graphName = FirstLetterToUpper(graphName);
+        m_GraphItem.SetGraphName(graphName);
 
         int previousValue = -1;
         for (int i = 0; i < gameInfos.Count; i++)

@@ -37,9 +37,9 @@ public class UIProgressScoreItem : MonoBehaviour
 
     public void SetItems(List<FirebaseGameInfo> gameInfos)
     {
-        string score = I2.Loc.LocalizationManager.GetTranslation("UI_Score").ToLower();
-        score = FirstLetterToUpper(score);
-        m_GraphItem.SetGraphName(score);
+        string graphName = I2.Loc.LocalizationManager.GetTranslation("UI_Score").ToLower();
+        graphName = FirstLetterToUpper(graphName);
+        m_GraphItem.SetGraphName(graphName);
 
         int previousValue = -1;
 

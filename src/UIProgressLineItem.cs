@@ -68,9 +68,9 @@ public class UIProgressLineItem : MonoBehaviour
         m_parentProgress = parentProgress;
         m_parentProgress.OnPeakItemSet += ParentProgress_OnPeakItemSet;
     }
-    public void SetParentListener(UIProgressRankItem parentProgress)
+    public void SetParentListener(UIProgressRankItem parentRank)
     {
-        m_parentRank = parentProgress;
+        m_parentRank = parentRank;
         m_parentRank.OnPeakItemSet += ParentProgress_OnPeakItemSet;
     }
 

@@ -98,7 +98,7 @@ public class UIProgressRankItem : MonoBehaviour
 
     private GameObject CreateProgressItem(int orderNumber, int previousRank, int rank, string startingTime, GameType gameType)
     {
-        GameObject item = Instantiate(m_ProgressItemPrefab, m_ScrollContent.transform, true) as GameObject;
+        GameObject item = Instantiate(m_ProgressItemPrefab, m_ScrollContent.transform, true);
         item.GetComponent<RectTransform>().anchoredPosition = new Vector2(m_itemSizeX * orderNumber, 0.0f);
         item.GetComponent<UIProgressLineItem>().SetGlobalRankLineItem(orderNumber, previousRank, rank, startingTime, GenericSingletonClass<GameItemsController>.Instance.GetGameCategoryFromType(gameType));
         item.GetComponent<UIProgressLineItem>().SetParentListener(this);

@@ -100,7 +100,7 @@ public class UIProgressScoreItem : MonoBehaviour
 
     private GameObject CreateProgressItem(int orderNumber, int previousScore, int score, string startingTime)
     {
-        GameObject item = Instantiate(m_ProgressItemPrefab, m_ScrollContent.transform, true) as GameObject;
+        GameObject item = Instantiate(m_ProgressItemPrefab, m_ScrollContent.transform, true);
         item.GetComponent<RectTransform>().anchoredPosition = new Vector2(m_itemSizeX * orderNumber, 0.0f);
         item.GetComponent<UIProgressLineItem>().SetProgressLineItem(orderNumber, previousScore, score, startingTime);
         item.GetComponent<UIProgressLineItem>().SetParentListener(this);

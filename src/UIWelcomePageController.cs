@@ -129,9 +129,9 @@ public class UIWelcomePageController : MonoBehaviour, ICanvasHolder
             item.SetActive(false);
         }
 
-        foreach (var bars in m_WelcomeAnimationProgressBars)
+        foreach (var bar in m_WelcomeAnimationProgressBars)
         {
-            bars.StopAnimation();
+            bar.StopAnimation();
         }
 
         m_AnimationThreeMaskImage.fillAmount = 0;

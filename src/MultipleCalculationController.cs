@@ -169,11 +169,11 @@ public class MultipleCalculationController : MonoBehaviour
         StartCoroutine(OptionsInteractionStateWithDelay(true));
     }
 
-    private IEnumerator OptionsInteractionStateWithDelay(bool v)
+    private IEnumerator OptionsInteractionStateWithDelay(bool state)
     {
         yield return new WaitForSeconds(cardsLerpTime + 0.2f);
 
-        OptionsInteractionState(v);
+        OptionsInteractionState(state);
 
         if (isTutorial)
         {
@@ -393,9 +393,9 @@ public class MultipleCalculationController : MonoBehaviour
             }
         }
 
-        foreach (var VARIABLE in delete)
+        foreach (var solution in delete)
         {
-            possibleSolutions.Remove(VARIABLE);
+            possibleSolutions.Remove(solution);
         }
 
         if (possibleSolutions.Count == 2 && CompareLists(possibleSolutions[0], possibleSolutions[1]))
@@ -424,33 +424,33 @@ public class MultipleCalculationController : MonoBehaviour
     private string[] SplitEquation(string eq)
     {
         string sign = null;
-        string[] x = new string[2];
+        string[] parts = new string[2];
         if (eq.Contains("+"))
         {
             sign = "+";
-            x = eq.Split('+');
+            parts = eq.Split('+');
         }
         else if (eq.Contains("-"))
         {
             sign = "-";
-            x = eq.Split('-');
+            parts = eq.Split('-');
         }
         else if (eq.Contains("x"))
         {
             sign = "x";
-            x = eq.Split('x');
+            parts = eq.Split('x');
         }
         else if (eq.Contains("/"))
         {
             sign = "/";
-            x = eq.Split('/');
+            parts = eq.Split('/');
         }
         else
         {
             return null;
         }
 
-        return new string[3] {x[0], sign, x[1]};
+        return new string[3] {parts[0], sign, parts[1]};
     }
 
     // start recursive call with only val integer, for double card puzzle
@@ -461,23 +461,23 @@ public class MultipleCalculationController : MonoBehaviour
         var split = SplitEquation(val);
         if (split == null)
         {
-            var vall = int.Parse(val);
-            int rand = Random.Range(1, vall);
-            int vv2 = vall - rand;
+            var total = int.Parse(val);
+            int rand = Random.Range(1, total);
+            int rest = total - rand;
             
-            List<string> tempList = new List<string> { rand.ToString(), "+", vv2.ToString()}; 
+            List<string> tempList = new List<string> { rand.ToString(), "+", rest.ToString()}; 
             possibleSolutions.Add(tempList);
             
-            List<string> tempList2 = new List<string> { vv2.ToString(), "+", rand.ToString()};
+            List<string> tempList2 = new List<string> { rest.ToString(), "+", rand.ToString()};
             possibleSolutions.Add(tempList2);
 
-            return (rand + "+" + vv2);
+            return (rand + "+" + rest);
         }
         else
         {
-            string v = CreateSumPuzzle(split[0]);
+            string firstTermEquation = CreateSumPuzzle(split[0]);
 
-            tempEquation = SplitEquation(v);
+            tempEquation = SplitEquation(firstTermEquation);
             
             if (split[1] == "x")
             {
@@ -515,19 +515,19 @@ public class MultipleCalculationController : MonoBehaviour
         var split = SplitEquation(val);
         if (split == null)
         {
-            var vall = int.Parse(val);
-            int rand = Random.Range(1, vall);
-            int vv2 = vall + rand;
+            var difference = int.Parse(val);
+            int rand = Random.Range(1, difference);
+            int minuend = difference + rand;
             
-            List<string> tempList = new List<string> { vv2.ToString(), "-", rand.ToString()}; 
+            List<string> tempList = new List<string> { minuend.ToString(), "-", rand.ToString()}; 
             possibleSolutions.Add(tempList);
             
-            return (vv2 + "-" + rand);
+            return (minuend + "-" + rand);
         }
         else
         {
-            string v = CreateSubstractionPuzzle(split[0]);
-            tempEquation = SplitEquation(v);
+            string firstTermEquation = CreateSubstractionPuzzle(split[0]);
+            tempEquation = SplitEquation(firstTermEquation);
 
             if (split[1] == "+")
             {
@@ -564,11 +564,11 @@ public class MultipleCalculationController : MonoBehaviour
         var split = SplitEquation(val);
         if (split == null)
         {
-            var vall = int.Parse(val);
+            var product = int.Parse(val);
 
             var factors = GetFactors(int.Parse(val)).ToList();
             int rand = factors[Random.Range(0, factors.Count)];
-            var third = vall / rand;
+            var third = product / rand;
 
             List<string> tempList = new List<string> { rand.ToString(), "x", third.ToString() };
             possibleSolutions.Add(tempList);
@@ -580,8 +580,8 @@ public class MultipleCalculationController : MonoBehaviour
         }
         else
         {
-            string v = CreateMultiplicationPuzzle(split[0]);
-            tempEquation = SplitEquation(v);
+            string firstTermEquation = CreateMultiplicationPuzzle(split[0]);
+            tempEquation = SplitEquation(firstTermEquation);
 
             if (split[1] == "+")
             {
@@ -619,9 +619,9 @@ public class MultipleCalculationController : MonoBehaviour
 
         if (split == null)
         {
-            var vall = int.Parse(val);
+            var quotient = int.Parse(val);
             int rand = Random.Range(2, 4);
-            int multi = vall * rand;
+            int multi = quotient * rand;
             int anotherRand = rand;
             
             List<string> tempList = new List<string> { multi.ToString(), "/", anotherRand.ToString()}; 
@@ -631,8 +631,8 @@ public class MultipleCalculationController : MonoBehaviour
         }
         else
         {
-            string v = CreateDividePuzzle(split[0]);
-            tempEquation = SplitEquation(v);
+            string firstTermEquation = CreateDividePuzzle(split[0]);
+            tempEquation = SplitEquation(firstTermEquation);
             if (split[1] == "x")
             {
                 List<string> tempList = new List<string> { tempEquation[0], tempEquation[1], tempEquation[2], split[1], split[2] }; 

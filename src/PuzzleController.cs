@@ -219,9 +219,9 @@ public class PuzzleController : MonoBehaviour
         {
             for (int r = 0; r < numberOfRows; r++)
             {
-                float clmnstartpt = shiftAmountRef.position.x - startPtRef.position.x;
-                float rwstartpt = shiftAmountRef.position.y - startPtRef.position.y;
-                grid[c, r] = startPtRef.position + clmnstartpt * c * Vector3.right + rwstartpt * r * Vector3.up;
+                float columnStep = shiftAmountRef.position.x - startPtRef.position.x;
+                float rowStep = shiftAmountRef.position.y - startPtRef.position.y;
+                grid[c, r] = startPtRef.position + columnStep * c * Vector3.right + rowStep * r * Vector3.up;
             }
         }
     }
@@ -487,11 +487,11 @@ public class PuzzleController : MonoBehaviour
     private List<Vector2> GetFromGrid(Group group, int amount)
     {
         List<Vector2> points = new List<Vector2>();
-        List<int> tempx = GiveMeRandomNumber(amount, group.x1, group.x2 + 1);
-        List<int> tempy = GiveMeRandomNumber(amount, group.y1, group.y2 + 1);
+        List<int> columns = GiveMeRandomNumber(amount, group.x1, group.x2 + 1);
+        List<int> rows = GiveMeRandomNumber(amount, group.y1, group.y2 + 1);
         for (int i = 0; i < amount; i++)
         {
-            points.Add(new Vector2(tempx[i], tempy[i]));
+            points.Add(new Vector2(columns[i], rows[i]));
         }
         return points;
     }

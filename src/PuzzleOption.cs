@@ -34,7 +34,7 @@ public class PuzzleOption : MonoBehaviour
         backgroundImage.transform.position = position;
     }
 
-    public void PrepareOption(Vector2 luckyGridPosition, Vector3 position, Transform transform, Sprite sprite, bool turn = false)
+    public void PrepareOption(Vector2 luckyGridPosition, Vector3 position, Transform match, Sprite sprite, bool turn = false)
     {
         if (turn){
             backgroundImage.gameObject.SetActive(false);
@@ -49,27 +49,27 @@ public class PuzzleOption : MonoBehaviour
             this.transform.eulerAngles = new Vector3(0, 0, 45 * UnityEngine.Random.Range(0, 4));
             backgroundImage.gameObject.SetActive(true);
         }
-        SetMyMatch(transform);
+        SetMyMatch(match);
         mask.sprite=sprite;
     }
 
     public void UpLayer()
     {
-        SortingGroup SoL = GetComponent<SortingGroup>();
-        if (SoL != null)
+        SortingGroup sortingGroup = GetComponent<SortingGroup>();
+        if (sortingGroup != null)
         {
-            originalLayer = SoL.sortingOrder;
-            SoL.sortingOrder = 10;
+            originalLayer = sortingGroup.sortingOrder;
+            sortingGroup.sortingOrder = 10;
         }
 
     }
 
     public void ResetLayer()
     {
-        SortingGroup SoL = GetComponent<SortingGroup>();
-        if (SoL != null)
+        SortingGroup sortingGroup = GetComponent<SortingGroup>();
+        if (sortingGroup != null)
         {
-            SoL.sortingOrder = 1;
+            sortingGroup.sortingOrder = 1;
         }
         else
         {
@@ -87,8 +87,8 @@ public class PuzzleOption : MonoBehaviour
         outline.sprite=sprite;
     }
 
-    internal void OutlineState(bool v)
+    internal void OutlineState(bool state)
     {
-        outline.gameObject.SetActive(v);
+        outline.gameObject.SetActive(state);
     }
 }

@@ -168,16 +168,16 @@ public class MemoryGridController : MonoBehaviour
     }
     #endregion
   
-    IEnumerator m_nimateFlipFrontWithDelayCO;
+    IEnumerator m_animateFlipFrontWithDelayCO;
     IEnumerator m_animateGridCardsFlipBackCO;
 
     void ResetAnimationCoroutines()
     {
         canClickToSkip = false;
-        if (m_nimateFlipFrontWithDelayCO != null)
+        if (m_animateFlipFrontWithDelayCO != null)
         {
-            StopCoroutine(m_nimateFlipFrontWithDelayCO);
-            m_nimateFlipFrontWithDelayCO = null;
+            StopCoroutine(m_animateFlipFrontWithDelayCO);
+            m_animateFlipFrontWithDelayCO = null;
         }
         if (m_animateGridCardsFlipBackCO != null)
         {
@@ -293,11 +293,11 @@ public class MemoryGridController : MonoBehaviour
             gridElements[_i].transform.localScale = _selectedScaler;
         }
         List<Vector2>
-          temp = Util.CreateGridList(column, row, _selectedStartPoint, _selectedEndPoint);
+          gridPositions = Util.CreateGridList(column, row, _selectedStartPoint, _selectedEndPoint);
         for (int _i = 0; _i < column * row; _i++)
         {
             gridElements[_i].gameObject.SetActive(true);
-            gridElements[_i].transform.position = temp[_i];
+            gridElements[_i].transform.position = gridPositions[_i];
         }
         gridRoot.transform.localScale *= 0.9f;
 
@@ -318,8 +318,8 @@ public class MemoryGridController : MonoBehaviour
         {
             gridRoot.transform.position = _originalPosition;
         }
-        m_nimateFlipFrontWithDelayCO = AnimateFlipFrontWithDelay();
-        StartCoroutine(m_nimateFlipFrontWithDelayCO);
+        m_animateFlipFrontWithDelayCO = AnimateFlipFrontWithDelay();
+        StartCoroutine(m_animateFlipFrontWithDelayCO);
     }
 
     IEnumerator AnimateFlipFrontWithDelay()
@@ -421,12 +421,12 @@ public class MemoryGridController : MonoBehaviour
                 _cellScale = Vector2.one * 0.4f;                
                 break;            
         }
-        List<Vector2> _temp = Util.CreateGridList(numberOfElmntInQuestion, 1, _selectedStartPoint, new Vector2(-_selectedStartPoint.x, _selectedStartPoint.y));
+        List<Vector2> _questionPositions = Util.CreateGridList(numberOfElmntInQuestion, 1, _selectedStartPoint, new Vector2(-_selectedStartPoint.x, _selectedStartPoint.y));
         for (var _i = 0; _i < numberOfElmntInQuestion; _i++)
         {
             questionElements[_i].transform.localScale = _cellScale;
             questionElements[_i].transform.position = enterSceneOriginRef.position;
-            questionElements[_i].transform.DOMove(_temp[_i], enterSceneTime);
+            questionElements[_i].transform.DOMove(_questionPositions[_i], enterSceneTime);
         }
         questionActiveFrameIndex = 0;
         questionElements[questionActiveFrameIndex].CardSelectedState(true);

@@ -241,16 +241,16 @@ public class FireflyController : MonoBehaviour
         return tempscenario;
     }
 
-    private void Item_OnDispose(FireflyContainer obj)
+    private void Item_OnDispose(FireflyContainer container)
     {
         FireflyScenario tempscenario = GetRandomScenario();
         tempscenario.SetNumbers(GenerateNum());
         tempscenario.gameObject.SetActive(false);
-        obj.SetMyResponsblt(tempscenario);
-        obj.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (containers[containers.Count - 1].width / 2), tempscenario.width);
+        container.SetMyResponsblt(tempscenario);
+        container.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (containers[containers.Count - 1].width / 2), tempscenario.width);
 
         containers.RemoveAt(0);
-        containers.Add(obj);
+        containers.Add(container);
     }
 
     private void Item_OnRegenerateMyNumRequest(FireflyContainer container)
@@ -548,10 +548,10 @@ public class FireflyController : MonoBehaviour
     }
 
     #region event_handle
-    private void Fly_OnMovingStateChange(bool val)
+    private void Fly_OnMovingStateChange(bool isMoving)
     {
-        SetLevelRunningState(val);
-        if (val)
+        SetLevelRunningState(isMoving);
+        if (isMoving)
         {
             ChangeLevelRunningSpeed(levelRunningSpeed);
         }

@@ -27,7 +27,7 @@ public class FireflyScenario : MonoBehaviour
         }
     }
 
-    public void SetNumbers(List<int> num)
+    public void SetNumbers(List<int> values)
     {
         // Direct FireflyNumber children are cached on first use. While none are found, the scan
         // repeats on every call.
@@ -51,17 +51,17 @@ public class FireflyScenario : MonoBehaviour
         // Short lists are padded in place with their last value, so [3, 7] for four numbers
         // becomes [3, 7, 7, 7]. The list needs at least one value, and values beyond the number
         // count are ignored.
-        if (num.Count < numbers.Count)
+        if (values.Count < numbers.Count)
         {
-            for (int i = num.Count; i < numbers.Count; i++)
+            for (int i = values.Count; i < numbers.Count; i++)
             {
-                num.Add(num[num.Count - 1]);
+                values.Add(values[values.Count - 1]);
             }
         }
 
         for (int i = 0; i < numbers.Count; i++)
         {
-            numbers[i].MyValue = num[i];
+            numbers[i].MyValue = values[i];
         }
     }
 }

@@ -300,12 +300,12 @@ public class FishingController : MonoBehaviour
 
     void ChangeOptionSprites()
     {
-        var temp = new List<Sprite>(possibleFisherSprites);
-        Helpers.RandomizeList(ref temp);
+        var shuffledSprites = new List<Sprite>(possibleFisherSprites);
+        Helpers.RandomizeList(ref shuffledSprites);
 
         for (int i = 0; i < options.Count; i++)
         {
-            options[i].SetManSprite(temp[i]);
+            options[i].SetManSprite(shuffledSprites[i]);
         }
     }
 

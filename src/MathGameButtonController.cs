@@ -103,8 +103,8 @@ public class MathGameButtonController : MonoBehaviour {
         rightEq.text = rightStr;
     }
 
-    private int GetActualLength (string letter) {
-        var letterNoSpace = letter.Replace(" ", string.Empty);
-        return letterNoSpace.Length;
+    private int GetActualLength (string text) {
+        var textNoSpace = text.Replace(" ", string.Empty);
+        return textNoSpace.Length;
     }
 }

@@ -64,35 +64,35 @@ public class PuzzleFifteenController : MonoBehaviour
 
     private void CrossInput_OnTouchStartDetected(Vector2 inputPosition)
     {
-        PuzzleFifteenItem puzzleOption = Util.Ray2DFromMainCamera<PuzzleFifteenItem>(inputPosition);
-        if (puzzleOption)
+        PuzzleFifteenItem item = Util.Ray2DFromMainCamera<PuzzleFifteenItem>(inputPosition);
+        if (item)
         {
-            int moveToColumn = puzzleOption.MyColumn;
-            int moveToRow = puzzleOption.MyRow;
-            if (puzzleOption.MyRow + 1 < row && grids[puzzleOption.MyColumn, puzzleOption.MyRow + 1].IsEmpty)
+            int moveToColumn = item.MyColumn;
+            int moveToRow = item.MyRow;
+            if (item.MyRow + 1 < row && grids[item.MyColumn, item.MyRow + 1].IsEmpty)
             {
-                moveToRow = puzzleOption.MyRow+1;
+                moveToRow = item.MyRow+1;
                 print("move up");
             }
-            else if (puzzleOption.MyRow - 1 >= 0 && grids[puzzleOption.MyColumn, puzzleOption.MyRow - 1].IsEmpty)
+            else if (item.MyRow - 1 >= 0 && grids[item.MyColumn, item.MyRow - 1].IsEmpty)
             {
-                moveToRow = puzzleOption.MyRow - 1;
+                moveToRow = item.MyRow - 1;
                 print("move down");
             }
-            else if (puzzleOption.MyColumn + 1 < column && grids[puzzleOption.MyColumn+1, puzzleOption.MyRow].IsEmpty)
+            else if (item.MyColumn + 1 < column && grids[item.MyColumn+1, item.MyRow].IsEmpty)
             {
-                moveToColumn = puzzleOption.MyColumn + 1;
+                moveToColumn = item.MyColumn + 1;
                 print("move right");
             }
-            else if (puzzleOption.MyColumn - 1 >= 0 && grids[puzzleOption.MyColumn-1, puzzleOption.MyRow].IsEmpty)
+            else if (item.MyColumn - 1 >= 0 && grids[item.MyColumn-1, item.MyRow].IsEmpty)
             {
-                moveToColumn = puzzleOption.MyColumn - 1;
+                moveToColumn = item.MyColumn - 1;
                 print("move left");
             }
             else{
                 print("cant move");
             }
-            SwapGridItem(puzzleOption.MyColumn, puzzleOption.MyRow, moveToColumn, moveToRow);
+            SwapGridItem(item.MyColumn, item.MyRow, moveToColumn, moveToRow);
             CheckAnswer();
         }
     }

@@ -395,7 +395,7 @@ public class PuzzleController : MonoBehaviour
         List<Vector2> newPositions = new List<Vector2>();
         for (int i = 0; i < numberOfOpts; i++)
         {
-            questionParts[i].transform.position = (Vector3)grid[(int)points[i].x, (int)points[i].y];
+            questionParts[i].transform.position = grid[(int)points[i].x, (int)points[i].y];
             options[i].transform.position = questionParts[i].transform.position;
 
             int spriteIndex = UnityEngine.Random.Range(0, possibleOptionSprites.Count);

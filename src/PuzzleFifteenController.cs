@@ -107,8 +107,8 @@ public class PuzzleFifteenController : MonoBehaviour
         grids[toColumn,toRow].SetColumnRow(toColumn,toRow);
         grids[originalColumn, originalRow].SetColumnRow(originalColumn,originalRow);
 
-        Vector2 tempVec = (Vector2)grids[toColumn,toRow].transform.position;
-        grids[toColumn,toRow].ChangePosition((Vector2)grids[originalColumn, originalRow].transform.position);
+        Vector2 tempVec = grids[toColumn,toRow].transform.position;
+        grids[toColumn,toRow].ChangePosition(grids[originalColumn, originalRow].transform.position);
         grids[originalColumn, originalRow].ChangePosition(tempVec);
     }
 

@@ -185,8 +185,7 @@ public class FireflyController : MonoBehaviour
         leftFirst.x++;
 
         FireflyScenario tempscenario = GetInactiveNumScenario();
-        List<int> tempNum = GenerateNum();
-        tempscenario.SetNumbers(tempNum);
+        tempscenario.SetNumbers(GenerateNum());
         containers[0].SetMyResponsblt(tempscenario);
         containers[0].Reposition(leftFirst, tempscenario.width);
         containers[0].gameObject.SetActive(true);

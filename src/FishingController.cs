@@ -456,12 +456,12 @@ public class FishingController : MonoBehaviour
         TutorialHandController tutor = TutorialHandController.Instance;
         var queue = new Queue<TutorialHandClass>();
 
-        TutorialHandClass t1 = new TutorialHandClass();
-        t1.postition = rightAnsPos + Vector2.down * 0.2f;
-        t1.isRequireClickAnimation = true;
-        t1.isWaitingClickAction = true;
+        TutorialHandClass tapOnAnswer = new TutorialHandClass();
+        tapOnAnswer.postition = rightAnsPos + Vector2.down * 0.2f;
+        tapOnAnswer.isRequireClickAnimation = true;
+        tapOnAnswer.isWaitingClickAction = true;
 
-        queue.Enqueue(t1);
+        queue.Enqueue(tapOnAnswer);
 
         tutor.AnimateHandToPositions(queue, true);
     }

@@ -7,8 +7,8 @@ public class FirebaseLoadingPercentageListener : MonoBehaviour {
     [SerializeField]
     private Text m_Text;
 
-    private Tween globalRankTextTween;
-    private int targetRank = 0;
+    private Tween percentageTween;
+    private int shownPercentage = 0;
 
     [SerializeField]
     private Ease m_EaseType = Ease.OutExpo;
@@ -38,19 +38,19 @@ public class FirebaseLoadingPercentageListener : MonoBehaviour {
     {
         m_CompletedAmount = Mathf.Min(98, m_CompletedAmount + amount);
 
-        if (globalRankTextTween != null && globalRankTextTween.IsPlaying())
+        if (percentageTween != null && percentageTween.IsPlaying())
         {
-            globalRankTextTween.Kill();
+            percentageTween.Kill();
         }
 
-        globalRankTextTween = DOTween.To(() => targetRank,
-                x => targetRank = x,
+        percentageTween = DOTween.To(() => shownPercentage,
+                x => shownPercentage = x,
                 m_CompletedAmount,
                 animationDuration)
                 .SetEase(m_EaseType)
                 .OnUpdate(() =>
                 {
-                    m_Text.text = targetRank.ToString() + "%";
+                    m_Text.text = shownPercentage.ToString() + "%";
                 })
                 .OnComplete(() =>
                 {
@@ -61,19 +61,19 @@ public class FirebaseLoadingPercentageListener : MonoBehaviour {
     {
         m_CompletedAmount = amount;
 
-        if (globalRankTextTween != null && globalRankTextTween.IsPlaying())
+        if (percentageTween != null && percentageTween.IsPlaying())
         {
-            globalRankTextTween.Kill();
+            percentageTween.Kill();
         }
 
-        globalRankTextTween = DOTween.To(() => targetRank,
-                x => targetRank = x,
+        percentageTween = DOTween.To(() => shownPercentage,
+                x => shownPercentage = x,
                 m_CompletedAmount,
                 animationDuration)
                 .SetEase(m_EaseType)
                 .OnUpdate(() =>
                 {
-                    m_Text.text = targetRank.ToString() + "%";
+                    m_Text.text = shownPercentage.ToString() + "%";
                 })
                 .OnComplete(() =>
                 {

@@ -2613,7 +2613,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     public List<FirebaseFacebookFriend> GetFacebookFriendsOnSpecificGame(GameType gameType)
     {
-        List<FirebaseFacebookFriend> ıtemstoreturn = new List<FirebaseFacebookFriend>();
+        List<FirebaseFacebookFriend> friendsAndPlayer = new List<FirebaseFacebookFriend>();
         Debug.LogWarning("GetFacebookFriendsOnSpecificGame " + GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count);
         if (GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count > 0)
         {
@@ -2633,7 +2633,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                 }
                 newFriend.score = score;
                 newFriend.Username = friend.username;
-                ıtemstoreturn.Add(newFriend);
+                friendsAndPlayer.Add(newFriend);
             }
         }
 
@@ -2642,13 +2642,13 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         player.photo = FacebookPlayerPhotoSprite;
         player.score = LatestPlayedGameInfo.EndScore;
         player.Username = Current_Player.username;
-        ıtemstoreturn.Add(player);
-        return ıtemstoreturn.OrderByDescending(x => x.score).ToList();
+        friendsAndPlayer.Add(player);
+        return friendsAndPlayer.OrderByDescending(x => x.score).ToList();
     }
 
     public List<FirebaseFacebookFriend> GetWeeklyCompetitionFacebookFriends()
     {
-        List<FirebaseFacebookFriend> ıtemstoreturn = new List<FirebaseFacebookFriend>();
+        List<FirebaseFacebookFriend> friendsAndPlayer = new List<FirebaseFacebookFriend>();
         if (GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count > 0)
         {
             foreach (User friend in GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser)
@@ -2664,7 +2664,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                     newFriend.score = score;
                     newFriend.Username = friend.username;
                     
-                    ıtemstoreturn.Add(newFriend);
+                    friendsAndPlayer.Add(newFriend);
                 }
                 catch (Exception ex)
                 {
@@ -2685,8 +2685,8 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
         }
 
         player.Username = Current_Player.username;
-        ıtemstoreturn.Add(player);
-        return ıtemstoreturn.OrderByDescending(x => x.score).ToList();
+        friendsAndPlayer.Add(player);
+        return friendsAndPlayer.OrderByDescending(x => x.score).ToList();
     }
 
     void OnUserPhotoDownloaded(Sprite s) { FacebookPlayerPhotoSprite = s; hasFacebookPhotoLoaded = true; }

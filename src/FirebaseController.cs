@@ -1260,14 +1260,14 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     {
         if (_playerGameHistories.Count > 0)
         {
-            float SumCompain = 0;
+            float sumRatio = 0;
             int count = 0;
 
             foreach (var itemTypeString in _playerGameHistories.Keys)
             {
                 if (category == GetCategoryFromType(_playerGameHistories[itemTypeString].GameCode))
                 {
-                    SumCompain += _playerGameHistories[itemTypeString].CompareResult.Ratio;
+                    sumRatio += _playerGameHistories[itemTypeString].CompareResult.Ratio;
                     count++;
                 }
             }
@@ -1277,7 +1277,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                 return 0;
             }
 
-            return (SumCompain / count);
+            return (sumRatio / count);
         }
         else
         {
@@ -1350,11 +1350,11 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
             int count = 0;
 
-            foreach (FirebaseLeaderboardItem los in _LeaderboardTotalPlayers.LeaderboardItems)
+            foreach (FirebaseLeaderboardItem item in _LeaderboardTotalPlayers.LeaderboardItems)
             {             
-                if (_playerGameHistories.ContainsKey(los.ItemName))
+                if (_playerGameHistories.ContainsKey(item.ItemName))
                 {
-                    averageGameRankRatiol += _playerGameHistories[los.ItemName].CompareResult.Ratio;
+                    averageGameRankRatiol += _playerGameHistories[item.ItemName].CompareResult.Ratio;
                     count++;
                 }
             }
@@ -1376,7 +1376,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     {
         get
         {
-            float averageGameRank = 0;
+            float averageRatio = 0;
 
             int count = 0;
 
@@ -1384,7 +1384,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             {
                 if (_playerGameHistories.ContainsKey(gameLevel.gameType.ToString()))
                 {
-                    averageGameRank += _playerGameHistories[gameLevel.gameType.ToString()].CompareResult.Ratio;
+                    averageRatio += _playerGameHistories[gameLevel.gameType.ToString()].CompareResult.Ratio;
                     count++;
                 }
             }
@@ -1392,9 +1392,9 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             {
                 count = 1;
             }
-            averageGameRank = Mathf.Min(new float[] { averageGameRank / count });
+            averageRatio = Mathf.Min(new float[] { averageRatio / count });
 
-            int betterThanToReturn = (int)(averageGameRank * 100);
+            int betterThanToReturn = (int)(averageRatio * 100);
 
             return betterThanToReturn;
         }
@@ -1447,11 +1447,11 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             {
                 compareWaitingLoadingCount++;
                 OnLoadingPercentageUpdated(1);
-                GetGameCompareRank(history.GameCode, callback =>
+                GetGameCompareRank(history.GameCode, compareResult =>
                 {
-                    if (callback != null)
+                    if (compareResult != null)
                     {
-                        _playerGameHistories[history.GameCode.ToString()].CompareResult = callback;
+                        _playerGameHistories[history.GameCode.ToString()].CompareResult = compareResult;
                     }
                     OnLoadingPercentageUpdated(2);
                 });
@@ -1504,12 +1504,12 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     public int GetCompletedWorkoutAmount(WorkoutTypes workoutType)
     {
-        int worputAmount = 0;
+        int completedAmount = 0;
         if (_dailyWorkouts.ContainsKey(workoutType))
         {
-            worputAmount = _dailyWorkouts[workoutType].CompletedWorkoutCount;
+            completedAmount = _dailyWorkouts[workoutType].CompletedWorkoutCount;
         }
-        return worputAmount;
+        return completedAmount;
     }
 
     public bool HasMoreWorkoutGame(WorkoutTypes workoutType)
@@ -2002,12 +2002,12 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     private void UpdateUsernameOfNewlyCreatedPlayerViaEmailOnDatabase(string displayName)
     {
-        Dictionary<string, object> premiumAutInfo = new Dictionary<string, object>();
-        premiumAutInfo.Add("username", displayName);
+        Dictionary<string, object> usernameInfo = new Dictionary<string, object>();
+        usernameInfo.Add("username", displayName);
 
         databaseRef.Child("users")
             .Child(ActiveAuthUser.UserId)
-            .UpdateChildrenAsync(premiumAutInfo)
+            .UpdateChildrenAsync(usernameInfo)
             .ContinueWith(task =>
             {
                 if (task.IsCanceled)
@@ -2099,12 +2099,12 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     {
         if (!IsFirebaseReady) { return; }
 
-        Dictionary<string, object> tutorialInfo = new Dictionary<string, object>();
-        tutorialInfo["isGameSoundsEnabled"] = Current_Player.isGameSoundsEnabled;
-        tutorialInfo["isNotificationsEnabled"] = Current_Player.isNotificationsEnabled;
+        Dictionary<string, object> settingsInfo = new Dictionary<string, object>();
+        settingsInfo["isGameSoundsEnabled"] = Current_Player.isGameSoundsEnabled;
+        settingsInfo["isNotificationsEnabled"] = Current_Player.isNotificationsEnabled;
         databaseRef.Child("users")
             .Child(ActiveAuthUser.UserId)
-            .UpdateChildrenAsync(tutorialInfo);
+            .UpdateChildrenAsync(settingsInfo);
     }
 
     private void GetCurrentPlayerInfo()
@@ -2252,11 +2252,11 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                 }
                 if (!string.IsNullOrEmpty(json_value))
                 {
-                    GetUserWeeklyBestScore selectedFacebookUser = new GetUserWeeklyBestScore();
-                    JsonUtility.FromJsonOverwrite(json_value, selectedFacebookUser);
+                    GetUserWeeklyBestScore weeklyBestScore = new GetUserWeeklyBestScore();
+                    JsonUtility.FromJsonOverwrite(json_value, weeklyBestScore);
                     if (OnBestScoreRetrive != null)
                     {
-                        OnBestScoreRetrive(selectedFacebookUser.Best_Score);
+                        OnBestScoreRetrive(weeklyBestScore.Best_Score);
                     }
                 }
             }
@@ -2384,7 +2384,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.SplashScreen);
             return;
         }
-        GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FetchFromServer(callback =>
+        GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FetchFromServer(isFetched =>
         {
             hasRemoteConfigLoaded = true;
             OnLoadingPercentageUpdated(2);
@@ -2737,7 +2737,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     private void UpdateLoginHistory()
     {
         print("UpdateLoginHistory ");
-        string userId = databaseRef.Child("Login_Histories").Child(ActiveAuthUser.UserId).Child("LoginHistory").Push().Key;
+        string entryKey = databaseRef.Child("Login_Histories").Child(ActiveAuthUser.UserId).Child("LoginHistory").Push().Key;
         LoginHistory loginHistory = new LoginHistory(DeviceIdController.Instance.GetDeviceId(false));
         Dictionary<string, System.Object> entryValues = loginHistory.ToDictionary();
         print("UpdateLoginHistory 3");
@@ -2749,7 +2749,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     {
         if (!_isFirebaseReady) { return; }
         if (ActiveAuthUser == null) { return; }
-        string userId = databaseRef.Child("Error_Logs").Child(ActiveAuthUser.UserId).Child("LoginHistory").Push().Key;
+        string entryKey = databaseRef.Child("Error_Logs").Child(ActiveAuthUser.UserId).Child("LoginHistory").Push().Key;
         FirebaseErrorLog firebaseError = new FirebaseErrorLog();
         firebaseError.ErrorClass = className;
         firebaseError.ErrorMessage = errormessage;
@@ -2788,8 +2788,8 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
         if (!FirebaseInformationsLoaded)
         {
-            string lo = string.Format("hasPlayerInformationLoaded: {0}, hasGameLevelsLoaded: {1}, hasPlayerGameHistoryLoaded: {2}, hasGameStaticsLoaded: {3}, hasDailyWorkoutLoaded: {4}, hasLeaderboardListSet: {5}, hasRemoteConfigLoaded: {6}, hasWeeklyTopTenPlayersSet: {7}, hasWeeklyCompetitionBestResultSet: {8}, compareWaitingLoadingCount: {9}, (hasFacebookFriendRetrieveFromFacebook: {10}, hasFacebookPhotoLoaded: {11}) ||  IsFacebookLogin: {12}", hasPlayerInformationLoaded, hasGameLevelsLoaded, hasPlayerGameHistoryLoaded, hasGameStaticsLoaded, hasDailyWorkoutLoaded, hasLeaderboardListSet, hasRemoteConfigLoaded, hasWeeklyTopTenPlayersSet, hasWeeklyCompetitionBestResultSet, compareWaitingLoadingCount, hasFacebookFriendRetrieveFromFacebook, hasFacebookPhotoLoaded, IsFacebookLogin);
-            UpdateErrorLog("Information Load Error", lo);
+            string loadingState = string.Format("hasPlayerInformationLoaded: {0}, hasGameLevelsLoaded: {1}, hasPlayerGameHistoryLoaded: {2}, hasGameStaticsLoaded: {3}, hasDailyWorkoutLoaded: {4}, hasLeaderboardListSet: {5}, hasRemoteConfigLoaded: {6}, hasWeeklyTopTenPlayersSet: {7}, hasWeeklyCompetitionBestResultSet: {8}, compareWaitingLoadingCount: {9}, (hasFacebookFriendRetrieveFromFacebook: {10}, hasFacebookPhotoLoaded: {11}) ||  IsFacebookLogin: {12}", hasPlayerInformationLoaded, hasGameLevelsLoaded, hasPlayerGameHistoryLoaded, hasGameStaticsLoaded, hasDailyWorkoutLoaded, hasLeaderboardListSet, hasRemoteConfigLoaded, hasWeeklyTopTenPlayersSet, hasWeeklyCompetitionBestResultSet, compareWaitingLoadingCount, hasFacebookFriendRetrieveFromFacebook, hasFacebookPhotoLoaded, IsFacebookLogin);
+            UpdateErrorLog("Information Load Error", loadingState);
         }
     }
 

@@ -27,15 +27,15 @@ public class WeeklyCompetitionRemaininTimeObserver : MonoBehaviour {
         FirebaseController.OnWeeklyCompetitionRemainingTimeChanged -= FirebaseController_OnWeeklyCompetitionRemainingTimeChanged;
     }
 
-    private void FirebaseController_OnWeeklyCompetitionRemainingTimeChanged(string amount)
+    private void FirebaseController_OnWeeklyCompetitionRemainingTimeChanged(string remainingTime)
     {
         if(m_IsPrefixApplied)
         {
-            m_ReamainingText.text = string.Format("{0} : {1}", I2.Loc.LocalizationManager.GetTranslation(m_PrefixTextKey), amount);
+            m_ReamainingText.text = string.Format("{0} : {1}", I2.Loc.LocalizationManager.GetTranslation(m_PrefixTextKey), remainingTime);
         }
         else
         {
-            m_ReamainingText.text = amount;
+            m_ReamainingText.text = remainingTime;
         }
     }
 }

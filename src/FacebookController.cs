@@ -118,8 +118,7 @@ public class FacebookController : GenericSingletonClass<FacebookController>
     {
         foreach (User friend in Facebook_FriendsUser)
         {
-            User f = friend;
-            GenericSingletonClass<FirebaseController>.Instance.GetUserWeeklyBestScore(f.user_id, score => f.WeeklyCompetitionBestScore = score);
+            GenericSingletonClass<FirebaseController>.Instance.GetUserWeeklyBestScore(friend.user_id, score => friend.WeeklyCompetitionBestScore = score);
         }
     }
 }

@@ -33,7 +33,7 @@ public class FirebaseDatabaseAddingController : MonoBehaviour
         {
             LevelArchive tempLevelArchive = new LevelArchive(20);
             GameType type = updatingItems[j];
-            tempLevelArchive = LoadGameDate(type);
+            tempLevelArchive = LoadGameData(type);
 
 
             FirebaseGameLevel newLevel = new FirebaseGameLevel();
@@ -64,7 +64,7 @@ public class FirebaseDatabaseAddingController : MonoBehaviour
 
     }
 
-    private LevelArchive LoadGameDate(GameType type)
+    private LevelArchive LoadGameData(GameType type)
     {
         LevelArchive testArchive = new LevelArchive(20);
 

@@ -28,14 +28,14 @@ public class DummySil : MonoBehaviour
         containers[0].Reposition(Vector2.right * 8, 6);
         for (int i = 1; i < containers.Count; i++)
         {
-            Vector2 wantedPos = containers[i - 1].transform.position + Vector3.right * (float)(containers[i - 1].width / 2);
+            Vector2 wantedPos = containers[i - 1].transform.position + Vector3.right * (containers[i - 1].width / 2);
             containers[i].Reposition(wantedPos, 6);
         }
     }
 
     private void Item_OnDispose(FireflyContainer obj)
     {
-        obj.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (float)(containers[containers.Count - 1].width / 2), Random.Range(4, 6));
+        obj.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (containers[containers.Count - 1].width / 2), Random.Range(4, 6));
         containers.RemoveAt(0);
         containers.Add(obj);
     }

@@ -737,7 +737,7 @@ public class GameController : MonoBehaviour
                         {
                             Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
 
-                            for (int i = 0; i < (int)current_memory_game.image_count; i++)
+                            for (int i = 0; i < current_memory_game.image_count; i++)
                             {
                                 for(int j = 0; j < current_buttons.Count;j++)
                                 {
@@ -2924,8 +2924,8 @@ public class GameController : MonoBehaviour
             return;
         }
 
-        int first_card_index = (int)(UnityEngine.Random.Range(0, current_cards.Count)) % current_cards.Count;
-        int second_card_index = (int)(UnityEngine.Random.Range(0, current_cards.Count)) % current_cards.Count;
+        int first_card_index = UnityEngine.Random.Range(0, current_cards.Count) % current_cards.Count;
+        int second_card_index = UnityEngine.Random.Range(0, current_cards.Count) % current_cards.Count;
 
         if (first_card_index == second_card_index)
         {

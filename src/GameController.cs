@@ -1186,12 +1186,12 @@ public class GameController : MonoBehaviour
                         case GameType.MATH:
                             if (game_state == 1)
                             {
-                                foreach (Transform col in current_math_buttons)
+                                foreach (Transform button in current_math_buttons)
                                 {
-                                    if (((Vector2)(click_pos) - (Vector2)col.position).magnitude < 1)
+                                    if (((Vector2)(click_pos) - (Vector2)button.position).magnitude < 1)
                                     {
-                                        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(col.transform);
-                                        if (col == current_math_answer_button)
+                                        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button.transform);
+                                        if (button == current_math_answer_button)
                                         {
                                             if (current_math_answer_button != null)
                                             {
@@ -2733,19 +2733,19 @@ public class GameController : MonoBehaviour
         GameObject puzzle = new GameObject("Puzzle_Math_Eq");
         current_math_buttons = new List<Transform>();
 
-        string testing_string = mathEquationGame.GetEquationWithAnswer();
+        string equation_with_answer = mathEquationGame.GetEquationWithAnswer();
 
-        char testing_char = ' ';
-        int index = mathEquationGame.equation_string.Length;
-        while (testing_char != '+' && testing_char != '-' && testing_char != '/' && testing_char != 'x')
+        char operation_char = ' ';
+        int operation_index = mathEquationGame.equation_string.Length;
+        while (operation_char != '+' && operation_char != '-' && operation_char != '/' && operation_char != 'x')
         {
-            index--;
-            testing_char = testing_string[index];
+            operation_index--;
+            operation_char = equation_with_answer[operation_index];
         }
         GameObject buttonGroup = Instantiate(math_buttons_prefab, puzzle.transform);
         MathGameButtonController mathGameButtonController = buttonGroup.GetComponent<MathGameButtonController>();
         current_math_game_button_controller = mathGameButtonController;
-        mathGameButtonController.AdjustEquation(testing_string, index);
+        mathGameButtonController.AdjustEquation(equation_with_answer, operation_index);
         GameObject plus_button = mathGameButtonController.plusButton;
         GameObject minus_button = mathGameButtonController.minusButton;
         GameObject mul_button = mathGameButtonController.mulButton;
@@ -2756,19 +2756,19 @@ public class GameController : MonoBehaviour
         current_math_buttons.Add(mul_button.transform);
         current_math_buttons.Add(div_button.transform);
 
-        if (testing_char == '+')
+        if (operation_char == '+')
         {
             current_math_answer_button = plus_button.transform;
         }
-        else if (testing_char == '-')
+        else if (operation_char == '-')
         {
             current_math_answer_button = minus_button.transform;
         }
-        else if (testing_char == 'x')
+        else if (operation_char == 'x')
         {
             current_math_answer_button = mul_button.transform;
         }
-        else if (testing_char == '/')
+        else if (operation_char == '/')
         {
             current_math_answer_button = div_button.transform;
         }

@@ -14,32 +14,32 @@ public static class Util
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <param name="screenPosition"></param>
-    /// <param name="layer"> Use -1 except you want to use some mask.</param>
+    /// <param name="layerMask"> Use -1 except you want to use some mask.</param>
     /// <param name="distance"> Limits the radius of the RayCast.</param>
     /// <returns></returns>
-    public static T RayFromMainCamera<T>(Vector2 screenPosition, int layer = -1, float distance = rayDistance)
+    public static T RayFromMainCamera<T>(Vector2 screenPosition, int layerMask = -1, float distance = rayDistance)
     {
         Ray ray = Camera.main.ScreenPointToRay(screenPosition);
-        if (Physics.Raycast(ray, out RaycastHit hit, distance, layer))
+        if (Physics.Raycast(ray, out RaycastHit hit, distance, layerMask))
         {
-            T obj = hit.transform.GetComponent<T>();
-            if (obj != null)
+            T component = hit.transform.GetComponent<T>();
+            if (component != null)
             {
-                return obj;
+                return component;
             }
         }
         return default;
     }
-    public static T Ray2DFromMainCamera<T>(Vector2 screenPosition, int layer = -1, float distance = rayDistance)
+    public static T Ray2DFromMainCamera<T>(Vector2 screenPosition, int layerMask = -1, float distance = rayDistance)
     {
-        Vector2 worldHit = Camera.main.ScreenToWorldPoint(screenPosition);
-        RaycastHit2D hit = Physics2D.Raycast(worldHit, Vector3.forward, distance, layer);
+        Vector2 worldPoint = Camera.main.ScreenToWorldPoint(screenPosition);
+        RaycastHit2D hit = Physics2D.Raycast(worldPoint, Vector3.forward, distance, layerMask);
         if (hit)
         {
-            T obj = hit.transform.GetComponent<T>();
-            if (obj != null)
+            T component = hit.transform.GetComponent<T>();
+            if (component != null)
             {
-                return obj;
+                return component;
             }
         }
         return default;
@@ -49,7 +49,7 @@ public static class Util
     #region Create Grid Functions
     public static Vector2[,] CreateGrid(int numberOfColumn, int numberOfRow, Vector2 startPoint, Vector2 endPoint)
     {
-        Vector2[,] array = new Vector2[numberOfColumn, numberOfRow];
+        Vector2[,] grid = new Vector2[numberOfColumn, numberOfRow];
         float columnSpace = 0;
         if (!startPoint.x.Equals(endPoint.x))
         {
@@ -65,20 +65,20 @@ public static class Util
         {
             for (int j = 0; j < numberOfColumn; j++)
             {
-                array[j, i] = new Vector2(startPoint.x + columnSpace * j, startPoint.y + rowSpace * i);
+                grid[j, i] = new Vector2(startPoint.x + columnSpace * j, startPoint.y + rowSpace * i);
             }
         }
-        return array;
+        return grid;
     }
     public static List<Vector2> CreateGridList(int numberOfColumn, int numberOfRow, Vector2 startPoint, Vector2 endPoint)
     {
         List<Vector2> list = new List<Vector2>();
-        Vector2[,] array = CreateGrid(numberOfColumn, numberOfRow, startPoint, endPoint);
+        Vector2[,] grid = CreateGrid(numberOfColumn, numberOfRow, startPoint, endPoint);
         for (int i = 0; i < numberOfRow; i++)
         {
             for (int j = 0; j < numberOfColumn; j++)
             {
-                list.Add(array[j, i]);
+                list.Add(grid[j, i]);
             }
         }
         return list;

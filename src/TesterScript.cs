@@ -18,14 +18,14 @@ public class TesterScript : MonoBehaviour
     private LevelArchive levelArchive = new LevelArchive(20);
     private void Start()
     {
-        string path = Path.Combine(Application.streamingAssetsPath, "BalanceTest.json");
-        string path1 = Path.Combine(Application.streamingAssetsPath, "CardsTest.json");
-        string path2 = Path.Combine(Application.streamingAssetsPath, "MathTest.json");
-        string path3 = Path.Combine(Application.streamingAssetsPath, "CubesTest.json");
-        string path4 = Path.Combine(Application.streamingAssetsPath, "MemoryGameTest.json");
-        string path5 = Path.Combine(Application.streamingAssetsPath, "OrderTest.json");
-        string path6 = Path.Combine(Application.streamingAssetsPath, "PathTest.json");
-        string path7 = Path.Combine(Application.streamingAssetsPath, "ThreeTest.json");
+        string balancePath = Path.Combine(Application.streamingAssetsPath, "BalanceTest.json");
+        string cardsPath = Path.Combine(Application.streamingAssetsPath, "CardsTest.json");
+        string mathPath = Path.Combine(Application.streamingAssetsPath, "MathTest.json");
+        string cubesPath = Path.Combine(Application.streamingAssetsPath, "CubesTest.json");
+        string memoryGamePath = Path.Combine(Application.streamingAssetsPath, "MemoryGameTest.json");
+        string orderPath = Path.Combine(Application.streamingAssetsPath, "OrderTest.json");
+        string pathGamePath = Path.Combine(Application.streamingAssetsPath, "PathTest.json");
+        string threePath = Path.Combine(Application.streamingAssetsPath, "ThreeTest.json");
 
         string finalPath = Path.Combine(Application.streamingAssetsPath, "MathTest.json");
 
@@ -33,42 +33,42 @@ public class TesterScript : MonoBehaviour
         {
             case GameType.BALANCE:
 
-                finalPath = path;
+                finalPath = balancePath;
 
                 break;
             case GameType.CARD:
 
-                finalPath = path1;
+                finalPath = cardsPath;
 
                 break;
             case GameType.MATH:
 
-                finalPath = path2;
+                finalPath = mathPath;
 
                 break;
             case GameType.CUBES:
 
-                finalPath = path3;
+                finalPath = cubesPath;
 
                 break;
             case GameType.MEMORY_CARD:
 
-                finalPath = path4;
+                finalPath = memoryGamePath;
 
                 break;
             case GameType.ORDER:
 
-                finalPath = path5;
+                finalPath = orderPath;
 
                 break;
             case GameType.PATH:
 
-                finalPath = path6;
+                finalPath = pathGamePath;
 
                 break;
             case GameType.THREE:
 
-                finalPath = path7;
+                finalPath = threePath;
 
                 break;
         }

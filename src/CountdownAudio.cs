@@ -29,11 +29,11 @@ public class CountdownAudio : MonoBehaviour
         GameController.OnGameCompleted -= GameController_OnGameCompleted;
     }
 
-    private void UICountDownController_OnCountDownTimeChanged(int obj)
+    private void UICountDownController_OnCountDownTimeChanged(int countdownNumber)
     {
         // A value above 1 uses index 1, and 1 or below uses index 0, so a countdown of 3, 2, 1
         // plays index 1, 1, 0.
-        if (obj > 1)
+        if (countdownNumber > 1)
         {
             countdownAudioEvent.PlayGivenIndex(audioSource, 1);
         }

@@ -33,11 +33,11 @@ public class DummySil : MonoBehaviour
         }
     }
 
-    private void Item_OnDispose(FireflyContainer obj)
+    private void Item_OnDispose(FireflyContainer container)
     {
-        obj.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (containers[containers.Count - 1].width / 2), Random.Range(4, 6));
+        container.Reposition(containers[containers.Count - 1].transform.position + Vector3.right * (containers[containers.Count - 1].width / 2), Random.Range(4, 6));
         containers.RemoveAt(0);
-        containers.Add(obj);
+        containers.Add(container);
     }
 
     // Update is called once per frame

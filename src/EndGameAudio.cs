@@ -27,11 +27,11 @@ public class EndGameAudio : MonoBehaviour
         GameController.OnGameCompleted -= GameController_OnGameCompleted;
     }
 
-    private void GameController_OnGameCompleted(FirebaseGameInfo obj)
+    private void GameController_OnGameCompleted(FirebaseGameInfo gameInfo)
     {
         // OnGameCompleted carries an ending type, and any type other than GameCompleted plays
         // nothing here.
-        if(obj.GameEndingType == FirebaseGameInfo.GameEndTypes.GameCompleted)
+        if(gameInfo.GameEndingType == FirebaseGameInfo.GameEndTypes.GameCompleted)
         {
             endGameAudioEvent.Play(audioSource);
         }

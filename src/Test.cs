@@ -26,9 +26,9 @@ public class Test : MonoBehaviour
             CreatePuzzleDelay();
     }
 
-    private void Controller_OnNextPuzzleRequest(bool obj)
+    private void Controller_OnNextPuzzleRequest(bool isLatestAnswerWrong)
     {
-        if (obj)
+        if (isLatestAnswerWrong)
         {
             counter++;
             if (counter == levelUpEveryRightAnsAmount)

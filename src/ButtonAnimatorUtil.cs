@@ -15,9 +15,9 @@ public class ButtonAnimatorUtil : GenericSingletonClass<ButtonAnimatorUtil> {
     public void ButtonPressAnimation(Transform button)
     {
         button.DOKill(true);
-        Vector3 loc = button.localScale;
-        button.localScale = loc * 0.6f;
-        button.DOScale(loc, 0.5f);
+        Vector3 originalScale = button.localScale;
+        button.localScale = originalScale * 0.6f;
+        button.DOScale(originalScale, 0.5f);
     }
 
     public void ButtonFailAnimation(RectTransform button)

@@ -74,16 +74,16 @@ public class HandfullFunctions
 
         for (int i = 0; i < 100; i++)
         {
-            int sec = UnityEngine.Random.Range(0, 60);
             int min = UnityEngine.Random.Range(0, 60);
+            int sec = UnityEngine.Random.Range(0, 60);
             int hour = UnityEngine.Random.Range(0, 24);
             int day = UnityEngine.Random.Range(0, 365);
-            int result = min + (sec * 60) + (hour * (60 * 60)) + (day * 60 * 60 * 24);
+            int result = sec + (min * 60) + (hour * (60 * 60)) + (day * 60 * 60 * 24);
 
             string toString = day.ToString() + ":" +
                 hour.ToString("00") + ":" +
-                sec.ToString("00") + ":" +
-                min.ToString("00");
+                min.ToString("00") + ":" +
+                sec.ToString("00");
 
             testString = toString + " - " + HandfullFunctions.SecondToFormattedString(result);
             Console.Write(testString);
@@ -145,9 +145,9 @@ public class HandfullFunctions
 
         for (int i = 0; i < 100; i++)
         {
-            int sec = UnityEngine.Random.Range(0, 900000000);
+            int amount = UnityEngine.Random.Range(0, 900000000);
 
-            result = sec.ToString() + " - " + HandfullFunctions.StringFormatedNumber(sec);
+            result = amount.ToString() + " - " + HandfullFunctions.StringFormatedNumber(amount);
             Console.Write(result);
         }
     }
@@ -171,15 +171,15 @@ public class HandfullFunctions
     {
         // Two stages: first an upper bound below range, then a value below that bound, so results
         // lean toward small numbers; range 10 with a first draw of 4 yields 0 to 3.
-        int rnd2 = UnityEngine.Random.Range(0, range);
-        int rand;
+        int upperBound = UnityEngine.Random.Range(0, range);
+        int result;
         // A first draw of 0 leaves no range for the second, so 0 is returned.
-        if (rnd2 == 0)
-            rand = 0;
+        if (upperBound == 0)
+            result = 0;
         else
-            rand = UnityEngine.Random.Range(0, rnd2);
+            result = UnityEngine.Random.Range(0, upperBound);
 
-        return rand;
+        return result;
     }
 
     public static int GetADoublRandomedNumber(int range)

@@ -3,22 +3,22 @@ using UnityEngine;
 
 public static class Helpers
 {
-    public static List<T> RandomizeList<T>(ref List<T> lhs) {
-        for (int i = lhs.Count - 1; i > 0; --i) {
+    public static List<T> RandomizeList<T>(ref List<T> list) {
+        for (int i = list.Count - 1; i > 0; --i) {
             int j = Random.Range(0, i + 1);
-            T temp = lhs[i];
-            lhs[i] = lhs[j];
-            lhs[j] = temp;
+            T temp = list[i];
+            list[i] = list[j];
+            list[j] = temp;
         }
-        return lhs;
+        return list;
     }
 
     public static bool IsTrueWithChance(float percent) {
         return (Random.Range(0, 100) < percent);
     }
 
-    public static T GetRandomItem<T>(ref T[] lhs) {
-        return lhs[Random.Range(0, lhs.Length) % lhs.Length];
+    public static T GetRandomItem<T>(ref T[] items) {
+        return items[Random.Range(0, items.Length) % items.Length];
     }
 
     public static int GetRandomIndex(int item_count) {

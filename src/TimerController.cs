@@ -159,10 +159,10 @@ public class TimerController : MonoBehaviour {
         }
     }
 
-    public void AddExtraTime(int t) {
-        OnAdditionalTimeUpdated(t);     //For Animation
-        _extraSeconds += t;
-        extra_time = t;
+    public void AddExtraTime(int seconds) {
+        OnAdditionalTimeUpdated(seconds);     //For Animation
+        _extraSeconds += seconds;
+        extra_time = seconds;
         show_extra_time_timer = 1;
         pulse_timer = 1;
     }

@@ -18,7 +18,7 @@ public class CrossInput : MonoBehaviour {
 
     #endregion
 
-    private Vector2 firstInput, currentInput;
+    private Vector2 firstInput, swipeAmount;
 
     // Use this for initialization
     private void Start() {
@@ -46,8 +46,8 @@ public class CrossInput : MonoBehaviour {
         }
         else if( Input.GetMouseButton(0) ) {
             if( OnTouchMoveDetected != null ) {
-                currentInput = (Vector2)Input.mousePosition - firstInput;
-                OnTouchMoveDetected((Vector2)Input.mousePosition , currentInput);
+                swipeAmount = (Vector2)Input.mousePosition - firstInput;
+                OnTouchMoveDetected((Vector2)Input.mousePosition , swipeAmount);
             }
         }
     }
@@ -72,8 +72,8 @@ public class CrossInput : MonoBehaviour {
         }
         else if( touch.phase == TouchPhase.Moved ) {
             if( OnTouchMoveDetected != null ) {
-                currentInput = touch.position - firstInput;
-                OnTouchMoveDetected(touch.position , currentInput);
+                swipeAmount = touch.position - firstInput;
+                OnTouchMoveDetected(touch.position , swipeAmount);
             }
         }
     }

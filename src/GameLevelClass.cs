@@ -3,23 +3,23 @@ using UnityEngine;
 
 public class GameLevelClass<T>
 {
-    private List<T> item = new List<T>();
+    private List<T> items = new List<T>();
 
     public int COUNT
     {
-        get { return item.Count; }
+        get { return items.Count; }
     }
 
     public void AddItem(T newItem)
     {
-        item.Add(newItem);
+        items.Add(newItem);
     }
 
     public T GetLevel(int index)
     {
-        if (index < item.Count)
-            return item[index];
+        if (index < items.Count)
+            return items[index];
         else
-            return item[0];
+            return items[0];
     }
 }

@@ -15,9 +15,9 @@ public class SimpleAudioEvent : ScriptableObject
         if (!GenericSingletonClass<FirebaseController>.Instance.IsSoundOn)
             return;
 
-        int RndValue = Random.Range(0, clips.Length);
+        int clipIndex = Random.Range(0, clips.Length);
 
-        source.clip = clips[RndValue];
+        source.clip = clips[clipIndex];
         SetAudioSource(source);
         source.Play();
     }

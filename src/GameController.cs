@@ -588,11 +588,11 @@ public class GameController : MonoBehaviour
                             Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
                             for (int i = 0; i < 2; i++)
                             {
-                                TutorialHandClass classObj = new TutorialHandClass();
-                                classObj.postition = current_cards[i].transform.position;
-                                classObj.isRequireClickAnimation = true;
-                                classObj.isWaitingClickAction = true;
-                                positions.Enqueue(classObj);
+                                TutorialHandClass handTarget = new TutorialHandClass();
+                                handTarget.postition = current_cards[i].transform.position;
+                                handTarget.isRequireClickAnimation = true;
+                                handTarget.isWaitingClickAction = true;
+                                positions.Enqueue(handTarget);
                             }
                             TutorialHandController.Instance.AnimateHandToPositions(positions);
                         }
@@ -746,10 +746,10 @@ public class GameController : MonoBehaviour
                                         GameObject currentButton = current_buttons[j];
                                         if (currentButton.GetComponent<ButtonController>().index == current_memory_game.image_array[memory_game_index])
                                         {
-                                            TutorialHandClass classObj = new TutorialHandClass();
-                                            classObj.postition = currentButton.transform.position;
-                                            classObj.isRequireClickAnimation = true;
-                                            positions.Enqueue(classObj);
+                                            TutorialHandClass handTarget = new TutorialHandClass();
+                                            handTarget.postition = currentButton.transform.position;
+                                            handTarget.isRequireClickAnimation = true;
+                                            positions.Enqueue(handTarget);
                                             memory_game_index++;
                                             break;
                                         }
@@ -1466,10 +1466,10 @@ public class GameController : MonoBehaviour
                         {
                             if (train.should_go_to == i)
                             {
-                                TutorialHandClass classObj = new TutorialHandClass();
-                                classObj.postition = current_button.transform.position;
-                                classObj.isRequireClickAnimation = true;
-                                positions.Enqueue(classObj);
+                                TutorialHandClass handTarget = new TutorialHandClass();
+                                handTarget.postition = current_button.transform.position;
+                                handTarget.isRequireClickAnimation = true;
+                                positions.Enqueue(handTarget);
                                 break;
                             }
                         }
@@ -1489,10 +1489,10 @@ public class GameController : MonoBehaviour
                     if (tutorial_mode)
                     {
                         Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
-                        TutorialHandClass classObj = new TutorialHandClass();
-                        classObj.postition = current_math_answer_button.transform.position;
-                        classObj.isRequireClickAnimation = true;
-                        positions.Enqueue(classObj);
+                        TutorialHandClass handTarget = new TutorialHandClass();
+                        handTarget.postition = current_math_answer_button.transform.position;
+                        handTarget.isRequireClickAnimation = true;
+                        positions.Enqueue(handTarget);
                         TutorialHandController.Instance.AnimateHandToPositions(positions);
                     }
                 }
@@ -1508,10 +1508,10 @@ public class GameController : MonoBehaviour
                         GameObject current_button = current_buttons[i];
                         if (current_button.GetComponent<ButtonController>().is_answer)
                         {
-                            TutorialHandClass classObj = new TutorialHandClass();
-                            classObj.postition = current_button.transform.position;
-                            classObj.isRequireClickAnimation = true;
-                            positions.Enqueue(classObj);
+                            TutorialHandClass handTarget = new TutorialHandClass();
+                            handTarget.postition = current_button.transform.position;
+                            handTarget.isRequireClickAnimation = true;
+                            positions.Enqueue(handTarget);
                         }
                     }
                     TutorialHandController.Instance.AnimateHandToPositions(positions);
@@ -1556,11 +1556,11 @@ public class GameController : MonoBehaviour
                     Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
                     foreach (OrderObjectController order_object in current_order_objects)
                     {
-                        TutorialHandClass classObj = new TutorialHandClass();
-                        classObj.postition = order_object.transform.position;
-                        classObj.isRequireClickAnimation = true;
-                        classObj.isWaitingClickAction = true;
-                        positions.Enqueue(classObj);
+                        TutorialHandClass handTarget = new TutorialHandClass();
+                        handTarget.postition = order_object.transform.position;
+                        handTarget.isRequireClickAnimation = true;
+                        handTarget.isWaitingClickAction = true;
+                        positions.Enqueue(handTarget);
                     }
                     TutorialHandController.Instance.AnimateHandToPositions(positions);
                 }
@@ -2562,11 +2562,11 @@ public class GameController : MonoBehaviour
         {
             Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
 
-            TutorialHandClass classObj = new TutorialHandClass();
-            classObj.postition = current_three_cups[current_three_game.start].transform.position;
-            classObj.isRequireClickAnimation = true;
-            classObj.isWaitingClickAction = true;
-            positions.Enqueue(classObj);
+            TutorialHandClass handTarget = new TutorialHandClass();
+            handTarget.postition = current_three_cups[current_three_game.start].transform.position;
+            handTarget.isRequireClickAnimation = true;
+            handTarget.isWaitingClickAction = true;
+            positions.Enqueue(handTarget);
             TutorialHandController.Instance.AnimateHandToPositions(positions);
         }
     }

@@ -1,4 +1,4 @@
-// The main menu and the flow around the games (issue 4), played through the host as a signed-in user.
+// The main menu and the flow around the games, played through the host as a signed-in user.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

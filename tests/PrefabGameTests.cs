@@ -1,4 +1,4 @@
-// The prefab mini-games (issue 6), each started from the games page by a signed-in user (premium through the billing
+// The prefab mini-games, each started from the games page by a signed-in user (premium through the billing
 // stand-in where the game is locked, Eggs through its rewarded ad) and played as a player: right answers decided
 // from the screen raise the score until the level rises, a wrong one costs time and shows the wrong indicator, and
 // the time running out ends the game with the score.

@@ -19,7 +19,7 @@ public class OnClickCall : MonoBehaviour
     void Awake() => GetComponent<Button>().onClick.AddListener(() => target.GetType().GetMethod(method).Invoke(target, null));
 }
 
-public static class B
+public static class Builder
 {
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
     static readonly List<(GameObject go, bool active)> s_Roots = new List<(GameObject, bool)>();

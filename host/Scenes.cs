@@ -1,6 +1,6 @@
 // The two scenes as their scene files would hold them: "SplashScene" (the persistent singletons, the loading
 // percentage, auto-login) and "LoginScene" (login pages, main menu, game area, popups). Unset references are left to
-// B.Finish's filler; what a job reads for real (pages, prefabs, input fields, data, item kinds) is set here.
+// Builder.Finish's filler; what a job reads for real (pages, prefabs, input fields, data, item kinds) is set here.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -13,12 +13,12 @@ public static partial class Scenes
         if (scene == "SplashScene") Splash();
         else if (scene == "LoginScene") Login();
         else throw new ArgumentException("no scene " + scene);
-        B.Finish();
+        Builder.Finish();
     }
 
     static void Camera()
     {
-        var cam = B.Add<UnityEngine.Camera>(B.Root("Main Camera"));
+        var cam = Builder.Add<UnityEngine.Camera>(Builder.Root("Main Camera"));
         cam.orthographicSize = 10;
         cam.transform.position = new Vector3(0, 0, -10);
     }
@@ -30,29 +30,29 @@ public static partial class Scenes
                      typeof(FacebookController), typeof(FacebookFriendsPhotoController), typeof(ButtonAnimatorUtil), typeof(ConnectionController),
                      typeof(DeviceIdController), typeof(ImageDownloader), typeof(FirebaseCloudMessageController), typeof(FirebaseDatabaseStaticValuesController),
                      typeof(AutoLoginController) })
-            B.Add(B.Root(t.Name), t);
+            Builder.Add(Builder.Root(t.Name), t);
         // An editor tool left in the scene, switched off: its Start would start Firebase a second time.
-        B.Add<FirebaseDatabaseAddingController>(B.Root("FirebaseDatabaseAddingController")).enabled = false;
-        B.Set(B.Add<GameItemsController>(B.Root("GameItemsController")), ("GameItems", GameItems()), ("FreeGames", new GameItem[0]));
-        B.Set(B.Add<GameCategoriesController>(B.Root("GameCategoriesController")), "GameCategoryItems",
+        Builder.Add<FirebaseDatabaseAddingController>(Builder.Root("FirebaseDatabaseAddingController")).enabled = false;
+        Builder.Set(Builder.Add<GameItemsController>(Builder.Root("GameItemsController")), ("GameItems", GameItems()), ("FreeGames", new GameItem[0]));
+        Builder.Set(Builder.Add<GameCategoriesController>(Builder.Root("GameCategoriesController")), "GameCategoryItems",
             Categories.Select(c => new GameCategoryItem { name = c.ToString(), ItemGameCategory = c }));
-        var rate = B.Page<UIAndroidRateAskingPopupController>(null, false, "UIAndroidRateAskingPopup");
-        B.Call(rate, "Rate", rate, "AcceptRequest");
-        B.Call(rate, "Later", rate, "DeclineRequest");
+        var rate = Builder.Page<UIAndroidRateAskingPopupController>(null, false, "UIAndroidRateAskingPopup");
+        Builder.Call(rate, "Rate", rate, "AcceptRequest");
+        Builder.Call(rate, "Later", rate, "DeclineRequest");
 
-        var canvas = B.Add<Canvas>(B.Root("SplashCanvas"));
-        B.Obj<Image>(canvas, "Logo").sprite = B.Spr("splash_logo");
-        B.Obj<FirebaseLoadingPercentageListener>(canvas, "LoadingPercentage");
+        var canvas = Builder.Add<Canvas>(Builder.Root("SplashCanvas"));
+        Builder.Obj<Image>(canvas, "Logo").sprite = Builder.Spr("splash_logo");
+        Builder.Obj<FirebaseLoadingPercentageListener>(canvas, "LoadingPercentage");
         Popup(canvas, true);
     }
 
     // The notification popup; the splash scene's one has no login, menu or game area to go to.
     static void Popup(Component parent, bool splash)
     {
-        var p = B.Page<UINotificationTextPopupController>(parent, false, "NotificationPopup");
-        B.Set(p, "m_ErrorImageSprites", Enum.GetNames(typeof(NotificationTypes)).Select(n => B.Spr("notification_" + n)));
-        B.Call(p, "OK", p, "AcceptButton");
-        if (splash) B.Set(p, ("m_LoginSceneController", null), ("m_MainMenuController", null), ("m_GameAreaController", null));
+        var p = Builder.Page<UINotificationTextPopupController>(parent, false, "NotificationPopup");
+        Builder.Set(p, "m_ErrorImageSprites", Enum.GetNames(typeof(NotificationTypes)).Select(n => Builder.Spr("notification_" + n)));
+        Builder.Call(p, "OK", p, "AcceptButton");
+        if (splash) Builder.Set(p, ("m_LoginSceneController", null), ("m_MainMenuController", null), ("m_GameAreaController", null));
     }
 
     // The GameItem assets: category, order in it and base score as the levels' seed has them.
@@ -66,7 +66,7 @@ public static partial class Scenes
             var g = new GameItem { name = code, GameCode = Enum.Parse<GameType>(code), Category = (GameCategories)c, CategoryOrder = i + 1,
                                    GameBaseScore = tens.Contains(" " + code + " ") ? 10 : 20 };
             string key = "Game_" + char.ToUpper(code[0]) + code.Substring(1).ToLower();
-            B.Set(g, ("NameLocalizationKey", key), ("TutorialLocalizationKey", key + "_Tutorial"));
+            Builder.Set(g, ("NameLocalizationKey", key), ("TutorialLocalizationKey", key + "_Tutorial"));
             return g;
         })).ToArray();
     }
@@ -74,60 +74,60 @@ public static partial class Scenes
     static void Login()
     {
         Camera();
-        B.Add<UIButtonAudio>(B.Root("UIButtonAudio"));
-        var canvas = B.Add<Canvas>(B.Root("Canvas"));
+        Builder.Add<UIButtonAudio>(Builder.Root("UIButtonAudio"));
+        var canvas = Builder.Add<Canvas>(Builder.Root("Canvas"));
         LoginPages(canvas);
         MainMenu(canvas);
         GameArea(canvas);
-        var premium = B.Obj<UIPremiumPurchaseCanvasController>(canvas, "PremiumPurchase");
-        var purchase = B.Page<UIPurchasePageController>(premium, false, "PurchasePage");
+        var premium = Builder.Obj<UIPremiumPurchaseCanvasController>(canvas, "PremiumPurchase");
+        var purchase = Builder.Page<UIPurchasePageController>(premium, false, "PurchasePage");
         PurchaseButtons(purchase, null);
-        B.Btn<UIPurchasePageCloseButton>(purchase);
-        B.Btn<UIIAPRestoreButton>(purchase);
-        B.Page<UILoadingInfoInputBlockerController>(canvas, false, "LoadingBlocker");
+        Builder.Btn<UIPurchasePageCloseButton>(purchase);
+        Builder.Btn<UIIAPRestoreButton>(purchase);
+        Builder.Page<UILoadingInfoInputBlockerController>(canvas, false, "LoadingBlocker");
         Popup(canvas, false);
     }
 
     static void LoginPages(Component canvas)
     {
-        var login = B.Obj<LoginSceneUIController>(canvas, "LoginScene");
-        var entry = B.Page<UIEntryPageController>(login, false, "EntryPage");
-        B.Set(entry, "m_BrainAnimationController", Brain<UIBrainAnimationController>(entry));
-        B.Btn<UIGetStartedButton>(entry);
-        var page = B.Page<UILoginPageController>(login, false, "LoginPage");
-        var skillSprites = new[] { "Memory", "Arithmetic", "Visual", "Logic" }.Select(n => B.Spr("skill_" + n)).ToArray();
-        B.Set(page, "m_SkillItems", Enumerable.Range(0, 4).Select(i =>
+        var login = Builder.Obj<LoginSceneUIController>(canvas, "LoginScene");
+        var entry = Builder.Page<UIEntryPageController>(login, false, "EntryPage");
+        Builder.Set(entry, "m_BrainAnimationController", Brain<UIBrainAnimationController>(entry));
+        Builder.Btn<UIGetStartedButton>(entry);
+        var page = Builder.Page<UILoginPageController>(login, false, "LoginPage");
+        var skillSprites = new[] { "Memory", "Arithmetic", "Visual", "Logic" }.Select(n => Builder.Spr("skill_" + n)).ToArray();
+        Builder.Set(page, "m_SkillItems", Enumerable.Range(0, 4).Select(i =>
         {
-            var skill = B.Obj<UILoginPageSkillItem>(page, "Skill" + i);
-            B.Set(skill, ("m_ItemType", i), ("m_SkillItemSprites", skillSprites));
+            var skill = Builder.Obj<UILoginPageSkillItem>(page, "Skill" + i);
+            Builder.Set(skill, ("m_ItemType", i), ("m_SkillItemSprites", skillSprites));
             return skill;
         }).ToList());
-        B.Btn<UISignUpWithEmailButton>(page);
-        B.Btn<UIAlreadyMemberButton>(page);
-        B.Btn<UIFacebookLoginButton>(page);
-        var signUp = B.Page<UISignUpController>(login, false, "SignUpPopup");
-        B.Set(B.Btn<UISignUpButton>(signUp), ("m_Name", B.Input(signUp, "Name")), ("m_Email", B.Input(signUp, "Email")), ("m_PasswordInput", B.Input(signUp, "Password")));
-        B.Btn<UISignUpPopupCloseButton>(signUp);
-        var member = B.Page<UIAlreadyMemberController>(login, false, "AlreadyMemberPopup");
-        B.Set(B.Btn<UILoginButton>(member), ("m_Email", B.Input(member, "Email")), ("m_PasswordInput", B.Input(member, "Password")));
-        B.Btn<UIForgetPasswordButton>(member);
-        B.Btn<UIAlreadyMemberPopupCloseButton>(member);
-        var forgot = B.Page<UIForgetPasswordController>(login, false, "ForgetPasswordPage");
-        B.Set(B.Btn<UIForgetPasswordSendButton>(forgot), "m_Email", B.Input(forgot, "Email"));
-        B.Btn<UIForgetPasswordCloseButton>(forgot);
-        var welcome = B.Page<UIWelcomePageController>(login, false, "WelcomePage");
-        B.Btn<UIWelcomeStartTestButton>(welcome);
-        B.Btn<UIWelcomeSkipTestButton>(welcome);
+        Builder.Btn<UISignUpWithEmailButton>(page);
+        Builder.Btn<UIAlreadyMemberButton>(page);
+        Builder.Btn<UIFacebookLoginButton>(page);
+        var signUp = Builder.Page<UISignUpController>(login, false, "SignUpPopup");
+        Builder.Set(Builder.Btn<UISignUpButton>(signUp), ("m_Name", Builder.Input(signUp, "Name")), ("m_Email", Builder.Input(signUp, "Email")), ("m_PasswordInput", Builder.Input(signUp, "Password")));
+        Builder.Btn<UISignUpPopupCloseButton>(signUp);
+        var member = Builder.Page<UIAlreadyMemberController>(login, false, "AlreadyMemberPopup");
+        Builder.Set(Builder.Btn<UILoginButton>(member), ("m_Email", Builder.Input(member, "Email")), ("m_PasswordInput", Builder.Input(member, "Password")));
+        Builder.Btn<UIForgetPasswordButton>(member);
+        Builder.Btn<UIAlreadyMemberPopupCloseButton>(member);
+        var forgot = Builder.Page<UIForgetPasswordController>(login, false, "ForgetPasswordPage");
+        Builder.Set(Builder.Btn<UIForgetPasswordSendButton>(forgot), "m_Email", Builder.Input(forgot, "Email"));
+        Builder.Btn<UIForgetPasswordCloseButton>(forgot);
+        var welcome = Builder.Page<UIWelcomePageController>(login, false, "WelcomePage");
+        Builder.Btn<UIWelcomeStartTestButton>(welcome);
+        Builder.Btn<UIWelcomeSkipTestButton>(welcome);
     }
 
     // The brain picture: one part per category (Memory, Arithmetic, Logic, Visual, as the controllers index them).
     static T Brain<T>(Component parent) where T : Component
     {
-        var brain = B.Obj<T>(parent, "Brain");
-        B.Set(brain, "m_BrainPartItems", new[] { "Memory", "Arithmetic", "Logic", "Visual" }.Select(c =>
+        var brain = Builder.Obj<T>(parent, "Brain");
+        Builder.Set(brain, "m_BrainPartItems", new[] { "Memory", "Arithmetic", "Logic", "Visual" }.Select(c =>
         {
-            var part = B.Obj<UIBrainPartItem>(brain, c + "Part");
-            B.Set(part, ("m_ItemText", B.Label(part, "Name", c)), ("m_ItemAmounText", B.Label(part, "Amount", "")));
+            var part = Builder.Obj<UIBrainPartItem>(brain, c + "Part");
+            Builder.Set(part, ("m_ItemText", Builder.Label(part, "Name", c)), ("m_ItemAmounText", Builder.Label(part, "Amount", "")));
             return part;
         }).ToList());
         return brain;
@@ -137,11 +137,11 @@ public static partial class Scenes
     static GameObject Item<TButton, TItem>(Component parent, string name, string label, object kind, string buttonField, string itemField)
         where TButton : Component where TItem : Component
     {
-        var b = B.Btn<TButton>(parent, name);
-        B.Set(b, buttonField, kind);
-        var item = B.Add<TItem>(b.gameObject);
-        B.Set(item, itemField, kind);
-        if (label != null) B.Set(item, "m_ItemText", B.Label(b, "Label", label));
+        var b = Builder.Btn<TButton>(parent, name);
+        Builder.Set(b, buttonField, kind);
+        var item = Builder.Add<TItem>(b.gameObject);
+        Builder.Set(item, itemField, kind);
+        if (label != null) Builder.Set(item, "m_ItemText", Builder.Label(b, "Label", label));
         return b.gameObject;
     }
 
@@ -152,12 +152,12 @@ public static partial class Scenes
         PurchaseTypes[] kinds = { PurchaseTypes.SixMonth, PurchaseTypes.ThreeMonth, PurchaseTypes.Month, PurchaseTypes.RemoveAds };
         for (int i = 0; i < kinds.Length; i++)
         {
-            var b = B.Btn<UIPurchasePremiumButton>(page, kinds[i] + "Button");
-            B.Set(b, "m_ItemType", kinds[i]);
-            B.Add<Image>(b.gameObject);
+            var b = Builder.Btn<UIPurchasePremiumButton>(page, kinds[i] + "Button");
+            Builder.Set(b, "m_ItemType", kinds[i]);
+            Builder.Add<Image>(b.gameObject);
             if (after == null) continue;
-            B.Set(b, "isCallingDirectlyPurchase", false);
-            B.Set(after, modifiers[i], B.Add<UIPurchaseButtonColorModifier>(b.gameObject));
+            Builder.Set(b, "isCallingDirectlyPurchase", false);
+            Builder.Set(after, modifiers[i], Builder.Add<UIPurchaseButtonColorModifier>(b.gameObject));
         }
     }
 }

@@ -10,9 +10,9 @@ public static partial class Scenes
 {
     static T GamePrefab<T>(GameController gc, string field) where T : Component
     {
-        var go = B.Prefab(typeof(T).Name);
-        B.Set(gc, field, go);
-        return B.Add<T>(go);
+        var go = Builder.Prefab(typeof(T).Name);
+        Builder.Set(gc, field, go);
+        return Builder.Add<T>(go);
     }
 
     // n tappable children of parent: a box collider (and a sprite if the game reads the object's own) and T.
@@ -20,18 +20,18 @@ public static partial class Scenes
     {
         return Enumerable.Range(0, n).Select(i =>
         {
-            var go = B.Go(name + i, parent);
+            var go = Builder.Go(name + i, parent);
             go.transform.localPosition = at(i);
-            if (sprite) B.Add<SpriteRenderer>(go).sprite = B.Spr(name);
-            if (tappable) B.Add<BoxCollider2D>(go).size = new Vector2(size, size);
-            if (also != null) B.Add(go, also);
-            return B.Add<T>(go);
+            if (sprite) Builder.Add<SpriteRenderer>(go).sprite = Builder.Spr(name);
+            if (tappable) Builder.Add<BoxCollider2D>(go).size = new Vector2(size, size);
+            if (also != null) Builder.Add(go, also);
+            return Builder.Add<T>(go);
         }).ToList();
     }
 
     static Transform Spot(Component parent, string name, float x, float y)
     {
-        var t = B.Go(name, parent).transform;
+        var t = Builder.Go(name, parent).transform;
         t.localPosition = new Vector3(x, y);
         return t;
     }
@@ -39,7 +39,7 @@ public static partial class Scenes
     // A card's back and front as placeholder art, so that the screen shows the card whichever side is up.
     static T Faces<T>(T card) where T : Component
     {
-        B.Set(card, ("cardBack", Shape("cardBack", card.transform, "card_back").GetComponent<SpriteRenderer>()), ("cardFront", Shape("cardFront", card.transform, "card_front").GetComponent<SpriteRenderer>()));
+        Builder.Set(card, ("cardBack", Shape("cardBack", card.transform, "card_back").GetComponent<SpriteRenderer>()), ("cardFront", Shape("cardFront", card.transform, "card_front").GetComponent<SpriteRenderer>()));
         return card;
     }
 
@@ -48,75 +48,75 @@ public static partial class Scenes
     static void GamePrefabs(GameController gc)
     {
         // Three cups: the cup's art stands on its base point (the game takes a tap 1 unit above it), so its placeholder's pivot is at the bottom.
-        B.Set(gc, "three_cup_sprite", new Sprite { name = "three_cup_sprite", rect = new Rect(0, 0, 100, 100), pivot = new Vector2(0.5f, 0) });
+        Builder.Set(gc, "three_cup_sprite", new Sprite { name = "three_cup_sprite", rect = new Rect(0, 0, 100, 100), pivot = new Vector2(0.5f, 0) });
 
         var bigger = GamePrefab<ChooseBiggerController>(gc, "ChooseBiggerControllerPrefab");
         string[] sides = { "optionA", "optionEqual", "optionB" };
         for (int i = 0; i < 3; i++)
         {
             var o = Kids<ChooseBiggerOption>(bigger.transform, sides[i], 1, _ => new Vector3(0, 2.54f - 3.84f * i), true, 3)[0];
-            B.Set(o, "myText", B.Obj<TextMesh>(o, "Value"));
-            B.Set(bigger, sides[i], o);
+            Builder.Set(o, "myText", Builder.Obj<TextMesh>(o, "Value"));
+            Builder.Set(bigger, sides[i], o);
         }
 
         var egg = GamePrefab<EggController>(gc, "EggControllerControllerPrefab");
-        B.Set(egg, ("eggsRoot", B.Go("Eggs", egg).transform), ("spreadOrigin", Spot(egg, "SpreadOrigin", 0, 3)));
+        Builder.Set(egg, ("eggsRoot", Builder.Go("Eggs", egg).transform), ("spreadOrigin", Spot(egg, "SpreadOrigin", 0, 3)));
         foreach (var e in Kids<Egg>(egg.transform.Find("Eggs"), "Egg", 8, i => Grid(i, 4, 2.3f, -2.7f), true))
-            B.Set(e, "chafContainer", Shape("Shell", e.transform, null).GetComponent<SpriteRenderer>());
+            Builder.Set(e, "chafContainer", Shape("Shell", e.transform, null).GetComponent<SpriteRenderer>());
 
         var multiple = GamePrefab<MultipleCalculationController>(gc, "MultipleCalculationControllerPrefab");
-        B.Set(multiple, ("optionsRoot", B.Go("Options", multiple).transform), ("obj6StartRef", Spot(multiple, "Obj6Start", -3, 0)), ("obj6EndRef", Spot(multiple, "Obj6End", 3, -6)),
+        Builder.Set(multiple, ("optionsRoot", Builder.Go("Options", multiple).transform), ("obj6StartRef", Spot(multiple, "Obj6Start", -3, 0)), ("obj6EndRef", Spot(multiple, "Obj6End", 3, -6)),
             ("obj8StartRef", Spot(multiple, "Obj8Start", -3.5f, 0)), ("obj8EndRef", Spot(multiple, "Obj8End", 3.5f, -7)),
             ("possibleColors", new[] { Color.red, Color.green, Color.blue, Color.yellow, new Color(0, 1, 1), new Color(1, 0, 1), new Color(1, 0.5f, 0), new Color(0.5f, 0, 1) }));
         foreach (var o in Kids<MultipleCalcOption>(multiple.transform.Find("Options"), "Option", 8, i => Grid(i, 2, 2.5f, 0), true))
-            B.Set(o, "myText", B.Obj<TextMesh>(o, "Value"));
+            Builder.Set(o, "myText", Builder.Obj<TextMesh>(o, "Value"));
 
         var puzzle = GamePrefab<PuzzleController>(gc, "PuzzleControllerPrefab");
-        B.Add<DragAndDropInteraction>(puzzle.gameObject);
-        B.Set(puzzle, ("optionsRoot", B.Go("Options", puzzle).transform), ("questionPartsRoot", B.Go("QuestionParts", puzzle).transform),
+        Builder.Add<DragAndDropInteraction>(puzzle.gameObject);
+        Builder.Set(puzzle, ("optionsRoot", Builder.Go("Options", puzzle).transform), ("questionPartsRoot", Builder.Go("QuestionParts", puzzle).transform),
             ("startPtRef", Spot(puzzle, "StartPt", -3, 4)), ("shiftAmountRef", Spot(puzzle, "ShiftAmount", -2, 3)));
         Kids<PuzzleOption>(puzzle.transform.Find("Options"), "Option", 8, i => Grid(i, 4, 2, -6.75f));
-        foreach (var part in Kids<SpriteRenderer>(puzzle.transform.Find("QuestionParts"), "Part", 8, i => Grid(i, 4, 1, 3))) B.Add<SpriteMask>(part.gameObject);
+        foreach (var part in Kids<SpriteRenderer>(puzzle.transform.Find("QuestionParts"), "Part", 8, i => Grid(i, 4, 1, 3))) Builder.Add<SpriteMask>(part.gameObject);
 
         var bee = GamePrefab<BeeController>(gc, "BeeControllerPrefab");
-        B.Set(bee, ("cellsRoot", B.Go("Cells", bee).transform), ("questionCellsRoot", B.Go("QuestionCells", bee).transform), ("possibleCellIcons", B.Sprs("possibleCellIcons", 8)));
+        Builder.Set(bee, ("cellsRoot", Builder.Go("Cells", bee).transform), ("questionCellsRoot", Builder.Go("QuestionCells", bee).transform), ("possibleCellIcons", Builder.Sprs("possibleCellIcons", 8)));
         Kids<BeeHexaCell>(bee.transform.Find("QuestionCells"), "QuestionCell", 7, i => new Vector3(-3 + i, 5));
-        var rows = Enumerable.Range(0, 5).Select(r => B.Go("Row" + r, bee.transform.Find("Cells"))).ToList();
-        B.Set(bee, ("rows", rows), ("hexaCells", rows.SelectMany((row, r) => Kids<BeeHexaCell>(row.transform, "Cell", 5, i => new Vector3(-1.6f + 0.82f * r, -2.5f + 0.95f * i + 0.475f * (r % 2)), false, 1))));
-        for (int n = 3; n <= 7; n++) B.Set(bee, "startPt" + n + "obj", Spot(bee, "StartPt" + n, -0.55f * (n - 1), 4.5f));
-        var template = B.Go("CellTemplate", bee, false);
-        B.Add<BoxCollider2D>(template);
-        B.Set(bee, "cellToDuplicate", B.Add<BeeHexaCell>(template).gameObject);
+        var rows = Enumerable.Range(0, 5).Select(r => Builder.Go("Row" + r, bee.transform.Find("Cells"))).ToList();
+        Builder.Set(bee, ("rows", rows), ("hexaCells", rows.SelectMany((row, r) => Kids<BeeHexaCell>(row.transform, "Cell", 5, i => new Vector3(-1.6f + 0.82f * r, -2.5f + 0.95f * i + 0.475f * (r % 2)), false, 1))));
+        for (int n = 3; n <= 7; n++) Builder.Set(bee, "startPt" + n + "obj", Spot(bee, "StartPt" + n, -0.55f * (n - 1), 4.5f));
+        var template = Builder.Go("CellTemplate", bee, false);
+        Builder.Add<BoxCollider2D>(template);
+        Builder.Set(bee, "cellToDuplicate", Builder.Add<BeeHexaCell>(template).gameObject);
 
         var colors = GamePrefab<ColorMatchController>(gc, "ColorMatchControllerPrefab");
-        B.Set(colors, ("meaningText", B.Obj<TextMesh>(B.Go("MeaningTextBar", colors).transform, "Meaning")), ("textColor", B.Obj<TextMesh>(B.Go("TextColorBar", colors).transform, "Word")),
+        Builder.Set(colors, ("meaningText", Builder.Obj<TextMesh>(Builder.Go("MeaningTextBar", colors).transform, "Meaning")), ("textColor", Builder.Obj<TextMesh>(Builder.Go("TextColorBar", colors).transform, "Word")),
             ("yesButton", Kids<SpriteRenderer>(colors.transform, "yesButton", 1, _ => new Vector3(2, -5), true, 2.5f)[0].transform),
             ("noButton", Kids<SpriteRenderer>(colors.transform, "noButton", 1, _ => new Vector3(-2, -5), true, 2.5f)[0].transform));
-        B.Set(colors, ("MeaningTextBarTextRoot", colors.transform.Find("MeaningTextBar").gameObject), ("TextColorBarTextRoot", colors.transform.Find("TextColorBar").gameObject));
+        Builder.Set(colors, ("MeaningTextBarTextRoot", colors.transform.Find("MeaningTextBar").gameObject), ("TextColorBarTextRoot", colors.transform.Find("TextColorBar").gameObject));
 
         var doubleMemory = GamePrefab<DoubleMemoryController>(gc, "DoubleMemoryControllerPrefab");
-        B.Set(doubleMemory, ("open2CardsRef", Spot(doubleMemory, "Open2Cards", -1.5f, 3)), ("open4CardsRef", Spot(doubleMemory, "Open4Cards", -3.3f, 3)),
+        Builder.Set(doubleMemory, ("open2CardsRef", Spot(doubleMemory, "Open2Cards", -1.5f, 3)), ("open4CardsRef", Spot(doubleMemory, "Open4Cards", -3.3f, 3)),
             ("line1", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line1Card", 4, i => new Vector3(-3.3f + 2.2f * i, 1)).Select(Faces).ToList()),
             ("line2", Kids<DoubleMemoryOption>(doubleMemory.transform, "Line2Card", 4, i => new Vector3(-3.3f + 2.2f * i, -3)).Select(Faces).ToList()));
 
         var different = GamePrefab<DifferentOneController>(gc, "DifferentOneControllerPrefab");
-        B.Set(different, ("optionsRoot", B.Go("Options", different).transform), ("GridStartPtRef3x3", Spot(different, "Grid3x3", -3, 3)),
+        Builder.Set(different, ("optionsRoot", Builder.Go("Options", different).transform), ("GridStartPtRef3x3", Spot(different, "Grid3x3", -3, 3)),
             ("GridStartPtRef4x4", Spot(different, "Grid4x4", -3.3f, 3.3f)), ("GridStartPtRef4x5", Spot(different, "Grid4x5", -3.3f, 4)));
         Kids<DifferentOneOption>(different.transform.Find("Options"), "Option", 20, _ => Vector3.zero);
 
         var fishing = GamePrefab<FishingController>(gc, "FishingControllerPrefab");
-        B.Add<PathEditor.PathCreator>(fishing.gameObject);
-        B.Set(fishing, ("fishingOptionsRoot", B.Go("Fishers", fishing).transform), ("marksRoot", B.Go("Marks", fishing).transform));
+        Builder.Add<PathEditor.PathCreator>(fishing.gameObject);
+        Builder.Set(fishing, ("fishingOptionsRoot", Builder.Go("Fishers", fishing).transform), ("marksRoot", Builder.Go("Marks", fishing).transform));
         foreach (var o in Kids<FishingOption>(fishing.transform.Find("Fishers"), "Fisher", 6, i => new Vector3(-3.75f + 1.5f * i, 4), false, 1.4f))
-            B.Set(o, "manSprite", B.Obj<SpriteRenderer>(o, "Man"));
+            Builder.Set(o, "manSprite", Builder.Obj<SpriteRenderer>(o, "Man"));
         Kids<FishingMark>(fishing.transform.Find("Marks"), "Mark", 6, i => new Vector3(-3.75f + 1.5f * i, -1), true);
         var fish = Kids<FishingMark>(fishing.transform, "Fish", 1, _ => new Vector3(0, -5), true)[0].transform;
-        B.Set(fishing, ("fish", fish), ("fishMouth", Spot(fish, "Mouth", 0, 0)), ("areaStart", Spot(fishing, "AreaStart", -3.5f, 3)), ("areaEnd", Spot(fishing, "AreaEnd", 3.5f, 0.5f)));
-        for (int i = 1; i <= 6; i++) B.Set(fishing, "option" + i + "ref", Spot(fishing, "Option" + i + "Ref", -3.75f + 1.5f * (i - 1), 4));
+        Builder.Set(fishing, ("fish", fish), ("fishMouth", Spot(fish, "Mouth", 0, 0)), ("areaStart", Spot(fishing, "AreaStart", -3.5f, 3)), ("areaEnd", Spot(fishing, "AreaEnd", 3.5f, 0.5f)));
+        for (int i = 1; i <= 6; i++) Builder.Set(fishing, "option" + i + "ref", Spot(fishing, "Option" + i + "Ref", -3.75f + 1.5f * (i - 1), 4));
 
         var correct = GamePrefab<CorrectOneController>(gc, "CorrectOneControllerPrefab");
-        B.Set(correct, ("rightCardRoot", B.Go("RightCards", correct).transform), ("leftCardRoot", B.Go("LeftCards", correct).transform),
-            ("fakeMidCardsRoot", B.Go("FakeMidCards", correct).transform), ("midCards", Kids<CorrectOneCard>(correct.transform, "MidCard", 3, i => new Vector3(0, -1 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false)),
+        Builder.Set(correct, ("rightCardRoot", Builder.Go("RightCards", correct).transform), ("leftCardRoot", Builder.Go("LeftCards", correct).transform),
+            ("fakeMidCardsRoot", Builder.Go("FakeMidCards", correct).transform), ("midCards", Kids<CorrectOneCard>(correct.transform, "MidCard", 3, i => new Vector3(0, -1 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false)),
             ("rightSideButton", Kids<SpriteRenderer>(correct.transform, "RightSide", 1, _ => new Vector3(3, 0), false, 3)[0].GetComponent<Collider2D>()),
             ("leftSideButton", Kids<SpriteRenderer>(correct.transform, "LeftSide", 1, _ => new Vector3(-3, 0), false, 3)[0].GetComponent<Collider2D>()));
         Kids<CorrectOneCard>(correct.transform.Find("RightCards"), "Card", 5, i => new Vector3(3, 4 - 2 * i), false, 1.6f, typeof(UnityEngine.Rendering.SortingGroup), false);
@@ -129,61 +129,61 @@ public static partial class Scenes
             foreach (var num in Kids<FireflyNumber>(root, "Number", n, i => new Vector3(x0 + 2 * i, i % 2 * 2 - 1), false, 1))
             {
                 Shape("Back", num.transform, "firefly_number");
-                B.Obj<TextMesh>(num, "Value");
+                Builder.Obj<TextMesh>(num, "Value");
             }
         }
         foreach (string root in new[] { "numberRoot", "fakeNumRoot", "tutoNumRoot" })
         {
-            var t = B.Go(root, firefly).transform;
-            B.Set(firefly, root, t);
+            var t = Builder.Go(root, firefly).transform;
+            Builder.Set(firefly, root, t);
             Numbers(t, 6, 3);
         }
-        B.Set(firefly, "obstacleRoot", B.Go("obstacleRoot", firefly).transform);
+        Builder.Set(firefly, "obstacleRoot", Builder.Go("obstacleRoot", firefly).transform);
         Kids<FireflyObstacle>(firefly.transform.Find("obstacleRoot"), "Obstacle", 4, i => new Vector3(4 + 3 * i, 0), true);
-        B.Set(firefly, "containersRoot", B.Go("containersRoot", firefly).transform);
+        Builder.Set(firefly, "containersRoot", Builder.Go("containersRoot", firefly).transform);
         foreach (var c in Kids<FireflyContainer>(firefly.transform.Find("containersRoot"), "Container", 3, i => new Vector3(12 * i, 0)))
         {
-            B.Set(c, "width", 12f);
-            B.Go("RightLimit", c);
-            B.Go("LeftLimit", c);
+            Builder.Set(c, "width", 12f);
+            Builder.Go("RightLimit", c);
+            Builder.Go("LeftLimit", c);
         }
         // Just off the screen's right edge: a container passing it gets numbers that fit the sum left (a still body, so the trigger fires).
         var regen = Spot(firefly, "RegenNumReqCollider", 10, 0).gameObject;
-        B.Add<BoxCollider2D>(regen).isTrigger = true;
-        B.Add<Rigidbody2D>(regen).gravityScale = 0;
+        Builder.Add<BoxCollider2D>(regen).isTrigger = true;
+        Builder.Add<Rigidbody2D>(regen).gravityScale = 0;
         foreach (string root in new[] { "onlyNumScenariosRoot", "onlyObstScenariosRoot", "mixScenariosRoot" })
         {
-            var t = B.Go(root, firefly).transform;
-            B.Set(firefly, root, t);
+            var t = Builder.Go(root, firefly).transform;
+            Builder.Set(firefly, root, t);
             for (int k = 0; k < 4; k++)
             {
-                var scenario = B.Obj<FireflyScenario>(t, "Scenario" + k, false);
-                B.Set(scenario, "width", 12f);
+                var scenario = Builder.Obj<FireflyScenario>(t, "Scenario" + k, false);
+                Builder.Set(scenario, "width", 12f);
                 if (root != "onlyObstScenariosRoot") Numbers(scenario.transform, 3, -4);
-                if (root != "onlyNumScenariosRoot") foreach (var o in Kids<FireflyObstacle>(scenario.transform, "Obstacle", 1, _ => new Vector3(2, 0))) B.Add<BoxCollider2D>(Shape("Block", o.transform, "firefly_obstacle"));
+                if (root != "onlyNumScenariosRoot") foreach (var o in Kids<FireflyObstacle>(scenario.transform, "Obstacle", 1, _ => new Vector3(2, 0))) Builder.Add<BoxCollider2D>(Shape("Block", o.transform, "firefly_obstacle"));
             }
         }
         foreach (string layer in new[] { "tree", "mountain" })
         {
-            var p = B.Obj<FireflyParalaxer>(firefly, layer);
-            B.Set(firefly, layer, p);
+            var p = Builder.Obj<FireflyParalaxer>(firefly, layer);
+            Builder.Set(firefly, layer, p);
             for (int i = 0; i < 3; i++) Shape(layer + i, p.transform, layer);
         }
         var fly = Kids<FireflyFly>(firefly.transform, "Fly", 1, _ => new Vector3(-3, 0), true)[0];
-        B.Add<Rigidbody2D>(fly.gameObject);
+        Builder.Add<Rigidbody2D>(fly.gameObject);
         fly.GetComponent<BoxCollider2D>().isTrigger = true;
-        B.Set(fly, "tapForce", 120f);
-        B.Set(firefly, "fly", fly);
+        Builder.Set(fly, "tapForce", 120f);
+        Builder.Set(firefly, "fly", fly);
 
         var grid = GamePrefab<MemoryGridController>(gc, "MemoryGridControllerPrefab");
-        B.Set(grid, ("gridRoot", B.Go("Grid", grid).transform), ("questionRoot", B.Go("Question", grid).transform),
+        Builder.Set(grid, ("gridRoot", Builder.Go("Grid", grid).transform), ("questionRoot", Builder.Go("Question", grid).transform),
             ("scalerFor2Grid", Vector2.one), ("scalerFor3Grid", Vector2.one * 0.8f), ("scalerFor4Grid", Vector2.one * 0.6f));
         Kids<MemoryGridElement>(grid.transform.Find("Grid"), "Cell", 16, i => Grid(i, 4, 1.8f, 2)).ForEach(c => Faces(c));
         // One question cell more than the largest question (4): after the last answer the game selects the next one.
         Kids<MemoryGridElement>(grid.transform.Find("Question"), "QuestionCell", 5, i => new Vector3(-2.7f + 1.8f * i, 5.5f));
-        for (int i = 1; i <= 4; i++) B.Set(grid, "questionRefFor" + i, Spot(grid, "QuestionRef" + i, -0.9f * (i - 1), 5.5f));
-        for (int i = 2; i <= 4; i++) B.Set(grid, ("startPtFor" + i + "Grid", Spot(grid, "Start" + i, -0.9f * (i - 1), 0.9f * (i - 1) - 1)), ("endPtFor" + i + "Grid", Spot(grid, "End" + i, 0.9f * (i - 1), -0.9f * (i - 1) - 1)));
+        for (int i = 1; i <= 4; i++) Builder.Set(grid, "questionRefFor" + i, Spot(grid, "QuestionRef" + i, -0.9f * (i - 1), 5.5f));
+        for (int i = 2; i <= 4; i++) Builder.Set(grid, ("startPtFor" + i + "Grid", Spot(grid, "Start" + i, -0.9f * (i - 1), 0.9f * (i - 1) - 1)), ("endPtFor" + i + "Grid", Spot(grid, "End" + i, 0.9f * (i - 1), -0.9f * (i - 1) - 1)));
 
-        B.Set(GamePrefab<PaperPlaneController>(gc, "PaperPlaneControllerPrefab"), "m_GameType", GameType.PAPERPLANE);
+        Builder.Set(GamePrefab<PaperPlaneController>(gc, "PaperPlaneControllerPrefab"), "m_GameType", GameType.PAPERPLANE);
     }
 }

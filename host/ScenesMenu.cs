@@ -10,117 +10,117 @@ public static partial class Scenes
 
     static void MainMenu(Component canvas)
     {
-        var menu = B.Obj<UIMainMenuController>(canvas, "MainMenu", false);
+        var menu = Builder.Obj<UIMainMenuController>(canvas, "MainMenu", false);
 
-        var games = B.Page<UIGamesController>(menu, false, "GamesPage");
-        var free = B.Go("FreeGames", games).transform;
-        B.Set(games, ("m_FreeGamesPart", free), ("m_FreeGameItems", Enumerable.Range(0, 3).Select(i => B.Clickable<UIFreeGameItem>(B.Go("FreeGame" + i, free), "OnGameItemClicked"))));
-        B.Btn<UICompetitionButton>(free);
-        B.Set(games, "m_GetPremiumButtonPart", B.Btn<UIGetPremiumButton>(games).transform);
-        var premium = B.Go("PremiumCompetition", games).transform;
-        B.Btn<UICompetitionButton>(premium);
-        B.Set(games, "m_PremiumCompetitionRect", premium);
-        B.Btn<UIContinueTrainingButton>(games);
-        B.Set(games, "m_ContinueBrainAnimation", Brain<UIContinueBrainAnimation>(games));
-        var gameItem = B.Prefab("GameItem");
-        var ui = B.Clickable<UIGameItem>(gameItem, "OnGameItemClicked");
-        var lockImage = B.Obj<Image>(gameItem.transform, "Lock");
-        B.Set(ui, ("m_ItemButton", gameItem.GetComponent<Button>()), ("m_LockImage", lockImage), ("m_LockAreaText", B.Label(lockImage, "LockText", "")));
-        B.Set(games, "m_GamesRects", Categories.Select(c =>
+        var games = Builder.Page<UIGamesController>(menu, false, "GamesPage");
+        var free = Builder.Go("FreeGames", games).transform;
+        Builder.Set(games, ("m_FreeGamesPart", free), ("m_FreeGameItems", Enumerable.Range(0, 3).Select(i => Builder.Clickable<UIFreeGameItem>(Builder.Go("FreeGame" + i, free), "OnGameItemClicked"))));
+        Builder.Btn<UICompetitionButton>(free);
+        Builder.Set(games, "m_GetPremiumButtonPart", Builder.Btn<UIGetPremiumButton>(games).transform);
+        var premium = Builder.Go("PremiumCompetition", games).transform;
+        Builder.Btn<UICompetitionButton>(premium);
+        Builder.Set(games, "m_PremiumCompetitionRect", premium);
+        Builder.Btn<UIContinueTrainingButton>(games);
+        Builder.Set(games, "m_ContinueBrainAnimation", Brain<UIContinueBrainAnimation>(games));
+        var gameItem = Builder.Prefab("GameItem");
+        var ui = Builder.Clickable<UIGameItem>(gameItem, "OnGameItemClicked");
+        var lockImage = Builder.Obj<Image>(gameItem.transform, "Lock");
+        Builder.Set(ui, ("m_ItemButton", gameItem.GetComponent<Button>()), ("m_LockImage", lockImage), ("m_LockAreaText", Builder.Label(lockImage, "LockText", "")));
+        Builder.Set(games, "m_GamesRects", Categories.Select(c =>
         {
-            var area = B.Obj<UIGameTypeAreaItem>(games, c + "Games");
-            B.Set(area, ("m_ItemCategory", c), ("m_GameItemPrefab", gameItem));
+            var area = Builder.Obj<UIGameTypeAreaItem>(games, c + "Games");
+            Builder.Set(area, ("m_ItemCategory", c), ("m_GameItemPrefab", gameItem));
             return area.transform;
         }).ToList());
 
-        var start = B.Page<UIStartGameController>(menu, false, "StartGamePage");
-        B.Btn<UIStartTheGameButton>(start);
-        B.Btn<UIGameStartHomeButton>(start);
+        var start = Builder.Page<UIStartGameController>(menu, false, "StartGamePage");
+        Builder.Btn<UIStartTheGameButton>(start);
+        Builder.Btn<UIGameStartHomeButton>(start);
 
-        var workout = B.Page<UIWorkOutController>(menu, false, "WorkoutPage");
-        B.Btn<UIPlayWorkoutButton>(B.Obj<UIWorkoutHeaderItem>(workout, "WorkoutHeader"));
+        var workout = Builder.Page<UIWorkOutController>(menu, false, "WorkoutPage");
+        Builder.Btn<UIPlayWorkoutButton>(Builder.Obj<UIWorkoutHeaderItem>(workout, "WorkoutHeader"));
         foreach (WorkoutTypes w in Enum.GetValues(typeof(WorkoutTypes)))
             if (w != WorkoutTypes.Non)
             {
                 var go = Item<UIWorkoutItemButton, UIWorkoutItem>(workout, w + "Workout", null, w, "m_ItemType", "m_ItemType");
-                if (w == WorkoutTypes.Daily) B.Set(workout, "m_DailyWorkoutItem", go);
+                if (w == WorkoutTypes.Daily) Builder.Set(workout, "m_DailyWorkoutItem", go);
             }
-        B.Set(workout, "m_WorkoutLoadingArea", B.Page<UIWorkoutLoadingArea>(workout, false, "WorkoutLoading"));
+        Builder.Set(workout, "m_WorkoutLoadingArea", Builder.Page<UIWorkoutLoadingArea>(workout, false, "WorkoutLoading"));
 
         Stats(menu);
 
-        var more = B.Page<UIMoreController>(menu, false, "MorePage");
-        B.Set(more, ("m_GetPremiumHolder", B.Btn<UIGetPremiumButton>(more).GetComponent<Button>()),
+        var more = Builder.Page<UIMoreController>(menu, false, "MorePage");
+        Builder.Set(more, ("m_GetPremiumHolder", Builder.Btn<UIGetPremiumButton>(more).GetComponent<Button>()),
             ("m_GameSound", Switch(more, "SoundSwitch")), ("m_Notification", Switch(more, "NotificationSwitch")));
         foreach (Type t in new[] { typeof(UIProfileButton), typeof(UIShareAppButton), typeof(UIRateAppButton), typeof(UIPrivacyAndTermsButton),
                      typeof(UIMoreAppsButton), typeof(UIIAPRestoreButton), typeof(UISignOutButton) })
-            B.Add(B.Add<Button>(B.Go(t.Name, more)).gameObject, t);
+            Builder.Add(Builder.Add<Button>(Builder.Go(t.Name, more)).gameObject, t);
 
-        var profile = B.Page<UIUserProfileController>(menu, false, "ProfilePage");
-        B.Set(profile, ("m_GenderDropdown", Dropdown<UIGenderDropdownItem>(profile, "Gender")), ("m_EducationDropdown", Dropdown<UIEducationDropdownItem>(profile, "Education")),
-            ("m_WorkDropdown", Dropdown<UIWorkDropdownItem>(profile, "Work")), ("m_BirthdatePicker", B.Btn<UIBirtdatePickerButton>(profile)));
-        B.Btn<UIProfilKaydetButton>(profile);
-        B.Btn<UIProfileCloseButton>(profile);
+        var profile = Builder.Page<UIUserProfileController>(menu, false, "ProfilePage");
+        Builder.Set(profile, ("m_GenderDropdown", Dropdown<UIGenderDropdownItem>(profile, "Gender")), ("m_EducationDropdown", Dropdown<UIEducationDropdownItem>(profile, "Education")),
+            ("m_WorkDropdown", Dropdown<UIWorkDropdownItem>(profile, "Work")), ("m_BirthdatePicker", Builder.Btn<UIBirtdatePickerButton>(profile)));
+        Builder.Btn<UIProfilKaydetButton>(profile);
+        Builder.Btn<UIProfileCloseButton>(profile);
 
-        var bar = B.Page<UIBottomTabBarController>(menu, false, "BottomTabBar");
-        B.Set(bar, "m_BottomBarItems", Enum.GetValues(typeof(UIBottomTabBarController.BottomBottomTypes)).Cast<UIBottomTabBarController.BottomBottomTypes>()
+        var bar = Builder.Page<UIBottomTabBarController>(menu, false, "BottomTabBar");
+        Builder.Set(bar, "m_BottomBarItems", Enum.GetValues(typeof(UIBottomTabBarController.BottomBottomTypes)).Cast<UIBottomTabBarController.BottomBottomTypes>()
             .Select(t => Item<UIBottomBarItemButton, UIBottomBarItem>(bar, t + "Tab", t.ToString(), t, "itemType", "m_ItemType").GetComponent<UIBottomBarItem>()).ToList());
 
-        var competitor = B.Prefab("CompetitorItem");
-        B.Add<UICompetitorsItem>(competitor);
+        var competitor = Builder.Prefab("CompetitorItem");
+        Builder.Add<UICompetitorsItem>(competitor);
         UIStartWeeklyCompetitionController Weekly(string name, bool latest)
         {
-            var w = B.Page<UIStartWeeklyCompetitionController>(menu, false, name);
-            B.Set(w, ("m_ComptitorItemPrefab", competitor), ("m_IsShowingLatestScore", latest), ("m_OwnPlayerItem", B.Obj<UICompetitorsItem>(w, "OwnPlayer")));
-            B.Obj<WeeklyCompetitionRemaininTimeObserver>(w, "RemainingTime");
+            var w = Builder.Page<UIStartWeeklyCompetitionController>(menu, false, name);
+            Builder.Set(w, ("m_ComptitorItemPrefab", competitor), ("m_IsShowingLatestScore", latest), ("m_OwnPlayerItem", Builder.Obj<UICompetitorsItem>(w, "OwnPlayer")));
+            Builder.Obj<WeeklyCompetitionRemaininTimeObserver>(w, "RemainingTime");
             return w;
         }
         var weekly = Weekly("WeeklyCompetitionPage", false);
         var result = Weekly("WeeklyCompetitionResultPage", true);
-        B.Btn<UIStartChallengeButton>(weekly);
-        B.Btn<UIGameStartHomeButton>(result);
-        B.Set(menu, ("m_WeeklyCompetition", weekly), ("m_WeeklyCompetitionAfterGameEnds", result));
+        Builder.Btn<UIStartChallengeButton>(weekly);
+        Builder.Btn<UIGameStartHomeButton>(result);
+        Builder.Set(menu, ("m_WeeklyCompetition", weekly), ("m_WeeklyCompetitionAfterGameEnds", result));
     }
 
     static UISwitchButtonItem Switch(Component parent, string name)
     {
-        var s = B.Btn<UISwitchButtonItem>(parent, name);
-        B.Set(s, "m_StateSprites", new[] { B.Spr("switch_off"), B.Spr("switch_on") });
+        var s = Builder.Btn<UISwitchButtonItem>(parent, name);
+        Builder.Set(s, "m_StateSprites", new[] { Builder.Spr("switch_off"), Builder.Spr("switch_on") });
         return s;
     }
 
-    static Dropdown Dropdown<T>(Component parent, string name) where T : Component => B.Add<T>(B.Go(name, parent)).GetComponent<Dropdown>();
+    static Dropdown Dropdown<T>(Component parent, string name) where T : Component => Builder.Add<T>(Builder.Go(name, parent)).GetComponent<Dropdown>();
 
     static void Stats(Component menu)
     {
-        var stats = B.Page<UIMainMenuStatsController>(menu, false, "StatsPage");
-        var score = B.Page<UIMainMenuStatsScoreController>(stats, false, "ScoreStats");
-        B.Set(score, "m_BrainAnimation", Brain<UIBrainAnimationController>(score));
-        B.Page<UIMainMenuStatsCompareController>(stats, false, "CompareStats");
-        var games = B.Page<UIMainMenuStatsGamesController>(stats, false, "GamesStats");
-        var gameStat = B.Prefab("GameStatsItem");
-        B.Add<UIGameStatsGameItem>(gameStat);
-        B.Set(games, "m_GameTypes", Categories.Select(c =>
+        var stats = Builder.Page<UIMainMenuStatsController>(menu, false, "StatsPage");
+        var score = Builder.Page<UIMainMenuStatsScoreController>(stats, false, "ScoreStats");
+        Builder.Set(score, "m_BrainAnimation", Brain<UIBrainAnimationController>(score));
+        Builder.Page<UIMainMenuStatsCompareController>(stats, false, "CompareStats");
+        var games = Builder.Page<UIMainMenuStatsGamesController>(stats, false, "GamesStats");
+        var gameStat = Builder.Prefab("GameStatsItem");
+        Builder.Add<UIGameStatsGameItem>(gameStat);
+        Builder.Set(games, "m_GameTypes", Categories.Select(c =>
         {
-            var t = B.Obj<UIMainMenuStatsGamesGameTypeItem>(games, c + "Stats");
-            B.Set(t, ("m_GameCategory", c), ("m_GameStateItemPrefab", gameStat));
+            var t = Builder.Obj<UIMainMenuStatsGamesGameTypeItem>(games, c + "Stats");
+            Builder.Set(t, ("m_GameCategory", c), ("m_GameStateItemPrefab", gameStat));
             return t;
         }).ToList());
-        var progress = B.Page<UIMainMenuStatsProgressController>(stats, false, "ProgressStats");
-        var line = B.Prefab("ProgressLineItem");
-        B.Add<UIProgressLineItem>(line);
-        B.Set(progress, ("ScoreScroll", B.Go("ScoreScroll", progress)), ("RankScroll", B.Go("RankScroll", progress, false)));
+        var progress = Builder.Page<UIMainMenuStatsProgressController>(stats, false, "ProgressStats");
+        var line = Builder.Prefab("ProgressLineItem");
+        Builder.Add<UIProgressLineItem>(line);
+        Builder.Set(progress, ("ScoreScroll", Builder.Go("ScoreScroll", progress)), ("RankScroll", Builder.Go("RankScroll", progress, false)));
         T Line<T>(string scroll, string name) where T : Component
         {
-            var item = B.Obj<T>(progress.transform.Find(scroll), name);
-            B.Set(item, "m_ProgressItemPrefab", line);
+            var item = Builder.Obj<T>(progress.transform.Find(scroll), name);
+            Builder.Set(item, "m_ProgressItemPrefab", line);
             return item;
         }
-        B.Set(progress, ("m_ScoreItems", Categories.Select(c => Line<UIProgressScoreItem>("ScoreScroll", c + "Scores"))),
+        Builder.Set(progress, ("m_ScoreItems", Categories.Select(c => Line<UIProgressScoreItem>("ScoreScroll", c + "Scores"))),
             ("m_RankItems", Categories.Select(c => Line<UIProgressRankItem>("RankScroll", c + "Ranks"))));
-        B.Btn<UIProgressScoreButton>(progress);
-        B.Btn<UIProgressRankButton>(progress);
-        var bar = B.Page<UIStatsTopBarController>(stats, true, "StatsTopBar");
+        Builder.Btn<UIProgressScoreButton>(progress);
+        Builder.Btn<UIProgressRankButton>(progress);
+        var bar = Builder.Page<UIStatsTopBarController>(stats, true, "StatsTopBar");
         foreach (var t in new[] { "Score", "Compare", "Games", "Progress" })
             Item<UIStatsTopBarItemButton, UIStatsTopBarItem>(bar, "Stats" + t + "Tab", t, Enum.Parse<UIMainMenuStatsController.StatsMenuTypes>(t.ToUpper()), "m_ItemType", "m_ItemType");
     }

@@ -36,7 +36,7 @@ public static class Builder
         return go;
     }
 
-    public static GameObject Go(string name, Component parent, bool active = true)
+    public static GameObject GameObject(string name, Component parent, bool active = true)
     {
         if (parent == null) return Root(name, active);
         var go = new GameObject(name);
@@ -49,23 +49,23 @@ public static class Builder
     public static GameObject Prefab(string name)
     {
         if (s_Prefabs == null) s_Prefabs = Root("Prefabs", false);
-        return Go(name, s_Prefabs.transform);
+        return GameObject(name, s_Prefabs.transform);
     }
 
     public static Component Add(GameObject go, Type t)
     {
         foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-            if (!Comps(go).Any(r.m_Type0.IsInstanceOfType)) Add(go, r.m_Type0);
+            if (!Components(go).Any(r.m_Type0.IsInstanceOfType)) Add(go, r.m_Type0);
         return (Component)typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(t).Invoke(go, null);
     }
 
     public static T Add<T>(GameObject go) where T : Component => (T)Add(go, typeof(T));
-    public static T Obj<T>(Component parent, string name = null, bool active = true) where T : Component => Add<T>(Go(name ?? typeof(T).Name, parent, active));
+    public static T Child<T>(Component parent, string name = null, bool active = true) where T : Component => Add<T>(GameObject(name ?? typeof(T).Name, parent, active));
 
     // A page: its own object with a CanvasGroup (hidden until its controller shows it) and the controller.
     public static T Page<T>(Component parent, bool shown = false, string name = null) where T : Component
     {
-        var go = Go(name ?? typeof(T).Name, parent);
+        var go = GameObject(name ?? typeof(T).Name, parent);
         var g = Add<CanvasGroup>(go);
         g.alpha = shown ? 1 : 0;
         g.interactable = g.blocksRaycasts = shown;
@@ -73,9 +73,9 @@ public static class Builder
     }
 
     // A button object named like its UIButtonHelper class (Button first, as RequireComponent would add it).
-    public static T Btn<T>(Component parent, string name = null) where T : Component
+    public static T Button<T>(Component parent, string name = null) where T : Component
     {
-        var go = Go(name ?? typeof(T).Name, parent);
+        var go = GameObject(name ?? typeof(T).Name, parent);
         Add<Button>(go);
         return Add<T>(go);
     }
@@ -83,7 +83,7 @@ public static class Builder
     // A Button whose inspector onClick calls target.method().
     public static Button Call(Component parent, string name, Component target, string method)
     {
-        var go = Go(name, parent);
+        var go = GameObject(name, parent);
         var b = Add<Button>(go);
         var c = Add<OnClickCall>(go);
         c.target = target; c.method = method;
@@ -102,15 +102,15 @@ public static class Builder
 
     public static Text Label(Component parent, string name, string text)
     {
-        var t = Obj<Text>(parent, name);
+        var t = Child<Text>(parent, name);
         t.text = text;
         return t;
     }
 
-    public static InputField Input(Component parent, string name) => Obj<InputField>(parent, name);
+    public static InputField Input(Component parent, string name) => Child<InputField>(parent, name);
     // Blank placeholder art: one world unit square, named after what it stands for.
-    public static Sprite Spr(string name) => new Sprite { name = name, rect = new Rect(0, 0, 100, 100) };
-    public static Sprite[] Sprs(string name, int n) => Enumerable.Range(0, n).Select(i => Spr(name + "[" + i + "]")).ToArray();
+    public static Sprite Sprite(string name) => new Sprite { name = name, rect = new Rect(0, 0, 100, 100) };
+    public static Sprite[] Sprites(string name, int n) => Enumerable.Range(0, n).Select(i => Sprite(name + "[" + i + "]")).ToArray();
 
     // Sets a serialized field by name (in base classes too) as the inspector would; lists/arrays convert.
     public static void Set(object target, string field, object value)
@@ -162,8 +162,8 @@ public static class Builder
 
     public static IEnumerable<GameObject> Tree(GameObject go) =>
         new[] { go }.Concat(Enumerable.Range(0, go.transform.childCount).SelectMany(i => Tree(go.transform.GetChild(i).gameObject)));
-    public static Component[] Comps(GameObject go) => go.transform.GetComponents<Component>();
-    static IEnumerable<Component> Components(IEnumerable<GameObject> roots) => roots.SelectMany(Tree).SelectMany(Comps);
+    public static Component[] Components(GameObject go) => go.transform.GetComponents<Component>();
+    static IEnumerable<Component> ComponentsUnder(IEnumerable<GameObject> roots) => roots.SelectMany(Tree).SelectMany(Components);
 
     static bool IsGame(Type t) => t.Assembly == typeof(GameController).Assembly && t.Namespace == null;
 
@@ -182,7 +182,7 @@ public static class Builder
     // often run-time state).
     static void Fill(List<GameObject> roots, List<GameObject> scope)
     {
-        var queue = new Queue<object>(Components(roots).Where(c => IsGame(c.GetType())));
+        var queue = new Queue<object>(ComponentsUnder(roots).Where(c => IsGame(c.GetType())));
         var done = new HashSet<object>(ReferenceEqualityComparer.Instance);
         while (queue.Count > 0)
         {
@@ -204,7 +204,7 @@ public static class Builder
                     Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
                     Func<int, object> item = e == typeof(Color) ? i => Palette[i]
                         : typeof(Object).IsAssignableFrom(e) ? i => Make(e, f.Name + "[" + i + "]", owner, null, queue)
-                        : IsGame(e) && Serialized(e).Any(x => x.FieldType == typeof(Sprite)) ? i => Sprites(Activator.CreateInstance(e), f.Name + "[" + i + "]")
+                        : IsGame(e) && Serialized(e).Any(x => x.FieldType == typeof(Sprite)) ? i => FillSprites(Activator.CreateInstance(e), f.Name + "[" + i + "]")
                         : e.IsValueType && f.IsDefined(typeof(SerializeField)) ? i => Activator.CreateInstance(e)
                         : null;
                     var items = item == null ? null : Enumerable.Range(0, Palette.Length).Select(item);
@@ -215,9 +215,9 @@ public static class Builder
     }
 
     // A plain item of sprites (a pair of icon and outline...): each sprite named after the item and its field.
-    static object Sprites(object o, string name)
+    static object FillSprites(object o, string name)
     {
-        foreach (FieldInfo f in Serialized(o.GetType()).Where(x => x.FieldType == typeof(Sprite))) f.SetValue(o, Spr(name + "." + f.Name));
+        foreach (FieldInfo f in Serialized(o.GetType()).Where(x => x.FieldType == typeof(Sprite))) f.SetValue(o, Sprite(name + "." + f.Name));
         return o;
     }
 
@@ -233,15 +233,15 @@ public static class Builder
             if (host == null) return null;
             if (scope != null && typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t))
             {
-                Component same = Comps(host.gameObject).FirstOrDefault(t.IsInstanceOfType);
+                Component same = Components(host.gameObject).FirstOrDefault(t.IsInstanceOfType);
                 if (same != null && Serialized(owner.GetType()).Count(x => x.FieldType == t) == 1) return same;
                 if (IsGame(t))
                 {
-                    Component found = Components(scope).FirstOrDefault(c => t.IsInstanceOfType(c) && !s_Made.Contains(c));
+                    Component found = ComponentsUnder(scope).FirstOrDefault(c => t.IsInstanceOfType(c) && !s_Made.Contains(c));
                     if (found != null) return found;
                 }
             }
-            GameObject go = Go(name, host);
+            GameObject go = GameObject(name, host);
             if (t == typeof(GameObject)) return go;
             if (typeof(Transform).IsAssignableFrom(t)) return go.transform;
             Component c = Add(go, t == typeof(Collider2D) ? typeof(BoxCollider2D) : t);
@@ -249,7 +249,7 @@ public static class Builder
             queue.Enqueue(c);
             return c;
         }
-        var asset = t == typeof(Sprite) ? Spr(name) : (Object)Activator.CreateInstance(t, true);
+        var asset = t == typeof(Sprite) ? Sprite(name) : (Object)Activator.CreateInstance(t, true);
         asset.name = owner is ScriptableObject so ? so.name + "." + name : name;
         if (asset is ScriptableObject) queue.Enqueue(asset);
         return asset;

@@ -101,7 +101,7 @@ public static class Host
     {
         if (name == "") return null;
         foreach (GameObject go in Engine.Roots.SelectMany(Shown))
-            if ((go.name == name || Builder.Comps(go).Any(c => c.GetType().Name == name) || Labels(go).Contains(name)) && pick(go) is T found
+            if ((go.name == name || Builder.Components(go).Any(c => c.GetType().Name == name) || Labels(go).Contains(name)) && pick(go) is T found
                 && (!(found is Selectable) || Usable(go))) return found;
         return null;
     }
@@ -161,7 +161,7 @@ public static class Host
         foreach (GameObject go in Engine.Roots.SelectMany(Shown))
         {
             var parts = new System.Collections.Generic.List<string>();
-            foreach (Component c in Builder.Comps(go))
+            foreach (Component c in Builder.Components(go))
             {
                 if (c is Behaviour be && !be.enabled || c is Renderer re && !re.enabled) continue;
                 switch (c)

@@ -41,8 +41,8 @@ public static partial class Scenes
         Builder.Call(rate, "Later", rate, "DeclineRequest");
 
         var canvas = Builder.Add<Canvas>(Builder.Root("SplashCanvas"));
-        Builder.Obj<Image>(canvas, "Logo").sprite = Builder.Spr("splash_logo");
-        Builder.Obj<FirebaseLoadingPercentageListener>(canvas, "LoadingPercentage");
+        Builder.Child<Image>(canvas, "Logo").sprite = Builder.Sprite("splash_logo");
+        Builder.Child<FirebaseLoadingPercentageListener>(canvas, "LoadingPercentage");
         Popup(canvas, true);
     }
 
@@ -50,7 +50,7 @@ public static partial class Scenes
     static void Popup(Component parent, bool splash)
     {
         var p = Builder.Page<UINotificationTextPopupController>(parent, false, "NotificationPopup");
-        Builder.Set(p, "m_ErrorImageSprites", Enum.GetNames(typeof(NotificationTypes)).Select(n => Builder.Spr("notification_" + n)));
+        Builder.Set(p, "m_ErrorImageSprites", Enum.GetNames(typeof(NotificationTypes)).Select(n => Builder.Sprite("notification_" + n)));
         Builder.Call(p, "OK", p, "AcceptButton");
         if (splash) Builder.Set(p, ("m_LoginSceneController", null), ("m_MainMenuController", null), ("m_GameAreaController", null));
     }
@@ -79,54 +79,54 @@ public static partial class Scenes
         LoginPages(canvas);
         MainMenu(canvas);
         GameArea(canvas);
-        var premium = Builder.Obj<UIPremiumPurchaseCanvasController>(canvas, "PremiumPurchase");
+        var premium = Builder.Child<UIPremiumPurchaseCanvasController>(canvas, "PremiumPurchase");
         var purchase = Builder.Page<UIPurchasePageController>(premium, false, "PurchasePage");
         PurchaseButtons(purchase, null);
-        Builder.Btn<UIPurchasePageCloseButton>(purchase);
-        Builder.Btn<UIIAPRestoreButton>(purchase);
+        Builder.Button<UIPurchasePageCloseButton>(purchase);
+        Builder.Button<UIIAPRestoreButton>(purchase);
         Builder.Page<UILoadingInfoInputBlockerController>(canvas, false, "LoadingBlocker");
         Popup(canvas, false);
     }
 
     static void LoginPages(Component canvas)
     {
-        var login = Builder.Obj<LoginSceneUIController>(canvas, "LoginScene");
+        var login = Builder.Child<LoginSceneUIController>(canvas, "LoginScene");
         var entry = Builder.Page<UIEntryPageController>(login, false, "EntryPage");
         Builder.Set(entry, "m_BrainAnimationController", Brain<UIBrainAnimationController>(entry));
-        Builder.Btn<UIGetStartedButton>(entry);
+        Builder.Button<UIGetStartedButton>(entry);
         var page = Builder.Page<UILoginPageController>(login, false, "LoginPage");
-        var skillSprites = new[] { "Memory", "Arithmetic", "Visual", "Logic" }.Select(n => Builder.Spr("skill_" + n)).ToArray();
+        var skillSprites = new[] { "Memory", "Arithmetic", "Visual", "Logic" }.Select(n => Builder.Sprite("skill_" + n)).ToArray();
         Builder.Set(page, "m_SkillItems", Enumerable.Range(0, 4).Select(i =>
         {
-            var skill = Builder.Obj<UILoginPageSkillItem>(page, "Skill" + i);
+            var skill = Builder.Child<UILoginPageSkillItem>(page, "Skill" + i);
             Builder.Set(skill, ("m_ItemType", i), ("m_SkillItemSprites", skillSprites));
             return skill;
         }).ToList());
-        Builder.Btn<UISignUpWithEmailButton>(page);
-        Builder.Btn<UIAlreadyMemberButton>(page);
-        Builder.Btn<UIFacebookLoginButton>(page);
+        Builder.Button<UISignUpWithEmailButton>(page);
+        Builder.Button<UIAlreadyMemberButton>(page);
+        Builder.Button<UIFacebookLoginButton>(page);
         var signUp = Builder.Page<UISignUpController>(login, false, "SignUpPopup");
-        Builder.Set(Builder.Btn<UISignUpButton>(signUp), ("m_Name", Builder.Input(signUp, "Name")), ("m_Email", Builder.Input(signUp, "Email")), ("m_PasswordInput", Builder.Input(signUp, "Password")));
-        Builder.Btn<UISignUpPopupCloseButton>(signUp);
+        Builder.Set(Builder.Button<UISignUpButton>(signUp), ("m_Name", Builder.Input(signUp, "Name")), ("m_Email", Builder.Input(signUp, "Email")), ("m_PasswordInput", Builder.Input(signUp, "Password")));
+        Builder.Button<UISignUpPopupCloseButton>(signUp);
         var member = Builder.Page<UIAlreadyMemberController>(login, false, "AlreadyMemberPopup");
-        Builder.Set(Builder.Btn<UILoginButton>(member), ("m_Email", Builder.Input(member, "Email")), ("m_PasswordInput", Builder.Input(member, "Password")));
-        Builder.Btn<UIForgetPasswordButton>(member);
-        Builder.Btn<UIAlreadyMemberPopupCloseButton>(member);
+        Builder.Set(Builder.Button<UILoginButton>(member), ("m_Email", Builder.Input(member, "Email")), ("m_PasswordInput", Builder.Input(member, "Password")));
+        Builder.Button<UIForgetPasswordButton>(member);
+        Builder.Button<UIAlreadyMemberPopupCloseButton>(member);
         var forgot = Builder.Page<UIForgetPasswordController>(login, false, "ForgetPasswordPage");
-        Builder.Set(Builder.Btn<UIForgetPasswordSendButton>(forgot), "m_Email", Builder.Input(forgot, "Email"));
-        Builder.Btn<UIForgetPasswordCloseButton>(forgot);
+        Builder.Set(Builder.Button<UIForgetPasswordSendButton>(forgot), "m_Email", Builder.Input(forgot, "Email"));
+        Builder.Button<UIForgetPasswordCloseButton>(forgot);
         var welcome = Builder.Page<UIWelcomePageController>(login, false, "WelcomePage");
-        Builder.Btn<UIWelcomeStartTestButton>(welcome);
-        Builder.Btn<UIWelcomeSkipTestButton>(welcome);
+        Builder.Button<UIWelcomeStartTestButton>(welcome);
+        Builder.Button<UIWelcomeSkipTestButton>(welcome);
     }
 
     // The brain picture: one part per category (Memory, Arithmetic, Logic, Visual, as the controllers index them).
     static T Brain<T>(Component parent) where T : Component
     {
-        var brain = Builder.Obj<T>(parent, "Brain");
+        var brain = Builder.Child<T>(parent, "Brain");
         Builder.Set(brain, "m_BrainPartItems", new[] { "Memory", "Arithmetic", "Logic", "Visual" }.Select(c =>
         {
-            var part = Builder.Obj<UIBrainPartItem>(brain, c + "Part");
+            var part = Builder.Child<UIBrainPartItem>(brain, c + "Part");
             Builder.Set(part, ("m_ItemText", Builder.Label(part, "Name", c)), ("m_ItemAmounText", Builder.Label(part, "Amount", "")));
             return part;
         }).ToList());
@@ -137,7 +137,7 @@ public static partial class Scenes
     static GameObject Item<TButton, TItem>(Component parent, string name, string label, object kind, string buttonField, string itemField)
         where TButton : Component where TItem : Component
     {
-        var b = Builder.Btn<TButton>(parent, name);
+        var b = Builder.Button<TButton>(parent, name);
         Builder.Set(b, buttonField, kind);
         var item = Builder.Add<TItem>(b.gameObject);
         Builder.Set(item, itemField, kind);
@@ -152,7 +152,7 @@ public static partial class Scenes
         PurchaseTypes[] kinds = { PurchaseTypes.SixMonth, PurchaseTypes.ThreeMonth, PurchaseTypes.Month, PurchaseTypes.RemoveAds };
         for (int i = 0; i < kinds.Length; i++)
         {
-            var b = Builder.Btn<UIPurchasePremiumButton>(page, kinds[i] + "Button");
+            var b = Builder.Button<UIPurchasePremiumButton>(page, kinds[i] + "Button");
             Builder.Set(b, "m_ItemType", kinds[i]);
             Builder.Add<Image>(b.gameObject);
             if (after == null) continue;

@@ -10,42 +10,42 @@ public static partial class Scenes
 {
     static void GameArea(Component canvas)
     {
-        var area = Builder.Obj<UIGameAreaController>(canvas, "GameArea", false);
+        var area = Builder.Child<UIGameAreaController>(canvas, "GameArea", false);
         var tutorial = Builder.Page<UITutorialPageController>(area, false, "TutorialPage");
-        Builder.Btn<UISkipTutorialButton>(tutorial);
-        var hand = Builder.Obj<TutorialHandController>(tutorial, "TutorialHand");
+        Builder.Button<UISkipTutorialButton>(tutorial);
+        var hand = Builder.Child<TutorialHandController>(tutorial, "TutorialHand");
         Builder.Set(hand, "m_Hand", Shape("Hand", hand.transform, "tutorial_hand", false));
         var hud = Builder.Page<UIGamePlayMenuController>(area, false, "GameHUD");
-        Builder.Set(hud, "m_PauseButton", Builder.Btn<PauseButton>(hud).gameObject);
-        Builder.Obj<TimerController>(hud, "Timer");
-        Builder.Obj<ScoreListener>(hud, "Score");
-        Builder.Obj<UIStreakListener>(hud, "Streak");
+        Builder.Set(hud, "m_PauseButton", Builder.Button<PauseButton>(hud).gameObject);
+        Builder.Child<TimerController>(hud, "Timer");
+        Builder.Child<ScoreListener>(hud, "Score");
+        Builder.Child<UIStreakListener>(hud, "Streak");
         var pause = Builder.Page<UIPauseMenuController>(area, false, "PausePage");
-        Builder.Btn<PauseButton>(pause, "ResumeButton");
-        Builder.Btn<UIRestartGameButton>(pause);
-        Builder.Btn<UIReplayGameButton>(pause);
-        Builder.Btn<UIHowToPlayButton>(pause);
-        Builder.Btn<UIQuitGameButton>(pause);
+        Builder.Button<PauseButton>(pause, "ResumeButton");
+        Builder.Button<UIRestartGameButton>(pause);
+        Builder.Button<UIReplayGameButton>(pause);
+        Builder.Button<UIHowToPlayButton>(pause);
+        Builder.Button<UIQuitGameButton>(pause);
         var summary = Builder.Page<UICategoryPageController>(area, false, "LevelSummaryPage");
         Builder.Set(summary, "m_BrainAnimationController", Brain<UIBrainAnimationController>(summary));
-        Builder.Btn<UIContinueButton>(summary);
+        Builder.Button<UIContinueButton>(summary);
         var results = Builder.Page<UIStatisticsPageController>(area, false, "StatisticsPage");
-        Builder.Btn<UIStatisticsContinueButton>(results);
-        Builder.Set(results, ("m_FacebookButton", Builder.Btn<UIShareStatisticOnFacebookButton>(results).gameObject), ("m_GetPremiumArea", Builder.Btn<UIGetPremiumButton>(results).gameObject));
+        Builder.Button<UIStatisticsContinueButton>(results);
+        Builder.Set(results, ("m_FacebookButton", Builder.Button<UIShareStatisticOnFacebookButton>(results).gameObject), ("m_GetPremiumArea", Builder.Button<UIGetPremiumButton>(results).gameObject));
         var gameStats = Builder.Page<UIGameStatsPageController>(area, false, "GameStatsPage");
-        Builder.Btn<UIGameStatsContinueButton>(gameStats);
-        Builder.Set(gameStats, "m_ScoreItems", Enumerable.Range(0, 5).Select(i => Builder.Obj<UIGameStatasScoreItem>(gameStats, "ScoreItem" + i)));
+        Builder.Button<UIGameStatsContinueButton>(gameStats);
+        Builder.Set(gameStats, "m_ScoreItems", Enumerable.Range(0, 5).Select(i => Builder.Child<UIGameStatasScoreItem>(gameStats, "ScoreItem" + i)));
         var friends = Builder.Page<UIStatisticsFacebookFriendsController>(area, false, "FacebookFriendsPage");
-        Builder.Btn<UIStatisticsFacebookFriendsContinueButton>(friends);
+        Builder.Button<UIStatisticsFacebookFriendsContinueButton>(friends);
         var friend = Builder.Prefab("FriendItem");
         Builder.Add<UIFacebookStatisticsMemberItem>(friend);
         Builder.Set(friends, "m_FriendItemPrefab", friend);
         var purchase = Builder.Page<UIPurchasePageAfterGameController>(area, false, "PurchasePageAfterGame");
         PurchaseButtons(purchase, purchase);
-        Builder.Btn<UIAfterGamePurchasePageContinueButton>(purchase);
-        Builder.Btn<UIAfterGamePurchasePageCloseButton>(purchase);
-        var countdown = Builder.Obj<UICountDownController>(area, "Countdown");
-        var holder = Builder.Go("CountdownHolder", countdown).transform;
+        Builder.Button<UIAfterGamePurchasePageContinueButton>(purchase);
+        Builder.Button<UIAfterGamePurchasePageCloseButton>(purchase);
+        var countdown = Builder.Child<UICountDownController>(area, "Countdown");
+        var holder = Builder.GameObject("CountdownHolder", countdown).transform;
         Builder.Set(countdown, ("m_CountdownHolderRect", holder), ("m_CountdownText", Builder.Label(holder, "Count", "")));
         Game(area);
     }
@@ -55,8 +55,8 @@ public static partial class Scenes
         // Active from the scene's start (so its Start has read the level data before the first game), beside the canvas.
         var gc = Builder.Add<GameController>(Builder.Root("GameController"));
         Builder.Add<CrossInput>(gc.gameObject);
-        Builder.Obj<FloatingTextController>(area, "FloatingText");
-        var indicator = Builder.Obj<CorrectWrongIndicatorController>(area, "AnswerIndicator");
+        Builder.Child<FloatingTextController>(area, "FloatingText");
+        var indicator = Builder.Child<CorrectWrongIndicatorController>(area, "AnswerIndicator");
         Builder.Set(indicator, ("m_CorrectIndicator", Shape("Correct", indicator.transform, "correct", false)), ("m_WrongIndicator", Shape("Wrong", indicator.transform, "wrong", false)));
         Numpad(area);
 
@@ -64,20 +64,20 @@ public static partial class Scenes
             .OrderBy(f => f, StringComparer.Ordinal).Select(f => new TextAsset(File.ReadAllText(f)) { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
         Builder.Set(gc, ("balance_datas", Levels("balance")), ("cube_datas", Levels("cube")),
             ("prev_puzzle", null), ("cur_puzzle", null), ("tutorial_text_holder", null),
-            ("balance_item_sprites", Builder.Sprs("balance_item_sprites", 12)), ("framed_item_sprites", Builder.Sprs("framed_item_sprites", 12)),
-            ("card_sprites", Builder.Sprs("card_sprites", 8)), ("path_game_leaves", Builder.Sprs("path_game_leaves", 3)),
+            ("balance_item_sprites", Builder.Sprites("balance_item_sprites", 12)), ("framed_item_sprites", Builder.Sprites("framed_item_sprites", 12)),
+            ("card_sprites", Builder.Sprites("card_sprites", 8)), ("path_game_leaves", Builder.Sprites("path_game_leaves", 3)),
             ("color_palette", new[] { Color.red, Color.green, Color.blue, Color.yellow, new Color(1, 0.5f, 0), new Color(0.5f, 0, 1) }));
 
         // Prefabs of the games GameController builds itself.
         var order = Builder.Prefab("OrderObject");
-        Builder.Add<SpriteRenderer>(order).sprite = Builder.Spr("balloon");
+        Builder.Add<SpriteRenderer>(order).sprite = Builder.Sprite("balloon");
         var orderCtl = Builder.Add<OrderObjectController>(order);
-        Builder.Set(orderCtl, "textMesh", Builder.Obj<TextMesh>(orderCtl, "Value"));
+        Builder.Set(orderCtl, "textMesh", Builder.Child<TextMesh>(orderCtl, "Value"));
         var train = Builder.Prefab("Train");
-        Builder.Add<SpriteRenderer>(train).sprite = Builder.Spr("train");
+        Builder.Add<SpriteRenderer>(train).sprite = Builder.Sprite("train");
         Builder.Add<TrainController>(train);
         var memory = Builder.Prefab("MemoryCard");
-        Builder.Add<SpriteRenderer>(memory).sprite = Builder.Spr("memory_card");
+        Builder.Add<SpriteRenderer>(memory).sprite = Builder.Sprite("memory_card");
         Builder.Set(Builder.Add<MemoryCardController>(memory), "image_sprite_renderer", Shape("Image", memory.transform, null).GetComponent<SpriteRenderer>());
         var card = Builder.Prefab("Card");
         Builder.Add<SpriteRenderer>(card);
@@ -93,21 +93,21 @@ public static partial class Scenes
     // A plain shown object: a SpriteRenderer with a named placeholder sprite.
     static GameObject Shape(string name, Transform parent, string sprite, bool active = true, Vector3 position = default)
     {
-        var go = Builder.Go(name, parent, active);
+        var go = Builder.GameObject(name, parent, active);
         go.transform.localPosition = position;
         var r = Builder.Add<SpriteRenderer>(go);
-        if (sprite != null) r.sprite = Builder.Spr(sprite);
+        if (sprite != null) r.sprite = Builder.Sprite(sprite);
         return go;
     }
 
     // The number pad of the cubes game: ten digit keys, erase and enter, on its own canvas group.
     static void Numpad(Component area)
     {
-        var pad = Builder.Obj<UINumpadController>(area, "Numpad");
+        var pad = Builder.Child<UINumpadController>(area, "Numpad");
         Builder.Add<CanvasGroup>(pad.gameObject);
         var keys = Enumerable.Range(0, 10).Select(n =>
         {
-            var key = Builder.Clickable<UINumpadNumberItem>(Builder.Go("Key" + n, pad), "OnNumberItemClicked");
+            var key = Builder.Clickable<UINumpadNumberItem>(Builder.GameObject("Key" + n, pad), "OnNumberItemClicked");
             Builder.Set(key, ("m_ItemValue", (NumpadNumbers)n), ("m_ItemText", Builder.Label(key, "Label", "")));
             return key.transform;
         }).ToList();

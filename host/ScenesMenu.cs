@@ -10,35 +10,35 @@ public static partial class Scenes
 
     static void MainMenu(Component canvas)
     {
-        var menu = Builder.Obj<UIMainMenuController>(canvas, "MainMenu", false);
+        var menu = Builder.Child<UIMainMenuController>(canvas, "MainMenu", false);
 
         var games = Builder.Page<UIGamesController>(menu, false, "GamesPage");
-        var free = Builder.Go("FreeGames", games).transform;
-        Builder.Set(games, ("m_FreeGamesPart", free), ("m_FreeGameItems", Enumerable.Range(0, 3).Select(i => Builder.Clickable<UIFreeGameItem>(Builder.Go("FreeGame" + i, free), "OnGameItemClicked"))));
-        Builder.Btn<UICompetitionButton>(free);
-        Builder.Set(games, "m_GetPremiumButtonPart", Builder.Btn<UIGetPremiumButton>(games).transform);
-        var premium = Builder.Go("PremiumCompetition", games).transform;
-        Builder.Btn<UICompetitionButton>(premium);
+        var free = Builder.GameObject("FreeGames", games).transform;
+        Builder.Set(games, ("m_FreeGamesPart", free), ("m_FreeGameItems", Enumerable.Range(0, 3).Select(i => Builder.Clickable<UIFreeGameItem>(Builder.GameObject("FreeGame" + i, free), "OnGameItemClicked"))));
+        Builder.Button<UICompetitionButton>(free);
+        Builder.Set(games, "m_GetPremiumButtonPart", Builder.Button<UIGetPremiumButton>(games).transform);
+        var premium = Builder.GameObject("PremiumCompetition", games).transform;
+        Builder.Button<UICompetitionButton>(premium);
         Builder.Set(games, "m_PremiumCompetitionRect", premium);
-        Builder.Btn<UIContinueTrainingButton>(games);
+        Builder.Button<UIContinueTrainingButton>(games);
         Builder.Set(games, "m_ContinueBrainAnimation", Brain<UIContinueBrainAnimation>(games));
         var gameItem = Builder.Prefab("GameItem");
         var ui = Builder.Clickable<UIGameItem>(gameItem, "OnGameItemClicked");
-        var lockImage = Builder.Obj<Image>(gameItem.transform, "Lock");
+        var lockImage = Builder.Child<Image>(gameItem.transform, "Lock");
         Builder.Set(ui, ("m_ItemButton", gameItem.GetComponent<Button>()), ("m_LockImage", lockImage), ("m_LockAreaText", Builder.Label(lockImage, "LockText", "")));
         Builder.Set(games, "m_GamesRects", Categories.Select(c =>
         {
-            var area = Builder.Obj<UIGameTypeAreaItem>(games, c + "Games");
+            var area = Builder.Child<UIGameTypeAreaItem>(games, c + "Games");
             Builder.Set(area, ("m_ItemCategory", c), ("m_GameItemPrefab", gameItem));
             return area.transform;
         }).ToList());
 
         var start = Builder.Page<UIStartGameController>(menu, false, "StartGamePage");
-        Builder.Btn<UIStartTheGameButton>(start);
-        Builder.Btn<UIGameStartHomeButton>(start);
+        Builder.Button<UIStartTheGameButton>(start);
+        Builder.Button<UIGameStartHomeButton>(start);
 
         var workout = Builder.Page<UIWorkOutController>(menu, false, "WorkoutPage");
-        Builder.Btn<UIPlayWorkoutButton>(Builder.Obj<UIWorkoutHeaderItem>(workout, "WorkoutHeader"));
+        Builder.Button<UIPlayWorkoutButton>(Builder.Child<UIWorkoutHeaderItem>(workout, "WorkoutHeader"));
         foreach (WorkoutTypes w in Enum.GetValues(typeof(WorkoutTypes)))
             if (w != WorkoutTypes.Non)
             {
@@ -50,17 +50,17 @@ public static partial class Scenes
         Stats(menu);
 
         var more = Builder.Page<UIMoreController>(menu, false, "MorePage");
-        Builder.Set(more, ("m_GetPremiumHolder", Builder.Btn<UIGetPremiumButton>(more).GetComponent<Button>()),
+        Builder.Set(more, ("m_GetPremiumHolder", Builder.Button<UIGetPremiumButton>(more).GetComponent<Button>()),
             ("m_GameSound", Switch(more, "SoundSwitch")), ("m_Notification", Switch(more, "NotificationSwitch")));
         foreach (Type t in new[] { typeof(UIProfileButton), typeof(UIShareAppButton), typeof(UIRateAppButton), typeof(UIPrivacyAndTermsButton),
                      typeof(UIMoreAppsButton), typeof(UIIAPRestoreButton), typeof(UISignOutButton) })
-            Builder.Add(Builder.Add<Button>(Builder.Go(t.Name, more)).gameObject, t);
+            Builder.Add(Builder.Add<Button>(Builder.GameObject(t.Name, more)).gameObject, t);
 
         var profile = Builder.Page<UIUserProfileController>(menu, false, "ProfilePage");
         Builder.Set(profile, ("m_GenderDropdown", Dropdown<UIGenderDropdownItem>(profile, "Gender")), ("m_EducationDropdown", Dropdown<UIEducationDropdownItem>(profile, "Education")),
-            ("m_WorkDropdown", Dropdown<UIWorkDropdownItem>(profile, "Work")), ("m_BirthdatePicker", Builder.Btn<UIBirtdatePickerButton>(profile)));
-        Builder.Btn<UIProfilKaydetButton>(profile);
-        Builder.Btn<UIProfileCloseButton>(profile);
+            ("m_WorkDropdown", Dropdown<UIWorkDropdownItem>(profile, "Work")), ("m_BirthdatePicker", Builder.Button<UIBirtdatePickerButton>(profile)));
+        Builder.Button<UIProfilKaydetButton>(profile);
+        Builder.Button<UIProfileCloseButton>(profile);
 
         var bar = Builder.Page<UIBottomTabBarController>(menu, false, "BottomTabBar");
         Builder.Set(bar, "m_BottomBarItems", Enum.GetValues(typeof(UIBottomTabBarController.BottomBottomTypes)).Cast<UIBottomTabBarController.BottomBottomTypes>()
@@ -71,25 +71,25 @@ public static partial class Scenes
         UIStartWeeklyCompetitionController Weekly(string name, bool latest)
         {
             var w = Builder.Page<UIStartWeeklyCompetitionController>(menu, false, name);
-            Builder.Set(w, ("m_ComptitorItemPrefab", competitor), ("m_IsShowingLatestScore", latest), ("m_OwnPlayerItem", Builder.Obj<UICompetitorsItem>(w, "OwnPlayer")));
-            Builder.Obj<WeeklyCompetitionRemaininTimeObserver>(w, "RemainingTime");
+            Builder.Set(w, ("m_ComptitorItemPrefab", competitor), ("m_IsShowingLatestScore", latest), ("m_OwnPlayerItem", Builder.Child<UICompetitorsItem>(w, "OwnPlayer")));
+            Builder.Child<WeeklyCompetitionRemaininTimeObserver>(w, "RemainingTime");
             return w;
         }
         var weekly = Weekly("WeeklyCompetitionPage", false);
         var result = Weekly("WeeklyCompetitionResultPage", true);
-        Builder.Btn<UIStartChallengeButton>(weekly);
-        Builder.Btn<UIGameStartHomeButton>(result);
+        Builder.Button<UIStartChallengeButton>(weekly);
+        Builder.Button<UIGameStartHomeButton>(result);
         Builder.Set(menu, ("m_WeeklyCompetition", weekly), ("m_WeeklyCompetitionAfterGameEnds", result));
     }
 
     static UISwitchButtonItem Switch(Component parent, string name)
     {
-        var s = Builder.Btn<UISwitchButtonItem>(parent, name);
-        Builder.Set(s, "m_StateSprites", new[] { Builder.Spr("switch_off"), Builder.Spr("switch_on") });
+        var s = Builder.Button<UISwitchButtonItem>(parent, name);
+        Builder.Set(s, "m_StateSprites", new[] { Builder.Sprite("switch_off"), Builder.Sprite("switch_on") });
         return s;
     }
 
-    static Dropdown Dropdown<T>(Component parent, string name) where T : Component => Builder.Add<T>(Builder.Go(name, parent)).GetComponent<Dropdown>();
+    static Dropdown Dropdown<T>(Component parent, string name) where T : Component => Builder.Add<T>(Builder.GameObject(name, parent)).GetComponent<Dropdown>();
 
     static void Stats(Component menu)
     {
@@ -102,24 +102,24 @@ public static partial class Scenes
         Builder.Add<UIGameStatsGameItem>(gameStat);
         Builder.Set(games, "m_GameTypes", Categories.Select(c =>
         {
-            var t = Builder.Obj<UIMainMenuStatsGamesGameTypeItem>(games, c + "Stats");
+            var t = Builder.Child<UIMainMenuStatsGamesGameTypeItem>(games, c + "Stats");
             Builder.Set(t, ("m_GameCategory", c), ("m_GameStateItemPrefab", gameStat));
             return t;
         }).ToList());
         var progress = Builder.Page<UIMainMenuStatsProgressController>(stats, false, "ProgressStats");
         var line = Builder.Prefab("ProgressLineItem");
         Builder.Add<UIProgressLineItem>(line);
-        Builder.Set(progress, ("ScoreScroll", Builder.Go("ScoreScroll", progress)), ("RankScroll", Builder.Go("RankScroll", progress, false)));
+        Builder.Set(progress, ("ScoreScroll", Builder.GameObject("ScoreScroll", progress)), ("RankScroll", Builder.GameObject("RankScroll", progress, false)));
         T Line<T>(string scroll, string name) where T : Component
         {
-            var item = Builder.Obj<T>(progress.transform.Find(scroll), name);
+            var item = Builder.Child<T>(progress.transform.Find(scroll), name);
             Builder.Set(item, "m_ProgressItemPrefab", line);
             return item;
         }
         Builder.Set(progress, ("m_ScoreItems", Categories.Select(c => Line<UIProgressScoreItem>("ScoreScroll", c + "Scores"))),
             ("m_RankItems", Categories.Select(c => Line<UIProgressRankItem>("RankScroll", c + "Ranks"))));
-        Builder.Btn<UIProgressScoreButton>(progress);
-        Builder.Btn<UIProgressRankButton>(progress);
+        Builder.Button<UIProgressScoreButton>(progress);
+        Builder.Button<UIProgressRankButton>(progress);
         var bar = Builder.Page<UIStatsTopBarController>(stats, true, "StatsTopBar");
         foreach (var t in new[] { "Score", "Compare", "Games", "Progress" })
             Item<UIStatsTopBarItemButton, UIStatsTopBarItem>(bar, "Stats" + t + "Tab", t, Enum.Parse<UIMainMenuStatsController.StatsMenuTypes>(t.ToUpper()), "m_ItemType", "m_ItemType");

@@ -39,12 +39,12 @@ public static class Host
     // Does one action and returns the screen afterwards (or one error line).
     public static string Do(string line)
     {
-        string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0) return "";
-        string rest = line.Trim()[a[0].Length..].Trim();
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return "";
+        string rest = line.Trim()[words[0].Length..].Trim();
         try
         {
-            switch (a[0])
+            switch (words[0])
             {
                 case "click":
                     Button b = Find(rest, go => go.GetComponent<Button>() is Button x && x.interactable ? x : null);
@@ -53,21 +53,21 @@ public static class Host
                     Engine.Run(0.5f, Dt);
                     break;
                 case "type":
-                    InputField f = a.Length < 2 ? null : Find(a[1], go => go.GetComponent<InputField>());
+                    InputField f = words.Length < 2 ? null : Find(words[1], go => go.GetComponent<InputField>());
                     if (f == null) return Error(line);
-                    string text = rest[a[1].Length..].Trim();
+                    string text = rest[words[1].Length..].Trim();
                     Engine.Post(() => f.text = text);
                     Engine.Step(Dt);
                     break;
                 case "select":
-                    if (!Select(a)) return Error(line);
+                    if (!Select(words)) return Error(line);
                     Engine.Run(0.5f, Dt);
                     break;
-                case "tap" when a.Length == 3:
-                    Touch(P(a[1], a[2]), P(a[1], a[2]));
+                case "tap" when words.Length == 3:
+                    Touch(P(words[1], words[2]), P(words[1], words[2]));
                     break;
-                case "drag" when a.Length >= 5 && a.Length % 2 == 1:
-                    Touch(Enumerable.Range(0, a.Length / 2).Select(i => P(a[1 + 2 * i], a[2 + 2 * i])).ToArray());
+                case "drag" when words.Length >= 5 && words.Length % 2 == 1:
+                    Touch(Enumerable.Range(0, words.Length / 2).Select(i => P(words[1 + 2 * i], words[2 + 2 * i])).ToArray());
                     break;
                 case "tapon":
                     GameObject t = Find(rest, go => go);
@@ -75,10 +75,10 @@ public static class Host
                     Vector3 c = t.GetComponent<SpriteRenderer>() is SpriteRenderer r && r.sprite != null ? r.bounds.center : t.transform.position;
                     Touch(c, c);
                     break;
-                case "wait" when a.Length == 2:
-                    Engine.Run(F(a[1]), Dt);
+                case "wait" when words.Length == 2:
+                    Engine.Run(F(words[1]), Dt);
                     break;
-                case "screen" when a.Length == 1:
+                case "screen" when words.Length == 1:
                     break;
                 default:
                     return Error(line);
@@ -118,12 +118,12 @@ public static class Host
         return true;
     }
 
-    static bool Select(string[] a)
+    static bool Select(string[] words)
     {
-        if (a.Length != 3) return false;
-        int i = int.Parse(a[2], CultureInfo.InvariantCulture);
-        if (Find(a[1], go => go.GetComponent<Dropdown>()) is Dropdown d) { Engine.Post(() => d.value = i); return true; }
-        if (Find(a[1], go => go.GetComponent<UISwitchButtonItem>()) is UISwitchButtonItem s)
+        if (words.Length != 3) return false;
+        int i = int.Parse(words[2], CultureInfo.InvariantCulture);
+        if (Find(words[1], go => go.GetComponent<Dropdown>()) is Dropdown d) { Engine.Post(() => d.value = i); return true; }
+        if (Find(words[1], go => go.GetComponent<UISwitchButtonItem>()) is UISwitchButtonItem s)
         {
             bool on = (bool)typeof(UISwitchButtonItem).GetField("_isOn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(s);
             if (on != (i != 0)) Engine.Post(s.GetComponent<Button>().onClick.Invoke);

@@ -64,10 +64,10 @@ public static class Host
                     Engine.Run(0.5f, Dt);
                     break;
                 case "tap" when words.Length == 3:
-                    Touch(P(words[1], words[2]), P(words[1], words[2]));
+                    Touch(Point(words[1], words[2]), Point(words[1], words[2]));
                     break;
                 case "drag" when words.Length >= 5 && words.Length % 2 == 1:
-                    Touch(Enumerable.Range(0, words.Length / 2).Select(i => P(words[1 + 2 * i], words[2 + 2 * i])).ToArray());
+                    Touch(Enumerable.Range(0, words.Length / 2).Select(i => Point(words[1 + 2 * i], words[2 + 2 * i])).ToArray());
                     break;
                 case "tapon":
                     GameObject t = Find(rest, go => go);
@@ -76,7 +76,7 @@ public static class Host
                     Touch(c, c);
                     break;
                 case "wait" when words.Length == 2:
-                    Engine.Run(F(words[1]), Dt);
+                    Engine.Run(ParseFloat(words[1]), Dt);
                     break;
                 case "screen" when words.Length == 1:
                     break;
@@ -92,8 +92,8 @@ public static class Host
     }
 
     static string Error(string line) => "error: cannot do '" + line.Trim() + "'\n";
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-    static Vector3 P(string x, string y) => new Vector3(F(x), F(y), 0);
+    static float ParseFloat(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static Vector3 Point(string x, string y) => new Vector3(ParseFloat(x), ParseFloat(y), 0);
 
     // The first shown object called NAME that answers pick: its name, a component type on it, or the text it (or a
     // child of it) shows, as a user names a clone by its label.
@@ -166,28 +166,28 @@ public static class Host
                 if (c is Behaviour be && !be.enabled || c is Renderer re && !re.enabled) continue;
                 switch (c)
                 {
-                    case Text t when t.text != "": parts.Add(Q(t.text) + Col(t.color)); break;
-                    case TextMesh m when m.text != "": parts.Add(Q(m.text) + Col(m.color)); break;
-                    case Image i when i.sprite != null: parts.Add("<" + i.sprite.name + ">" + Col(i.color)); break;
-                    case SpriteRenderer s when s.sprite != null: parts.Add("<" + s.sprite.name + ">" + Col(s.color)); break;
+                    case Text t when t.text != "": parts.Add(Quoted(t.text) + Colour(t.color)); break;
+                    case TextMesh m when m.text != "": parts.Add(Quoted(m.text) + Colour(m.color)); break;
+                    case Image i when i.sprite != null: parts.Add("<" + i.sprite.name + ">" + Colour(i.color)); break;
+                    case SpriteRenderer s when s.sprite != null: parts.Add("<" + s.sprite.name + ">" + Colour(s.color)); break;
                     case SpriteMask m when m.sprite != null: parts.Add("<mask " + m.sprite.name + ">"); break;
                     case LineRenderer l: parts.Add("[line" + string.Concat(Enumerable.Range(0, l.positionCount).Select(i => l.GetPosition(i) + (l.useWorldSpace ? Vector3.zero : go.transform.position))
-                        .Select(v => " " + N(v.x) + "," + N(v.y))) + "]"); break;
-                    case InputField f: parts.Add("[input " + Q(f.text) + "]"); break;
-                    case Dropdown d: parts.Add("[dropdown " + d.value + (d.value < d.options.Count ? " " + Q(d.options[d.value].text) : "") + "]"); break;
+                        .Select(v => " " + Number(v.x) + "," + Number(v.y))) + "]"); break;
+                    case InputField f: parts.Add("[input " + Quoted(f.text) + "]"); break;
+                    case Dropdown d: parts.Add("[dropdown " + d.value + (d.value < d.options.Count ? " " + Quoted(d.options[d.value].text) : "") + "]"); break;
                     case Button b: parts.Add(b.interactable && Usable(go) ? "[button]" : "[button off]"); break;
                 }
             }
             if (parts.Count == 0) continue;
             Vector3 p = go.transform.position;
             float z = (float)Math.Round(go.transform.eulerAngles.z) % 360; // shown from -180 to 180 degrees, anticlockwise positive
-            sb.Append(go.name).Append(p.x == 0 && p.y == 0 ? "" : " @" + N(p.x) + "," + N(p.y)).Append(' ').AppendJoin(' ', parts)
+            sb.Append(go.name).Append(p.x == 0 && p.y == 0 ? "" : " @" + Number(p.x) + "," + Number(p.y)).Append(' ').AppendJoin(' ', parts)
                 .Append(z == 0 ? "" : " rot " + (z > 180 ? z - 360 : z)).Append('\n');
         }
         return sb.ToString();
     }
 
-    static string N(float f) => Math.Round(f, 2).ToString("0.##", CultureInfo.InvariantCulture);
-    static string Q(string s) => "\"" + s.Replace("\n", "\\n") + "\"";
-    static string Col(Color c) => c == Color.white ? "" : " #" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Select(v => ((int)Math.Round(Mathf.Clamp01(v) * 255)).ToString("X2")));
+    static string Number(float f) => Math.Round(f, 2).ToString("0.##", CultureInfo.InvariantCulture);
+    static string Quoted(string s) => "\"" + s.Replace("\n", "\\n") + "\"";
+    static string Colour(Color c) => c == Color.white ? "" : " #" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Select(v => ((int)Math.Round(Mathf.Clamp01(v) * 255)).ToString("X2")));
 }

@@ -183,29 +183,29 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Tweener V3(Transform tr, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false) =>
+        static Tweener Vector3Tween(Transform tr, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false) =>
             new Tweener<Vector3>(tr, get, snapping ? v => set(new Vector3(DOTween.Round(v.x), DOTween.Round(v.y), DOTween.Round(v.z))) : set,
                 end, duration, DOTween.Lerp);
 
-        static Tweener F(object target, Func<float> get, Action<float> set, float end, float duration) =>
+        static Tweener FloatTween(object target, Func<float> get, Action<float> set, float end, float duration) =>
             new Tweener<float>(target, get, set, end, duration, DOTween.Lerp);
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            V3(target, () => target.position, v => target.position = v, endValue, duration, snapping);
+            Vector3Tween(target, () => target.position, v => target.position = v, endValue, duration, snapping);
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration) =>
-            F(target, () => target.position.x, v => { var p = target.position; p.x = v; target.position = p; }, endValue, duration);
+            FloatTween(target, () => target.position.x, v => { var p = target.position; p.x = v; target.position = p; }, endValue, duration);
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
-            F(target, () => target.position.y, v => { var p = target.position; p.y = v; target.position = p; }, endValue, duration);
+            FloatTween(target, () => target.position.y, v => { var p = target.position; p.y = v; target.position = p; }, endValue, duration);
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
-            V3(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
+            Vector3Tween(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
-            V3(target, () => target.localScale, v => target.localScale = v, endValue, duration);
+            Vector3Tween(target, () => target.localScale, v => target.localScale = v, endValue, duration);
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) =>
             target.DOScale(Vector3.one * endValue, duration);
@@ -223,7 +223,7 @@ namespace DG.Tweening
             if (mode == RotateMode.LocalAxisAdd)
             {
                 Vector3 applied = Vector3.zero;
-                return V3(tr, () => applied = Vector3.zero, v => { tr.Rotate(v - applied); applied = v; }, endValue, duration);
+                return Vector3Tween(tr, () => applied = Vector3.zero, v => { tr.Rotate(v - applied); applied = v; }, endValue, duration);
             }
             Action<Vector3> set = local ? v => tr.localEulerAngles = v : v => tr.eulerAngles = v;
             return new Tweener<Vector3>(tr, () => local ? tr.localEulerAngles : tr.eulerAngles, set, endValue, duration,

@@ -114,7 +114,7 @@ public class BeeController : MonoBehaviour {
         levelParams.Clear();
         FirebaseGameLevel gameLevel = GenericSingletonClass<FirebaseController>.Instance.GetSelectedLevel(GameType.BEE);
         foreach (FirebaseGameParameters gameParameter in gameLevel.gameParameters) {
-            levelParams.Add(new LevelParams((int) gameParameter.var1, (int) gameParameter.var2));
+            levelParams.Add(new LevelParams(gameParameter.var1, gameParameter.var2));
         }
     }
 

@@ -205,7 +205,7 @@ public class BeeController : MonoBehaviour {
     }
 
     private void CreateCells() {
-        Vector2 cellSize = new Vector2(-1.6f, -2.5f);
+        Vector2 firstCellPosition = new Vector2(-1.6f, -2.5f);
         Vector2 positionOffset = new Vector2(0.82f, 0.95f);
 
         int row = 4;
@@ -213,7 +213,7 @@ public class BeeController : MonoBehaviour {
         for (int i = 0; i < row; i++) {
             for (int j = 0; j < column; j++) {
                 GameObject newCell = Instantiate(cellToDuplicate,
-                    new Vector2(cellSize.x + positionOffset.x * i, cellSize.y + j * positionOffset.y) +
+                    new Vector2(firstCellPosition.x + positionOffset.x * i, firstCellPosition.y + j * positionOffset.y) +
                     Vector2.up * positionOffset.y / 2 * (i % 2),
                     Quaternion.identity);
                 newCell.name = "Cell " + i + " " + j;

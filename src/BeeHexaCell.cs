@@ -85,7 +85,7 @@ public class BeeHexaCell : MonoBehaviour {
     }
 
     public List<BeeHexaCell> GetNeighbours() {
-        List<BeeHexaCell> emptyNeighbours = new List<BeeHexaCell>();
+        List<BeeHexaCell> neighbours = new List<BeeHexaCell>();
         ContactFilter2D contactFilter2D = new ContactFilter2D();
         Collider2D[] results = new Collider2D[6];
         GetComponent<Collider2D>().OverlapCollider(contactFilter2D, results);
@@ -96,11 +96,11 @@ public class BeeHexaCell : MonoBehaviour {
             
             var hexaCell = hitCollider.GetComponent<BeeHexaCell>();
             if (hexaCell) {
-                emptyNeighbours.Add(hexaCell);
+                neighbours.Add(hexaCell);
             }
         }
 
-        return emptyNeighbours;
+        return neighbours;
     }
 
     public void ResizeCollider(Vector2 size) {

@@ -269,10 +269,10 @@ public class ChooseBiggerController : MonoBehaviour {
         if (equationValues == null)
 
         {
-            int i;
-            i = int.Parse(val);
-            int a = Random.Range(1, i);
-            int b = i - a;
+            int number;
+            number = int.Parse(val);
+            int a = Random.Range(1, number);
+            int b = number - a;
             return a +"+"+  b;
         }
         string str = CreateSumPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
@@ -315,10 +315,10 @@ public class ChooseBiggerController : MonoBehaviour {
         if (equationValues == null)
 
         {
-            int i = int.Parse(val);
-            int a2 = Random.Range(1, i);
-          int  b = i + a2;
-            return b +"-"+ a2;
+            int number = int.Parse(val);
+            int subtrahend = Random.Range(1, number);
+          int  minuend = number + subtrahend;
+            return minuend +"-"+ subtrahend;
         }
 
         string str = CreateSubstractionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
@@ -332,11 +332,11 @@ public class ChooseBiggerController : MonoBehaviour {
         if (equationValues == null)
 
         {
-            int i = int.Parse(val);
+            int number = int.Parse(val);
 
-            int b = Random.Range(1, 4);
-          int  a3 = b * i;
-            return a3 +"/"+ b;
+            int divisor = Random.Range(1, 4);
+          int  dividend = divisor * number;
+            return dividend +"/"+ divisor;
         }
 
         string str = CreateDivisionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
@@ -350,12 +350,12 @@ public class ChooseBiggerController : MonoBehaviour {
         if (equationValues == null)
 
         {
-            int num1 = int.Parse(val);
+            int number = int.Parse(val);
 
             System.Collections.Generic.IEnumerable<int> factor = GetFactors(int.Parse(val));
 
             int a = factor.ToList()[Random.Range(0, factor.ToList().Count)];
-            int b = num1 / a;
+            int b = number / a;
 
             return a+"x"+ b;
         }
@@ -379,10 +379,10 @@ public class ChooseBiggerController : MonoBehaviour {
 
 
     void OnTouchStartDetected(Vector2 clickPos) {
-        ChooseBiggerOption ones = Util.Ray2DFromMainCamera<ChooseBiggerOption>(clickPos);
-        if (ones) {
-            ones.ActivateSelectionOutline();
-            if (ones.GetIsAnswer()) {
+        ChooseBiggerOption touchedOption = Util.Ray2DFromMainCamera<ChooseBiggerOption>(clickPos);
+        if (touchedOption) {
+            touchedOption.ActivateSelectionOutline();
+            if (touchedOption.GetIsAnswer()) {
                 RightAnswer();
             }
             else {

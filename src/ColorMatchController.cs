@@ -83,13 +83,13 @@ public class ColorMatchController : MonoBehaviour {
 
     }
     void CrossInput_OnTouchStartDetected(Vector2 inputPosition) {
-		Transform onesPuzzle = Util.Ray2DFromMainCamera<Transform>(inputPosition);
-		if (onesPuzzle) {
+		Transform touchedObject = Util.Ray2DFromMainCamera<Transform>(inputPosition);
+		if (touchedObject) {
             if (isTutorial) {
                 TutorialHandController.Instance.ClickAction();
             }
             DisableButtonColliders();
-			if (onesPuzzle == yesButton) {
+			if (touchedObject == yesButton) {
 				if (rightAnsButton == yesButton) {
 					RightAnswer();
 				}
@@ -97,7 +97,7 @@ public class ColorMatchController : MonoBehaviour {
 					WrongAnswer();
 				}
 			}
-			else if (onesPuzzle == noButton) {
+			else if (touchedObject == noButton) {
 				if (rightAnsButton == noButton) {
 					RightAnswer();
 				}
@@ -159,16 +159,16 @@ public class ColorMatchController : MonoBehaviour {
 
         int meaningTextIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
         int meaningColorIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
-        int numberIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
-        int numberColorIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
+        int textColorWordIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
+        int textColorIndex = UnityEngine.Random.Range(0, possibleQuestions.Count);
 		if (UnityEngine.Random.Range(0, 2) < 1) {
-			meaningTextIndex = numberColorIndex;
+			meaningTextIndex = textColorIndex;
 		}
         meaningText.text = possibleQuestions[meaningTextIndex].meaning;
-        textColor.color = possibleQuestions[numberColorIndex].color;
+        textColor.color = possibleQuestions[textColorIndex].color;
         meaningText.color = possibleQuestions[meaningColorIndex].color;
-        textColor.text = possibleQuestions[numberIndex].meaning;
-        if (possibleQuestions[meaningTextIndex].meaning == possibleQuestions[numberColorIndex].meaning) {
+        textColor.text = possibleQuestions[textColorWordIndex].meaning;
+        if (possibleQuestions[meaningTextIndex].meaning == possibleQuestions[textColorIndex].meaning) {
 			rightAnsButton = yesButton;
 		}
 		else {

@@ -496,8 +496,8 @@ public class CorrectOneController : MonoBehaviour
         if (collider == null)
             return;
 
-        var isRigth = false;
-        CorrectOneCard colideCard = null;
+        var isRightAnswer = false;
+        CorrectOneCard matchingCard = null;
 
         if(isTutorial)
             TutorialHandController.Instance.ClickAction();
@@ -513,8 +513,8 @@ public class CorrectOneController : MonoBehaviour
                 if(midCards[currentMiddleCardIndex].MyIcon == rightBarCards[i].MyIcon
                     && midCards[currentMiddleCardIndex].MyColor == rightBarCards[i].MyColor)
                 {
-                    colideCard = rightBarCards[i];
-                    isRigth = true;
+                    matchingCard = rightBarCards[i];
+                    isRightAnswer = true;
                     break;
                 }
             }
@@ -530,14 +530,14 @@ public class CorrectOneController : MonoBehaviour
                 if (midCards[currentMiddleCardIndex].MyIcon == leftBarCards[i].MyIcon
                     && midCards[currentMiddleCardIndex].MyColor == leftBarCards[i].MyColor)
                 {
-                    colideCard = leftBarCards[i];
-                    isRigth = true;
+                    matchingCard = leftBarCards[i];
+                    isRightAnswer = true;
                     break;
                 }
             }
         }
 
-        if (isRigth)
+        if (isRightAnswer)
         {
             //butona basiliyor ve dogruysa
             fakeMidCards[fakeMidIndex].PrepareCard(midCards[0].MyIcon, midCards[0].MyIconWithAlpha, midCards[0].MyColor);
@@ -545,7 +545,7 @@ public class CorrectOneController : MonoBehaviour
             fakeMidCards[fakeMidIndex].transform.position = midCards[0].transform.position;
             fakeMidCards[fakeMidIndex].transform.localScale = midCards[0].transform.localScale;
             int delayFakeMidInd = fakeMidIndex;
-            fakeMidCards[fakeMidIndex].transform.DOMove(colideCard.transform.position, fakeMidCardMoveTime).OnComplete(() =>
+            fakeMidCards[fakeMidIndex].transform.DOMove(matchingCard.transform.position, fakeMidCardMoveTime).OnComplete(() =>
             {
                 fakeMidCards[delayFakeMidInd].gameObject.SetActive(false);
             });
@@ -844,20 +844,20 @@ public class CorrectOneController : MonoBehaviour
         midCardsTweeners = new List<Tweener>();
         for (int i = 1; i < midCards.Count; i++)
         {
-            Tweener t = midCards[i].transform.DOMove(midCardsOriginalPosition[i - 1], time).SetDelay((i - 1) * .05f);
-            var t2 = midCards[i].transform.DOScale(midCardsOriginalScale[i - 1], time).SetDelay((i - 1) * .05f);
+            Tweener moveTweener = midCards[i].transform.DOMove(midCardsOriginalPosition[i - 1], time).SetDelay((i - 1) * .05f);
+            var scaleTweener = midCards[i].transform.DOScale(midCardsOriginalScale[i - 1], time).SetDelay((i - 1) * .05f);
             midCards[i].SetSortingLayer(midCardSortLayerOrders[i - 1]);
 
-            midCardsTweeners.Add(t);
-            midCardsTweeners.Add(t2);
+            midCardsTweeners.Add(moveTweener);
+            midCardsTweeners.Add(scaleTweener);
         }
         midCards[0].transform.position = midCardsOriginalPosition[midCardsOriginalPosition.Count - 1];
         midCards[0].transform.localScale = midCardsOriginalScale[midCardsOriginalScale.Count - 1];
         midCards[0].SetSortingLayer(0);
 
-        var x = midCards[0];
+        var frontCard = midCards[0];
         midCards.RemoveAt(0);
-        midCards.Add(x);
+        midCards.Add(frontCard);
         midCards[0].ShowBack();
         midCards[1].ShowBack();
         midCards[2].ShowBack();

@@ -844,8 +844,8 @@ public class CorrectOneController : MonoBehaviour
         midCardsTweeners = new List<Tweener>();
         for (int i = 1; i < midCards.Count; i++)
         {
-            Tweener moveTweener = midCards[i].transform.DOMove(midCardsOriginalPosition[i - 1], time).SetDelay((i - 1) * .05f);
-            var scaleTweener = midCards[i].transform.DOScale(midCardsOriginalScale[i - 1], time).SetDelay((i - 1) * .05f);
+            Tweener moveTweener = midCards[i].transform.DOMove(midCardsOriginalPosition[i - 1], time).SetDelay((i - 1) * delay);
+            var scaleTweener = midCards[i].transform.DOScale(midCardsOriginalScale[i - 1], time).SetDelay((i - 1) * delay);
             midCards[i].SetSortingLayer(midCardSortLayerOrders[i - 1]);
 
             midCardsTweeners.Add(moveTweener);

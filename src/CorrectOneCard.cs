@@ -26,10 +26,10 @@ public class CorrectOneCard : MonoBehaviour {
         iconWithAlphaContainer.sprite = halfIconAlpha;
         iconContainer.color = color;
     }
-    public int GetSortingLayer() {
+    public int GetSortingOrder() {
         return GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder;
     }
-    public void SetSortingLayer(int val) {
+    public void SetSortingOrder(int val) {
         GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = val;
     }
 

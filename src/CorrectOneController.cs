@@ -828,10 +828,10 @@ public class CorrectOneController : MonoBehaviour
             }
         }
 
-        List<int> midCardSortLayerOrders = new List<int>();
+        List<int> midCardSortingOrders = new List<int>();
         for (int i = 0; i < midCards.Count; i++)
         {
-            midCardSortLayerOrders.Add(midCards[i].GetSortingLayer());
+            midCardSortingOrders.Add(midCards[i].GetSortingOrder());
             midCards[i].transform.position = midCardsOriginalPosition[i];
             midCards[i].transform.localScale = midCardsOriginalScale[i];
         }
@@ -846,14 +846,14 @@ public class CorrectOneController : MonoBehaviour
         {
             Tweener moveTweener = midCards[i].transform.DOMove(midCardsOriginalPosition[i - 1], time).SetDelay((i - 1) * delay);
             var scaleTweener = midCards[i].transform.DOScale(midCardsOriginalScale[i - 1], time).SetDelay((i - 1) * delay);
-            midCards[i].SetSortingLayer(midCardSortLayerOrders[i - 1]);
+            midCards[i].SetSortingOrder(midCardSortingOrders[i - 1]);
 
             midCardsTweeners.Add(moveTweener);
             midCardsTweeners.Add(scaleTweener);
         }
         midCards[0].transform.position = midCardsOriginalPosition[midCardsOriginalPosition.Count - 1];
         midCards[0].transform.localScale = midCardsOriginalScale[midCardsOriginalScale.Count - 1];
-        midCards[0].SetSortingLayer(0);
+        midCards[0].SetSortingOrder(0);
 
         var frontCard = midCards[0];
         midCards.RemoveAt(0);

@@ -457,8 +457,8 @@ public class DifferentOneController : MonoBehaviour {
         if (createAns) {
             int answerGroupIndex = UnityEngine.Random.Range(0, groups.Count);
             int answerOptionIndex = UnityEngine.Random.Range(0, groups[answerGroupIndex].Count);
-            int grpExceptAns = (answerOptionIndex == 0) ? 1 : 0;
-            RotationDirection dir = groups[answerGroupIndex][grpExceptAns].GetRotationDirection();
+            int otherOptionIndex = (answerOptionIndex == 0) ? 1 : 0;
+            RotationDirection dir = groups[answerGroupIndex][otherOptionIndex].GetRotationDirection();
             RotationDirection newDir = (RotationDirection)((dir == RotationDirection.Clockwise) ? 1 : -1);
             groups[answerGroupIndex][answerOptionIndex].Rotate(newDir);
             groups[answerGroupIndex][answerOptionIndex].SetIsAnswer(true);
@@ -470,8 +470,8 @@ public class DifferentOneController : MonoBehaviour {
         if (createAns) {
             int answerGroupIndex = UnityEngine.Random.Range(0, groups.Count);
             int answerOptionIndex = UnityEngine.Random.Range(0, groups[answerGroupIndex].Count);
-            int grpExceptAns = (answerOptionIndex == 0) ? 1 : 0;
-            Vector3 rot = groups[answerGroupIndex][grpExceptAns].transform.eulerAngles;
+            int otherOptionIndex = (answerOptionIndex == 0) ? 1 : 0;
+            Vector3 rot = groups[answerGroupIndex][otherOptionIndex].transform.eulerAngles;
             groups[answerGroupIndex][answerOptionIndex].transform.eulerAngles = rot + (Vector3.forward * 45);
             groups[answerGroupIndex][answerOptionIndex].SetIsAnswer(true);
             answer = groups[answerGroupIndex][answerOptionIndex];

@@ -459,7 +459,7 @@ public class DifferentOneController : MonoBehaviour {
             int answerOptionIndex = UnityEngine.Random.Range(0, groups[answerGroupIndex].Count);
             int otherOptionIndex = (answerOptionIndex == 0) ? 1 : 0;
             RotationDirection dir = groups[answerGroupIndex][otherOptionIndex].GetRotationDirection();
-            RotationDirection newDir = (RotationDirection)((dir == RotationDirection.Clockwise) ? 1 : -1);
+            RotationDirection newDir = (dir == RotationDirection.Clockwise) ? RotationDirection.CounterClockwise : RotationDirection.Clockwise;
             groups[answerGroupIndex][answerOptionIndex].Rotate(newDir);
             groups[answerGroupIndex][answerOptionIndex].SetIsAnswer(true);
             answer = groups[answerGroupIndex][answerOptionIndex];

@@ -103,13 +103,13 @@ public class BallGameController : MonoBehaviour
     void SpawnTarget()
     {
         targets[0].gameObject.SetActive(true);
-        targets[0].ResetBall();
+        targets[0].ResetTarget();
         targets[0].transform.position = targetSpawnPt.position + Vector3.left;
         targets[0].StartFalling();
 
 
         targets[1].gameObject.SetActive(true);
-        targets[1].ResetBall();
+        targets[1].ResetTarget();
         targets[1].transform.position = targetSpawnPt.position + Vector3.right;
         targets[1].StartFalling();
     }

@@ -34,7 +34,7 @@ public class BallGameTarget : MonoBehaviour
     {
         GetComponent<Collider2D>().enabled = state;
     }
-    public void ResetBall()
+    public void ResetTarget()
     {
         transform.localScale = originalScale;
         ColliderState(true);

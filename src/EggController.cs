@@ -49,12 +49,12 @@ public class EggController : MonoBehaviour
     private void OnEnable()
     {
         eggs.Clear();
-        foreach (Transform egg in eggsRoot)
+        foreach (Transform eggObject in eggsRoot)
         {
-            Egg e = egg.GetComponent<Egg>();
-            if (e)
+            Egg egg = eggObject.GetComponent<Egg>();
+            if (egg)
             {
-                eggs.Add(e);
+                eggs.Add(egg);
             }
         }
 
@@ -328,16 +328,16 @@ public class EggController : MonoBehaviour
         if (isTutorial)
         {
             Queue<TutorialHandClass> positions = new Queue<TutorialHandClass>();
-            Egg[] contestants = moveQueue.ToArray();
-            int len = contestants.Length;
+            Egg[] orderedEggs = moveQueue.ToArray();
+            int len = orderedEggs.Length;
             for (int i = 0; i < len; i++)
             {
-                TutorialHandClass h = new TutorialHandClass();
-                h.postition = contestants[i].transform.position;
-                h.isRequireClickAnimation = true;
-                h.isWaitingClickAction = true;
-                positions.Enqueue(h);
-                print(contestants[i].gameObject.name);
+                TutorialHandClass hand = new TutorialHandClass();
+                hand.postition = orderedEggs[i].transform.position;
+                hand.isRequireClickAnimation = true;
+                hand.isWaitingClickAction = true;
+                positions.Enqueue(hand);
+                print(orderedEggs[i].gameObject.name);
             }
 
             TutorialHandController.Instance.AnimateHandToPositions(positions, true, false);

@@ -308,7 +308,6 @@ public class EggController : MonoBehaviour
 
         yield return new WaitForSeconds(1.2f);
 
-        Egg[] move = moveQueue.ToArray();
         foreach (Egg item in moveQueue)
         {
             item.OpenEgg();

@@ -275,8 +275,7 @@ public class ChooseBiggerController : MonoBehaviour {
             int b = number - a;
             return a +"+"+  b;
         }
-        string str = CreateSumPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
-        return str;
+        return CreateSumPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
     }
     string[] SplitEquation(string eq)
     {
@@ -306,8 +305,7 @@ public class ChooseBiggerController : MonoBehaviour {
         {
             return null;
         }
-        string[] originalEqValues = new string[] { eqArray[0], str, eqArray[1] };
-        return originalEqValues;
+        return new string[] { eqArray[0], str, eqArray[1] };
     }
     string CreateSubstractionPuzzle(string val)
     {
@@ -321,9 +319,7 @@ public class ChooseBiggerController : MonoBehaviour {
             return minuend +"-"+ subtrahend;
         }
 
-        string str = CreateSubstractionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
-
-        return str;
+        return CreateSubstractionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
 
     }
     string CreateDivisionPuzzle(string val)
@@ -339,9 +335,7 @@ public class ChooseBiggerController : MonoBehaviour {
             return dividend +"/"+ divisor;
         }
 
-        string str = CreateDivisionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
-
-        return str;
+        return CreateDivisionPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
 
     }
     string CreateMultiplicationPuzzle(string val)
@@ -360,9 +354,7 @@ public class ChooseBiggerController : MonoBehaviour {
             return a+"x"+ b;
         }
 
-        string str = CreateMultiplicationPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
-
-        return str;
+        return CreateMultiplicationPuzzle(equationValues[0]) + equationValues[1] + equationValues[2];
 
     }
     IEnumerable<int> GetFactors(int input)

@@ -279,33 +279,33 @@ public class ChooseBiggerController : MonoBehaviour {
     }
     string[] SplitEquation(string eq)
     {
-        string str = null;
+        string sign = null;
         string[] eqArray = new string[2];
         if (eq.Contains("+"))
         {
-            str = "+";
+            sign = "+";
             eqArray = eq.Split(char.Parse("+"));
         }
         else if (eq.Contains("-"))
         {
-            str = "-";
+            sign = "-";
             eqArray = eq.Split(char.Parse("-"));
         }
         else if (eq.Contains("x"))
         {
-            str = "x";
+            sign = "x";
             eqArray = eq.Split(char.Parse("x"));
         }
         else if (eq.Contains("/"))
         {
-            str = "/";
+            sign = "/";
             eqArray = eq.Split(char.Parse("/"));
         }
         else
         {
             return null;
         }
-        return new string[] { eqArray[0], str, eqArray[1] };
+        return new string[] { eqArray[0], sign, eqArray[1] };
     }
     string CreateSubstractionPuzzle(string val)
     {

@@ -303,9 +303,9 @@ public class DifferentOneController : MonoBehaviour {
                     }
                 }
 
-                int actID1 = UnityEngine.Random.Range(0, 2);
+                int patternOrRotation = UnityEngine.Random.Range(0, 2);
 
-                if (actID1 == 0) {
+                if (patternOrRotation == 0) {
                     ChangeSprite(grps, false);
                     ChangeColor(tmpGrps, false);
                     ChangeTexturePattern(grps, true);

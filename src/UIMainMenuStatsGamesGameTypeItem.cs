@@ -36,22 +36,22 @@ public class UIMainMenuStatsGamesGameTypeItem : MonoBehaviour
     {
         m_GameItems = GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(m_GameCategory);
 
-        var initialSpace = m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height;
+        var itemHeight = m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height;
 
-        float definedFirstInitialSpace = 110;
-        float definedSecondInitialspace = definedFirstInitialSpace + (m_GameItems.Count * m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height);
+        float headerHeight = 110;
+        float totalHeight = headerHeight + (m_GameItems.Count * m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height);
 
         if (m_GameItems.Count > m_Games.Count)
         {
-            GetComponent<RectTransform>().sizeDelta = new Vector2(0,definedSecondInitialspace);
+            GetComponent<RectTransform>().sizeDelta = new Vector2(0,totalHeight);
 
             for (int i = 0; i < m_GameItems.Count; i++)
             {
-                CreateGameItem(-(i * initialSpace) - definedFirstInitialSpace);
+                CreateGameItem(-(i * itemHeight) - headerHeight);
             }
         }
 
-        return definedSecondInitialspace;
+        return totalHeight;
     }
 
     public void UpdateValues()

@@ -44,8 +44,8 @@ public class UIGameTypeAreaItem : MonoBehaviour
 
     private void SetCategoryGameItems()
     {
-        var secondInitialSpace = 50f;
-        float itemWidth = m_GameItemPrefab.GetComponent<RectTransform>().rect.width + secondInitialSpace;
+        var spaceBetweenItems = 50f;
+        float itemWidth = m_GameItemPrefab.GetComponent<RectTransform>().rect.width + spaceBetweenItems;
 
         float sizeDelta = (itemWidth * m_CategoryGames.Count) + this.initialSpace;
 

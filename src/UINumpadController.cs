@@ -209,10 +209,10 @@ public class UINumpadController : MonoBehaviour
 
         for(int i = 0; i < numberAmount.Length;i++)
         {
-            int deger = int.Parse(numberAmount[i].ToString());
+            int digit = int.Parse(numberAmount[i].ToString());
 
             TutorialHandClass hand = new TutorialHandClass();
-            hand.postition = m_RectTListOfNumbers[deger].anchoredPosition + m_RectTListOfNumbers[deger].transform.parent.GetComponent<RectTransform>().anchoredPosition;
+            hand.postition = m_RectTListOfNumbers[digit].anchoredPosition + m_RectTListOfNumbers[digit].transform.parent.GetComponent<RectTransform>().anchoredPosition;
             hand.isRequireClickAnimation = true;
             hand.isWaitingClickAction = true;
 

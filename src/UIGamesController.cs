@@ -90,7 +90,7 @@ public class UIGamesController : MonoBehaviour, ICanvasHolder
             m_GamesRects[i].anchoredPosition = new Vector2(m_GamesRects[i].anchoredPosition.x, -((m_GamesRects[i].sizeDelta.y+ spaceBetweenGames) * i) - _premiumAreaHieght);
         }
 
-        totalLength += 200;
+        totalLength += bottomSpace;
 
         m_ScrollContentRect.sizeDelta = new Vector2(m_ScrollContentRect.sizeDelta.x, totalLength);
     }

@@ -151,7 +151,7 @@ public class UINumpadController : MonoBehaviour
     public void HideNumpad()
     {
         is_hidden = true;
-        m_ToggleTween = m_ItemRect.DOAnchorPosX(m_HideXPosition, 0.5f);
+        m_ToggleTween = m_ItemRect.DOAnchorPosX(m_HideXPosition, m_AnimationTime);
         m_Canvas.DOFade(0f, m_AnimationTime);
         m_Canvas.interactable = false;
         m_Canvas.blocksRaycasts = false;

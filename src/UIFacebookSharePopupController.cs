@@ -46,9 +46,9 @@ public class UIFacebookSharePopupController : MonoBehaviour, ICanvasHolder
     /// </summary>
     public void SetFacebookFriends()
     {
-        foreach(var u in m_FacebookStatisticsMembers)
+        foreach(var member in m_FacebookStatisticsMembers)
         {
-            u.SetItem("test tsst", 1000, 1,null);
+            member.SetItem("test tsst", 1000, 1,null);
         }
     }
 }

@@ -45,9 +45,9 @@ public class UIGamesController : MonoBehaviour, ICanvasHolder
         if(isLastAdjustmentChanged)
         {
             m_ContinueBrainAnimation.ResetBrainItemAnimationStates();
-            foreach(AdjustmentScore s in FirebaseController.Instance.Current_Player.m_AdjustmentScoreController.Scores.adjustmentScores)
+            foreach(AdjustmentScore adjustmentScore in FirebaseController.Instance.Current_Player.m_AdjustmentScoreController.Scores.adjustmentScores)
             {
-                m_ContinueBrainAnimation.StartBrainShowinAnimationOnSpecificPart(s.gameCategory, s.score.ToString());
+                m_ContinueBrainAnimation.StartBrainShowinAnimationOnSpecificPart(adjustmentScore.gameCategory, adjustmentScore.score.ToString());
             }
         }
         else

@@ -64,11 +64,11 @@ public class UIMainMenuStatsProgressController : MonoBehaviour, ICanvasHolder
 
     #region Private Functions
 
-    private void ChangeActiveScroll(States s)
+    private void ChangeActiveScroll(States state)
     {
-        latestState = s;
+        latestState = state;
 
-        switch (s)
+        switch (state)
         {
             case States.Rank:
                 ScoreScroll.SetActive(false);
@@ -126,16 +126,16 @@ public class UIMainMenuStatsProgressController : MonoBehaviour, ICanvasHolder
     {
         if (GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {
-            foreach (var g in m_PremiumLockObject)
+            foreach (var lockObject in m_PremiumLockObject)
             {
-                g.SetActive(false);
+                lockObject.SetActive(false);
             }
         }
         else
         {
-            foreach (var g in m_PremiumLockObject)
+            foreach (var lockObject in m_PremiumLockObject)
             {
-                g.SetActive(true);
+                lockObject.SetActive(true);
             }
         }
 

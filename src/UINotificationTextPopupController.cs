@@ -64,9 +64,9 @@ public class UINotificationTextPopupController : MonoBehaviour, ICanvasHolder
         }
     }
 
-    private void SetInformationText(string s)
+    private void SetInformationText(string message)
     {
-        m_InformationText.text = s;
+        m_InformationText.text = message;
         ChangeAlpha(1f);
     }
 
@@ -103,9 +103,9 @@ public class UINotificationTextPopupController : MonoBehaviour, ICanvasHolder
             case NavigationToTypes.Callback:
                 if(acceptListeners.Count > 0)
                 {
-                    foreach(var e in acceptListeners)
+                    foreach(var listener in acceptListeners)
                     {
-                        e.Invoke();
+                        listener.Invoke();
                     }
                     acceptListeners.Clear();
                 }

@@ -37,9 +37,9 @@ public class UIFacebookLoginButton : UIButtonHelper
 
     void FacebookLoginToFirebase(string aToken)
     {
-        GenericSingletonClass<FirebaseController>.Instance.SignInWithFacebookCredential(aToken, (bool onTaskEnd) =>
+        GenericSingletonClass<FirebaseController>.Instance.SignInWithFacebookCredential(aToken, (bool succeeded) =>
         {
-            if (onTaskEnd)
+            if (succeeded)
                 OnItemClicked();
 
             _button.interactable = true;

@@ -15,9 +15,9 @@ public class UIForgetPasswordSendButton : UIButtonHelper
 
         _button.interactable =  false;
 
-        GenericSingletonClass<FirebaseController>.Instance.SendRecoveryEmail(m_Email.text, (bool onTaskEnd) =>
+        GenericSingletonClass<FirebaseController>.Instance.SendRecoveryEmail(m_Email.text, (bool succeeded) =>
         {
-            if (onTaskEnd)
+            if (succeeded)
                 OnItemClicked();
 
            _button.interactable = true;

@@ -18,9 +18,9 @@ public class UILoginButton : UIButtonHelper
 
         _button.interactable = false;
 
-        GenericSingletonClass<FirebaseController>.Instance.SignInWithEmailCredential(m_Email.text, m_PasswordInput.text, (bool onTaskEnd) =>
+        GenericSingletonClass<FirebaseController>.Instance.SignInWithEmailCredential(m_Email.text, m_PasswordInput.text, (bool succeeded) =>
         {
-            if (onTaskEnd)
+            if (succeeded)
                 OnItemClicked();
 
             _button.interactable = true;

@@ -65,10 +65,10 @@ public class UIGameItem : MonoBehaviour
 
     void OnEnable()
     {
-        FirebaseController.OnPremiumActived += UIGamesController_OnPremiumActive;
+        FirebaseController.OnPremiumActived += FirebaseController_OnPremiumActive;
         FirebaseController.OnRemoveAdsActivated += FirebaseController_OnRemoveAdsActivated;
 
-        UIGamesController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
 
         if (_HasPlayWithAdsActivated)
         {
@@ -78,7 +78,7 @@ public class UIGameItem : MonoBehaviour
 
     void OnDisable()
     {      
-        FirebaseController.OnPremiumActived -= UIGamesController_OnPremiumActive;
+        FirebaseController.OnPremiumActived -= FirebaseController_OnPremiumActive;
         FirebaseController.OnRemoveAdsActivated -= FirebaseController_OnRemoveAdsActivated;
 
         if (countdownCO != null)
@@ -99,7 +99,7 @@ public class UIGameItem : MonoBehaviour
         _IsPlayWithAdsAvaliable = GenericSingletonClass<FirebaseController>.Instance.GetIsPlayWithAdsAvaliableForNormalUsersOnSelectedGame(m_CurrentGameItem.GameCode);
 
 
-        UIGamesController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
     }
 
     public void OnGameItemClicked()
@@ -121,7 +121,7 @@ public class UIGameItem : MonoBehaviour
         }
     }
 
-    void UIGamesController_OnPremiumActive(bool isActivated)
+    void FirebaseController_OnPremiumActive(bool isActivated)
     {
         if (!IsGameAccesable)
         {
@@ -188,7 +188,7 @@ public class UIGameItem : MonoBehaviour
     {
 
         _HasPlayWithAdsActivated = true;
-        UIGamesController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
 
         _AimedTime = Time.realtimeSinceStartup + (float)GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteDoubleValue(FirebaseRemoteConfigController.ConfigEnums.WatchedRewardedAdsActiveTimePeriod);
         StartCountDown();
@@ -198,7 +198,7 @@ public class UIGameItem : MonoBehaviour
     {
 
         _HasPlayWithAdsActivated = false;
-        UIGamesController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
     }
 
     void StartCountDown()
@@ -208,7 +208,7 @@ public class UIGameItem : MonoBehaviour
 
     void FirebaseController_OnRemoveAdsActivated()
     {
-        UIGamesController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
+        FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
     }
     #endregion
 

@@ -83,7 +83,7 @@ public class UICountDownController : MonoBehaviour
             // Example with countdownAmount 3: 3 shows once counter exceeds 0, 2 once it exceeds 1,
             // and 1 once it exceeds 2. The step that pushes counter past 3 ends the countdown
             // before a floor below 0 is ever checked, so 0 never shows.
-            var showingTime = ((float)countdownAmount) - counter;
+            var showingTime = countdownAmount - counter;
             if (Mathf.FloorToInt(showingTime) < latestTime)
             {
                 CountDownShowingAnimation(latestTime);

@@ -145,15 +145,15 @@ public class UICountDownController : MonoBehaviour
     /// midValue minus and then plus midValueExtra before settling on midValue. Only the first tween
     /// is kept in countdownTween, so pausing or killing reaches only that stage.
     /// </summary>
-    private void CountDownShowingAnimation(int t)
+    private void CountDownShowingAnimation(int number)
     {
-        OnCountDownTimeChanged(t);
+        OnCountDownTimeChanged(number);
 
         countdownTween = transform.DORotate(new Vector3(0, 0, startValue), animationTime, RotateMode.FastBeyond360).OnComplete(() => 
         {
             HideCountdownt();
             m_CountdownHolderRect.gameObject.SetActive(true);
-            m_CountdownText.text = t.ToString();
+            m_CountdownText.text = number.ToString();
             
             transform.DORotate(new Vector3(0, 0, midValue - midValueExtra), animationTime / 2, RotateMode.FastBeyond360).OnComplete(() => 
             {

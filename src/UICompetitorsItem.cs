@@ -54,8 +54,7 @@ public class UICompetitorsItem : MonoBehaviour
         else
         {
             m_OrderParent.SetActive(true);
-            int val = Mathf.Max(1, order);
-            m_OrderText.text = val.ToString();
+            m_OrderText.text = Mathf.Max(1, order).ToString();
         }
     }
 

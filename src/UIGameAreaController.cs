@@ -62,7 +62,7 @@ public class UIGameAreaController : MonoBehaviour
 
     private bool isWeeklyCompetitionResultWaiting;
 
-    private bool NotAnAdjustmentGame
+    private bool IsSingleOrWorkoutGame
     {
         get
         {
@@ -211,7 +211,7 @@ public class UIGameAreaController : MonoBehaviour
         switch(currentState)
         {
             case GameAreaStates.LevelSummary:
-                if(NotAnAdjustmentGame)
+                if(IsSingleOrWorkoutGame)
                 {
                     ChangeState(GameAreaStates.GameStatsPage);
                 }
@@ -297,7 +297,7 @@ public class UIGameAreaController : MonoBehaviour
                 yield return new WaitForSeconds(2);
             }
         }
-        if (NotAnAdjustmentGame)
+        if (IsSingleOrWorkoutGame)
         {
             switch (gameInfo.GameEndingType)
             {
@@ -391,7 +391,7 @@ public class UIGameAreaController : MonoBehaviour
 
     private void FirebaseController_OnPlayedGameDatabaseAdded(FirebaseGameInfo gameInfo)
     {
-        if (NotAnAdjustmentGame)
+        if (IsSingleOrWorkoutGame)
         {
             if (gameInfo.GameEndingType == FirebaseGameInfo.GameEndTypes.GameCompleted)
             {
@@ -402,7 +402,7 @@ public class UIGameAreaController : MonoBehaviour
 
     private void OnCountDownEnds()
     {
-        if (NotAnAdjustmentGame)
+        if (IsSingleOrWorkoutGame)
         {
             StartTheGame();
         }
@@ -545,7 +545,7 @@ public class UIGameAreaController : MonoBehaviour
         if(FirebaseController.Instance.IsFacebookLogin)
         {
             ChangeState(GameAreaStates.FacebookFriendsPage);
-            m_FacebookFriendsController.SetFriends(FirebaseController.Instance.GetFacebookFriendsOnSpecificGame(FirebaseController.Instance.LatestPlayedGameInfo.Game_Type),!NotAnAdjustmentGame);
+            m_FacebookFriendsController.SetFriends(FirebaseController.Instance.GetFacebookFriendsOnSpecificGame(FirebaseController.Instance.LatestPlayedGameInfo.Game_Type),!IsSingleOrWorkoutGame);
         }
         else
         {
@@ -560,7 +560,7 @@ public class UIGameAreaController : MonoBehaviour
             case GameAreaStates.GamePlay:
             case GameAreaStates.LevelSummary:
             case GameAreaStates.TutorialArea:
-                if(NotAnAdjustmentGame==false)
+                if(IsSingleOrWorkoutGame==false)
                 {
                     if (gameIndex < FirebaseController.Instance.AdjustmentGameTypeList.Count)
                     {

@@ -28,9 +28,9 @@ public class UIAndroidRateAskingPopupController : GenericSingletonClass<UIAndroi
     }
 
 
-    public void ShowRequestOfRating(Action<bool> result)
+    public void ShowRequestOfRating(Action<bool> onAnswered)
     {
-        m_RatingAnswer = result;
+        m_RatingAnswer = onAnswered;
         ChangeAlpha(1f);
     }
 

@@ -21,9 +21,9 @@ public class UISignUpButton : UIButtonHelper
 
         _button.interactable = false;
 
-        GenericSingletonClass<FirebaseController>.Instance.CreateNewAccountWithEmail(m_Email.text, m_PasswordInput.text, m_Name.text, (bool onTaskEnd) =>
+        GenericSingletonClass<FirebaseController>.Instance.CreateNewAccountWithEmail(m_Email.text, m_PasswordInput.text, m_Name.text, (bool succeeded) =>
         {
-            if (onTaskEnd)
+            if (succeeded)
                 OnItemClicked();
 
             _button.interactable = true;

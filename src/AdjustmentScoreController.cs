@@ -36,7 +36,7 @@ public class AdjustmentScoreController
     public void AddScore(GameType gameType, int amount)
     {
         AdjustmentScore score = new AdjustmentScore();
-        score.gameCategoryIndex = (int) GenericSingletonClass<GameItemsController>.Instance.GetGameCategoryFromType(gameType);
+        score.gameCategoryIndex = (int) GameItemsController.Instance.GetGameCategoryFromType(gameType);
         score.score = amount;
         _scores.adjustmentScores.Add(score);
 
@@ -54,6 +54,6 @@ public class AdjustmentScoreController
 
     private void SaveGameData()
     {
-        GenericSingletonClass<FirebaseController>.Instance.UpdateAdjustmentGameInfo();
+        FirebaseController.Instance.UpdateAdjustmentGameInfo();
     }
 }

@@ -84,7 +84,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
         isNewRewardedAdsRequestNeeded = false;
 
         StartListeningEvents();
-        if (GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
+        if (FirebaseRemoteConfigController.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
         {
             OnRewardedAdsLoadingWaiting();
         }
@@ -93,9 +93,9 @@ public class AdmobController : GenericSingletonClass<AdmobController>
 
     public void RequestInsterstitialAds()
     {
-        Debug.LogFormat("RequestInsterstitialAds HasAdsRemoved {0} , isNewInterstitialAdsRequestNeeded {1}", GenericSingletonClass<FirebaseController>.Instance.HasAdsRemoved, isNewInterstitialAdsRequestNeeded);
+        Debug.LogFormat("RequestInsterstitialAds HasAdsRemoved {0} , isNewInterstitialAdsRequestNeeded {1}", FirebaseController.Instance.HasAdsRemoved, isNewInterstitialAdsRequestNeeded);
 
-        if (GenericSingletonClass<FirebaseController>.Instance.HasAdsRemoved)
+        if (FirebaseController.Instance.HasAdsRemoved)
         {
             return;
         }
@@ -146,9 +146,9 @@ public class AdmobController : GenericSingletonClass<AdmobController>
 
     public void ShowPassableAds()
     {
-        Debug.LogFormat("ShowPassableAds HasAdsRemoved {0} , IsPassableAdsLoaded {1}", GenericSingletonClass<FirebaseController>.Instance.HasAdsRemoved, IsPassableAdsLoaded);
+        Debug.LogFormat("ShowPassableAds HasAdsRemoved {0} , IsPassableAdsLoaded {1}", FirebaseController.Instance.HasAdsRemoved, IsPassableAdsLoaded);
 
-        if (GenericSingletonClass<FirebaseController>.Instance.HasAdsRemoved)
+        if (FirebaseController.Instance.HasAdsRemoved)
         {
             return;
         }
@@ -211,7 +211,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
             rewardedAdsLoadListener(true);
             rewardedAdsLoadListener = null;
         }
-        if (GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
+        if (FirebaseRemoteConfigController.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
         {
             OnRewardedAdsLoadingFinished(true);
         }
@@ -229,7 +229,7 @@ public class AdmobController : GenericSingletonClass<AdmobController>
             rewardedAdsLoadListener(false);
             rewardedAdsLoadListener = null;
         }
-        if (GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
+        if (FirebaseRemoteConfigController.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.ShowLoadingIndicatorWhileRewardedAdsLoading))
         {
             OnRewardedAdsLoadingFinished(false);
         }

@@ -35,12 +35,12 @@ public class AutoLoginController : MonoBehaviour
 
         if (!string.IsNullOrEmpty(facebookToken))
         {
-            GenericSingletonClass<FirebaseController>.Instance.SignInWithFacebookCredential(facebookToken, OnSignInEnded);
+            FirebaseController.Instance.SignInWithFacebookCredential(facebookToken, OnSignInEnded);
         }
         else if (!string.IsNullOrEmpty(email))
         {
             PlayerPrefs.DeleteKey("uPass");
-            GenericSingletonClass<FirebaseController>.Instance.SignInWithStoredUser(OnSignInEnded);
+            FirebaseController.Instance.SignInWithStoredUser(OnSignInEnded);
         }
         else
         {
@@ -64,7 +64,7 @@ public class AutoLoginController : MonoBehaviour
     {
         int percentage = 10;
 
-        while (!GenericSingletonClass<FirebaseController>.Instance.FirebaseInformationsLoaded)
+        while (!FirebaseController.Instance.FirebaseInformationsLoaded)
         {
             percentage = Mathf.Min(98, percentage + 2);
             OnLoadingPercentageUpdated(percentage);

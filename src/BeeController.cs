@@ -112,7 +112,7 @@ public class BeeController : MonoBehaviour {
 
     private void UpdateLevelDifficultiesFromServer() {
         levelParams.Clear();
-        FirebaseGameLevel gameLevel = GenericSingletonClass<FirebaseController>.Instance.GetSelectedLevel(GameType.BEE);
+        FirebaseGameLevel gameLevel = FirebaseController.Instance.GetSelectedLevel(GameType.BEE);
         foreach (FirebaseGameParameters gameParameter in gameLevel.gameParameters) {
             levelParams.Add(new LevelParams(gameParameter.var1, gameParameter.var2));
         }

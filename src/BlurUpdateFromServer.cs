@@ -8,13 +8,13 @@ public class BlurUpdateFromServer : MonoBehaviour
 
     private void Start()
     {
-        if(Screen.currentResolution.height < GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurHeightLimit)
+        if(Screen.currentResolution.height < FirebaseController.Instance.StaticValues.BlurHeightLimit)
         {
-            m_BlurImage.material.SetFloat("_Radius", GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurAmount);
+            m_BlurImage.material.SetFloat("_Radius", FirebaseController.Instance.StaticValues.BlurAmount);
         }
         else
         {
-            m_BlurImage.material.SetFloat("_Radius", GenericSingletonClass<FirebaseController>.Instance.StaticValues.BlurAmountForBigScreen);
+            m_BlurImage.material.SetFloat("_Radius", FirebaseController.Instance.StaticValues.BlurAmountForBigScreen);
         }        
     }
 

@@ -87,7 +87,7 @@ public class DifferentOneController : MonoBehaviour {
     private void UpdateLevelDifficultiesFromServer() {
         levelParams.Clear();
         FirebaseGameLevel selectedGameLevel =
-            GenericSingletonClass<FirebaseController>.Instance.GetSelectedLevel(GameType.DIFFERENTONE);
+            FirebaseController.Instance.GetSelectedLevel(GameType.DIFFERENTONE);
         foreach (var item in selectedGameLevel.gameParameters) {
             levelParams.Add(new LevelParams(item.var1, item.var2));
         }

@@ -61,7 +61,7 @@ public class DoubleMemoryController : MonoBehaviour
     void UpdateLevelDifficultiesFromServer()
     {
         levelParams.Clear();
-        FirebaseGameLevel level = GenericSingletonClass<FirebaseController>.Instance.GetSelectedLevel(GameType.DOUBLEMEMORY);
+        FirebaseGameLevel level = FirebaseController.Instance.GetSelectedLevel(GameType.DOUBLEMEMORY);
         foreach (FirebaseGameParameters param in level.gameParameters)
         {
             levelParams.Add(new LevelParams(param.var1));

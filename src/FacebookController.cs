@@ -92,7 +92,7 @@ public class FacebookController : GenericSingletonClass<FacebookController>
 
         if (friends == null || friends.Count == 0)
         {
-            GenericSingletonClass<FirebaseController>.Instance.FacebookFriendsRetrieved();
+            FirebaseController.Instance.FacebookFriendsRetrieved();
             return;
         }
 
@@ -100,7 +100,7 @@ public class FacebookController : GenericSingletonClass<FacebookController>
         foreach (object item in friends)
         {
             Dictionary<string, object> friend = (Dictionary<string, object>)item;
-            GenericSingletonClass<FirebaseController>.Instance.GetUserByFacebookID(friend["id"].ToString(), friend["name"].ToString(), user =>
+            FirebaseController.Instance.GetUserByFacebookID(friend["id"].ToString(), friend["name"].ToString(), user =>
             {
                 if (!string.IsNullOrEmpty(user.user_id))
                 {
@@ -108,7 +108,7 @@ public class FacebookController : GenericSingletonClass<FacebookController>
                 }
                 if (--waitingFriendCount == 0)
                 {
-                    GenericSingletonClass<FirebaseController>.Instance.FacebookFriendsRetrieved();
+                    FirebaseController.Instance.FacebookFriendsRetrieved();
                 }
             });
         }
@@ -118,7 +118,7 @@ public class FacebookController : GenericSingletonClass<FacebookController>
     {
         foreach (User friend in Facebook_FriendsUser)
         {
-            GenericSingletonClass<FirebaseController>.Instance.GetUserWeeklyBestScore(friend.user_id, score => friend.WeeklyCompetitionBestScore = score);
+            FirebaseController.Instance.GetUserWeeklyBestScore(friend.user_id, score => friend.WeeklyCompetitionBestScore = score);
         }
     }
 }

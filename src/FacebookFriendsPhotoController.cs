@@ -13,11 +13,11 @@ public class FacebookFriendsPhotoController : GenericSingletonClass<FacebookFrie
     public void ControlFacebookFriendsPhotos()
     {
 
-        if (GenericSingletonClass<FirebaseController>.Instance.IsFacebookLogin)
+        if (FirebaseController.Instance.IsFacebookLogin)
         {
-            if (GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count > 0)
+            if (FacebookController.Instance.Facebook_FriendsUser.Count > 0)
             {
-                foreach (User item in GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser)
+                foreach (User item in FacebookController.Instance.Facebook_FriendsUser)
                 {  
                     if (item.GetFacebokPhoto() == null)
                     {

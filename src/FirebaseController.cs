@@ -230,7 +230,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                                 FirebaseWorkoutItem newitem = new FirebaseWorkoutItem();
                                 newitem.gameScore = 0;
                                 newitem.hasCompleted = false;
-                                newitem.gameTypeInt = (int)GenericSingletonClass<GameItemsController>.Instance.GetRamdomGameInGivenCategory((GameCategories)i).GameCode;
+                                newitem.gameTypeInt = (int)GameItemsController.Instance.GetRamdomGameInGivenCategory((GameCategories)i).GameCode;
 
                                 newFirebaseWorkout.workoutList.Add(newitem);
                             }
@@ -239,7 +239,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                         }
                     case WorkoutTypes.Arithmetic:
                         {
-                            foreach (var item in GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(GameCategories.ArithmeticGame))
+                            foreach (var item in GameItemsController.Instance.GetGamesInGivenCategory(GameCategories.ArithmeticGame))
                             {
                                 FirebaseWorkoutItem newitem = new FirebaseWorkoutItem();
                                 newitem.gameScore = 0;
@@ -254,7 +254,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                         }
                     case WorkoutTypes.Logical:
                         {
-                            foreach (var item in GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(GameCategories.LogicGame))
+                            foreach (var item in GameItemsController.Instance.GetGamesInGivenCategory(GameCategories.LogicGame))
                             {
                                 FirebaseWorkoutItem newitem = new FirebaseWorkoutItem();
                                 newitem.gameScore = 0;
@@ -268,7 +268,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                         }
                     case WorkoutTypes.Visual:
                         {
-                            foreach (var item in GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(GameCategories.VisualGame))
+                            foreach (var item in GameItemsController.Instance.GetGamesInGivenCategory(GameCategories.VisualGame))
                             {
                                 FirebaseWorkoutItem newitem = new FirebaseWorkoutItem();
                                 newitem.gameScore = 0;
@@ -282,7 +282,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                         }
                     case WorkoutTypes.Memory:
                         {
-                            foreach (var item in GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(GameCategories.MemoryGame))
+                            foreach (var item in GameItemsController.Instance.GetGamesInGivenCategory(GameCategories.MemoryGame))
                             {
                                 FirebaseWorkoutItem newitem = new FirebaseWorkoutItem();
                                 newitem.gameScore = 0;
@@ -1581,7 +1581,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     public int TotalPlayerAmountOnGivenGameCategory(GameCategories gameCategory)
     {
         int total = 0;
-        foreach (var item in GenericSingletonClass<GameItemsController>.Instance.GetGameTypesInGivenCategory(gameCategory))
+        foreach (var item in GameItemsController.Instance.GetGameTypesInGivenCategory(gameCategory))
         {
             if (_playerGameHistories.ContainsKey(item.ToString()))
             {
@@ -1678,7 +1678,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     public GameCategories GetCategoryFromType(GameType type)
     {
-        return GenericSingletonClass<GameItemsController>.Instance.GetGameCategoryFromType(type);
+        return GameItemsController.Instance.GetGameCategoryFromType(type);
     }
 
     #endregion
@@ -1844,7 +1844,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             ActiveAuthUser = task.Result;
             try
             {
-                GenericSingletonClass<FacebookController>.Instance.GetFacebookFriends();
+                FacebookController.Instance.GetFacebookFriends();
             }
             catch (Exception ex)
             {
@@ -2356,11 +2356,11 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
                     _weeklyCompetitionGameTypeList.Add((GameType)item);
                 }
 
-                GenericSingletonClass<GameItemsController>.Instance.ResetFreeGames();
+                GameItemsController.Instance.ResetFreeGames();
 
                 foreach (int item in StaticValues.TodayFreeGames)
                 {
-                    GenericSingletonClass<GameItemsController>.Instance.AddFreeGame(item);
+                    GameItemsController.Instance.AddFreeGame(item);
                 }
             }
             else
@@ -2384,7 +2384,7 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
             FirebaseConnectionErrorNoInternet(NavigationToTypes.SplashScreen);
             return;
         }
-        GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FetchFromServer(isFetched =>
+        FirebaseRemoteConfigController.Instance.FetchFromServer(isFetched =>
         {
             hasRemoteConfigLoaded = true;
             OnLoadingPercentageUpdated(2);
@@ -2609,15 +2609,15 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
 
     #region OnFinishInfoRetrive
 
-    void DownloadFacebookPlayerImage() { if (ActiveAuthUser.PhotoUrl != null) { string url= ActiveAuthUser.PhotoUrl + "?width="+ GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FacebookPhotoSize + "&height="+ GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FacebookPhotoSize; GenericSingletonClass<ImageDownloader>.Instance.DownloadImageFromLink(url, OnUserPhotoDownloaded); } }
+    void DownloadFacebookPlayerImage() { if (ActiveAuthUser.PhotoUrl != null) { string url= ActiveAuthUser.PhotoUrl + "?width="+ FirebaseRemoteConfigController.Instance.FacebookPhotoSize + "&height="+ FirebaseRemoteConfigController.Instance.FacebookPhotoSize; ImageDownloader.Instance.DownloadImageFromLink(url, OnUserPhotoDownloaded); } }
 
     public List<FirebaseFacebookFriend> GetFacebookFriendsOnSpecificGame(GameType gameType)
     {
         List<FirebaseFacebookFriend> friendsAndPlayer = new List<FirebaseFacebookFriend>();
-        Debug.LogWarning("GetFacebookFriendsOnSpecificGame " + GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count);
-        if (GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count > 0)
+        Debug.LogWarning("GetFacebookFriendsOnSpecificGame " + FacebookController.Instance.Facebook_FriendsUser.Count);
+        if (FacebookController.Instance.Facebook_FriendsUser.Count > 0)
         {
-            foreach (User friend in GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser)
+            foreach (User friend in FacebookController.Instance.Facebook_FriendsUser)
             {
                 FirebaseFacebookFriend newFriend = new FirebaseFacebookFriend();
                 newFriend.photo = friend.GetFacebokPhoto();
@@ -2649,9 +2649,9 @@ public class FirebaseController : GenericSingletonClass<FirebaseController>
     public List<FirebaseFacebookFriend> GetWeeklyCompetitionFacebookFriends()
     {
         List<FirebaseFacebookFriend> friendsAndPlayer = new List<FirebaseFacebookFriend>();
-        if (GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser.Count > 0)
+        if (FacebookController.Instance.Facebook_FriendsUser.Count > 0)
         {
-            foreach (User friend in GenericSingletonClass<FacebookController>.Instance.Facebook_FriendsUser)
+            foreach (User friend in FacebookController.Instance.Facebook_FriendsUser)
             {
                 try
                 {

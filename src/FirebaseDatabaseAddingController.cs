@@ -18,7 +18,7 @@ public class FirebaseDatabaseAddingController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GenericSingletonClass<FirebaseController>.Instance.InitFirebase();
+        FirebaseController.Instance.InitFirebase();
     }
 
     // Update is called once per frame
@@ -37,12 +37,12 @@ public class FirebaseDatabaseAddingController : MonoBehaviour
 
 
             FirebaseGameLevel newLevel = new FirebaseGameLevel();
-            newLevel.gameCategory = GenericSingletonClass<FirebaseController>.Instance.GetCategoryFromType(type);
+            newLevel.gameCategory = FirebaseController.Instance.GetCategoryFromType(type);
             newLevel.gameType = type;
             newLevel.gameParameters = new List<FirebaseGameParameters>();
             newLevel.gameDuration = m_TimeOverride;
             newLevel.maxDifficulty = tempLevelArchive.levelDatas[0].GetCount();
-            newLevel.gameBaseScore = GenericSingletonClass<GameItemsController>.Instance.GetBaseScore(type);
+            newLevel.gameBaseScore = GameItemsController.Instance.GetBaseScore(type);
 
 
 

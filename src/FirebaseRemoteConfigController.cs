@@ -82,7 +82,7 @@ public class FirebaseRemoteConfigController : GenericSingletonClass<FirebaseRemo
             m_IsAdjustmentRecentlyFinished = false;
             if (!m_HasRated && GetRemoteValue(ConfigEnums.IsShowingRatingAfterAdjustment))
             {
-                GenericSingletonClass<UIAndroidRateAskingPopupController>.Instance.ShowRequestOfRating(OnRatingAnswered);
+                UIAndroidRateAskingPopupController.Instance.ShowRequestOfRating(OnRatingAnswered);
             }
         }
     }
@@ -138,7 +138,7 @@ public class FirebaseRemoteConfigController : GenericSingletonClass<FirebaseRemo
         }
         catch (Exception)
         {
-            GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("FirebaseRemoteConfigController GetRemoteDoubleValue", string.Format("cant convert to double {0}, value: {1}", valueEnum.ToString(), FirebaseRemoteConfig.GetValue(valueEnum.ToString()).StringValue));
+            FirebaseController.Instance.UpdateErrorLog("FirebaseRemoteConfigController GetRemoteDoubleValue", string.Format("cant convert to double {0}, value: {1}", valueEnum.ToString(), FirebaseRemoteConfig.GetValue(valueEnum.ToString()).StringValue));
         }
         return returnValue;
     }

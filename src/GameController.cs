@@ -539,7 +539,7 @@ public class GameController : MonoBehaviour
             else if (timerController.Seconds < 10 && is_timebutton_anim)
             {
                 is_timebutton_anim = false;
-                GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonAttentionAnimation(timeButton);
+                ButtonAnimatorUtil.Instance.ButtonAttentionAnimation(timeButton);
                 timeButtonAnimator.Play(0);
 
 
@@ -757,7 +757,7 @@ public class GameController : MonoBehaviour
                                     }
                                     else
                                     {
-                                        GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}", current_level_type, "ButtonController"));
+                                        FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}", current_level_type, "ButtonController"));
                                     }
                                 }
                                 
@@ -982,7 +982,7 @@ public class GameController : MonoBehaviour
                                                     }
                                                     else
                                                     {
-                                                        GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}", current_level_type, "CardController"));
+                                                        FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}", current_level_type, "CardController"));
 
                                                     }
                                                 }
@@ -1004,7 +1004,7 @@ public class GameController : MonoBehaviour
                                     GameObject button = current_buttons[i];
                                     if (((Vector2)(click_pos) - (Vector2)button.transform.position).magnitude < 1)
                                     {
-                                        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button.transform);
+                                        ButtonAnimatorUtil.Instance.ButtonPressAnimation(button.transform);
                                         if (button.GetComponent<ButtonController>().is_answer)
                                         {
                                             correctWrongIndicatorController.ShowResult(0);
@@ -1061,7 +1061,7 @@ public class GameController : MonoBehaviour
                                                 }
                                                 else
                                                 {
-                                                    GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class{1}, line {2}", current_level_type, "SpriteRenderer", "1088"));
+                                                    FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class{1}, line {2}", current_level_type, "SpriteRenderer", "1088"));
 
                                                 }
                                                 correct_train.StartMoving();
@@ -1075,7 +1075,7 @@ public class GameController : MonoBehaviour
                                                 }
                                                 else
                                                 {
-                                                    GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class{1}, line {2}", current_level_type, "SpriteRenderer", "1099"));
+                                                    FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class{1}, line {2}", current_level_type, "SpriteRenderer", "1099"));
 
                                                 }
                                                 OnWrongAnswerGiven();
@@ -1126,7 +1126,7 @@ public class GameController : MonoBehaviour
                                         GameObject button = current_buttons[i];
                                         if (((Vector2)(click_pos) - (Vector2)button.transform.position).magnitude < 1)
                                         {
-                                            GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button.transform);
+                                            ButtonAnimatorUtil.Instance.ButtonPressAnimation(button.transform);
                                             if (button != null)
                                             {
                                                 if (button.GetComponent<ButtonController>().index == current_memory_game.image_array[memory_game_index])
@@ -1149,7 +1149,7 @@ public class GameController : MonoBehaviour
                                             {
                                                 OnWrongAnswerGiven();
                                                 GoToNextLevel(true);
-                                                GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}, line {2}", current_level_type, "ButtonController", "1170"));
+                                                FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}, line {2}", current_level_type, "ButtonController", "1170"));
 
                                             }
                                         }
@@ -1190,7 +1190,7 @@ public class GameController : MonoBehaviour
                                 {
                                     if (((Vector2)(click_pos) - (Vector2)button.position).magnitude < 1)
                                     {
-                                        GenericSingletonClass<ButtonAnimatorUtil>.Instance.ButtonPressAnimation(button.transform);
+                                        ButtonAnimatorUtil.Instance.ButtonPressAnimation(button.transform);
                                         if (button == current_math_answer_button)
                                         {
                                             if (current_math_answer_button != null)
@@ -1199,7 +1199,7 @@ public class GameController : MonoBehaviour
                                             }
                                             else
                                             {
-                                                GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}, line {2}", current_level_type, "SpriteRenderer", "1219"));
+                                                FirebaseController.Instance.UpdateErrorLog("Game Controller Update", string.Format("GetComponent errror {0}, class {1}, line {2}", current_level_type, "SpriteRenderer", "1219"));
                                             }
                                             game_state = 3;
                                         }
@@ -1229,27 +1229,27 @@ public class GameController : MonoBehaviour
 		if (gameType != GameType.NOGAME)
 		{
 			int streakbonus = 0;
-			if (consecutive_CorrectAnswer >= GenericSingletonClass<FirebaseController>.Instance.StaticValues.StreakBonusStartingValue)
+			if (consecutive_CorrectAnswer >= FirebaseController.Instance.StaticValues.StreakBonusStartingValue)
 			{
                 if (gameType == GameType.COLORMATCH || gameType == GameType.DOUBLEMEMORY || gameType == GameType.CORRECT_ONE || gameType == GameType.PAPERPLANE)
 				{
-                    streakbonus = consecutive_CorrectAnswer * GenericSingletonClass<FirebaseController>.Instance.StaticValues.StreakBonusPointForLinearGames;
+                    streakbonus = consecutive_CorrectAnswer * FirebaseController.Instance.StaticValues.StreakBonusPointForLinearGames;
                 }
                 else
 				{
-                    streakbonus = consecutive_CorrectAnswer * GenericSingletonClass<FirebaseController>.Instance.StaticValues.StreakBonusPoint;
+                    streakbonus = consecutive_CorrectAnswer * FirebaseController.Instance.StaticValues.StreakBonusPoint;
                 }
             }
 
 
-            Game_Score += (streakbonus + GenericSingletonClass<FirebaseController>.Instance.GetGameBaseScore(gameType) + GenericSingletonClass<FirebaseController>.Instance.StaticValues.DifficultyLevelMultiplier * current_level);
+            Game_Score += (streakbonus + FirebaseController.Instance.GetGameBaseScore(gameType) + FirebaseController.Instance.StaticValues.DifficultyLevelMultiplier * current_level);
 
 			level_time = 0;
 			RecordCorrectAnswerStats();
 
 			if (activeGameStyle == GameStyles.Adjustment)
 			{
-                if (levelIncreaseCount >= GenericSingletonClass<FirebaseController>.Instance.StaticValues.AdjustmentDifficultyIncreaseInterval)
+                if (levelIncreaseCount >= FirebaseController.Instance.StaticValues.AdjustmentDifficultyIncreaseInterval)
                 {
                     if (current_level < current_level_data.gameParameters.Count)
                     {
@@ -1385,11 +1385,11 @@ public class GameController : MonoBehaviour
     {
         is_end_game = true;
         int seconds_left = timerController.Seconds;
-        for (int i = 0; i < seconds_left; i += GenericSingletonClass<FirebaseController>.Instance.StaticValues.ExtraTimeInterval)
+        for (int i = 0; i < seconds_left; i += FirebaseController.Instance.StaticValues.ExtraTimeInterval)
         {
-            timerController.AddExtraTime(-GenericSingletonClass<FirebaseController>.Instance.StaticValues.ExtraTimeInterval);
+            timerController.AddExtraTime(-FirebaseController.Instance.StaticValues.ExtraTimeInterval);
             Debug.LogError("Supposeto be game ended with time");
-            Game_Score += GenericSingletonClass<FirebaseController>.Instance.StaticValues.ExtraTimeBonus;
+            Game_Score += FirebaseController.Instance.StaticValues.ExtraTimeBonus;
             
             if (seconds_left > 30)
             {
@@ -1404,11 +1404,11 @@ public class GameController : MonoBehaviour
 
         if(activeGameStyle == GameStyles.WeeklyCompetition || activeGameStyle == GameStyles.Adjustment)
 		{
-            Game_Score += (GenericSingletonClass<FirebaseController>.Instance.GetGameBaseScore(currentGameInfo.Game_Type) * (int)GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteDoubleValue(FirebaseRemoteConfigController.ConfigEnums.WeeklyCompetitionExtraPointMultiplier));
+            Game_Score += (FirebaseController.Instance.GetGameBaseScore(currentGameInfo.Game_Type) * (int)FirebaseRemoteConfigController.Instance.GetRemoteDoubleValue(FirebaseRemoteConfigController.ConfigEnums.WeeklyCompetitionExtraPointMultiplier));
         }
         else
 		{
-            Game_Score += (GenericSingletonClass<FirebaseController>.Instance.GetGameBaseScore(currentGameInfo.Game_Type) * GenericSingletonClass<FirebaseController>.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame(currentGameInfo.Game_Type));
+            Game_Score += (FirebaseController.Instance.GetGameBaseScore(currentGameInfo.Game_Type) * FirebaseController.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame(currentGameInfo.Game_Type));
         }
         
 
@@ -2381,7 +2381,7 @@ public class GameController : MonoBehaviour
         }
         catch (Exception ex)
         {
-            GenericSingletonClass<FirebaseController>.Instance.UpdateErrorLog("CreateCubesGameObject", ex.Message);
+            FirebaseController.Instance.UpdateErrorLog("CreateCubesGameObject", ex.Message);
         }
 
         return puzzle;
@@ -2519,7 +2519,7 @@ public class GameController : MonoBehaviour
 		{
             StopCoroutine(memory_card_entrance_coroutine);
 		}
-        memory_card_entrance_coroutine = MemoryCardEntrance(GenericSingletonClass<FirebaseController>.Instance.StaticValues.MemoryCardsAnimationTime);
+        memory_card_entrance_coroutine = MemoryCardEntrance(FirebaseController.Instance.StaticValues.MemoryCardsAnimationTime);
 
         if (tutorial_mode)
         {

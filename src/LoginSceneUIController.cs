@@ -81,9 +81,9 @@ public class LoginSceneUIController : MonoBehaviour
 
         // A user who is already authenticated skips the entry and login pages; the welcome page is
         // filled from that user before it is shown.
-        if (GenericSingletonClass<FirebaseController>.Instance.ActiveAuthUser != null)
+        if (FirebaseController.Instance.ActiveAuthUser != null)
         {
-            m_WelcomePageController.SetInformationFromAutoLogin(GenericSingletonClass<FirebaseController>.Instance.ActiveAuthUser);
+            m_WelcomePageController.SetInformationFromAutoLogin(FirebaseController.Instance.ActiveAuthUser);
             ChangeState(LoginSceneStates.WelcomePage);
             CheckInitialTutorialCompleted();
         }
@@ -247,11 +247,11 @@ public class LoginSceneUIController : MonoBehaviour
     {
         HideAllCanvases();
         _isAutoLogin = false;
-        GenericSingletonClass<FirebaseController>.Instance.Current_Player.m_AdjustmentScoreController.ResetScores();
+        FirebaseController.Instance.Current_Player.m_AdjustmentScoreController.ResetScores();
         
-        if (GenericSingletonClass<FirebaseController>.Instance.ActiveAuthUser != null)
+        if (FirebaseController.Instance.ActiveAuthUser != null)
         {
-            m_WelcomePageController.SetInformationFromAutoLogin(GenericSingletonClass<FirebaseController>.Instance.ActiveAuthUser);
+            m_WelcomePageController.SetInformationFromAutoLogin(FirebaseController.Instance.ActiveAuthUser);
             ChangeState(LoginSceneStates.WelcomePage);
         }
         else

@@ -12,7 +12,7 @@ public class SimpleAudioEvent : ScriptableObject
 
     public void Play(AudioSource source)
     {
-        if (!GenericSingletonClass<FirebaseController>.Instance.IsSoundOn)
+        if (!FirebaseController.Instance.IsSoundOn)
             return;
 
         int clipIndex = Random.Range(0, clips.Length);
@@ -24,7 +24,7 @@ public class SimpleAudioEvent : ScriptableObject
 
     public void PlayGivenIndex(AudioSource source, int idx)
     {
-        if (!GenericSingletonClass<FirebaseController>.Instance.IsSoundOn)
+        if (!FirebaseController.Instance.IsSoundOn)
             return;
 
         if (idx >= clips.Length)

@@ -89,7 +89,7 @@ public class UICompetitorsItem : MonoBehaviour
 
     private void DownloadFacebookPhoto(string url)
     {
-        string photoUrl = url + "?width=" + GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FacebookPhotoSize + "&height=" + GenericSingletonClass<FirebaseRemoteConfigController>.Instance.FacebookPhotoSize;
-        GenericSingletonClass<ImageDownloader>.Instance.DownloadImageFromLink(photoUrl, SetPhotoSprite);
+        string photoUrl = url + "?width=" + FirebaseRemoteConfigController.Instance.FacebookPhotoSize + "&height=" + FirebaseRemoteConfigController.Instance.FacebookPhotoSize;
+        ImageDownloader.Instance.DownloadImageFromLink(photoUrl, SetPhotoSprite);
     }
 }

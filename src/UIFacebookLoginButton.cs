@@ -19,17 +19,17 @@ public class UIFacebookLoginButton : UIButtonHelper
         {
             FacebookController.OnLoginRequestResulted += FacebookController_OnLoginRequestResulted;
 
-            GenericSingletonClass<FacebookController>.Instance.FacebookLogin();
+            FacebookController.Instance.FacebookLogin();
         }
         else
         {
-            FacebookLoginToFirebase(GenericSingletonClass<FacebookController>.Instance.ActiveAccessTokenString);
+            FacebookLoginToFirebase(FacebookController.Instance.ActiveAccessTokenString);
         }
     }
 
     void Awake()
     {
-        if (GenericSingletonClass<FacebookController>.Instance.IsFacebookByPassed)
+        if (FacebookController.Instance.IsFacebookByPassed)
         {
             _button.interactable = false;
         }
@@ -37,7 +37,7 @@ public class UIFacebookLoginButton : UIButtonHelper
 
     void FacebookLoginToFirebase(string aToken)
     {
-        GenericSingletonClass<FirebaseController>.Instance.SignInWithFacebookCredential(aToken, (bool succeeded) =>
+        FirebaseController.Instance.SignInWithFacebookCredential(aToken, (bool succeeded) =>
         {
             if (succeeded)
                 OnItemClicked();

@@ -15,7 +15,7 @@ public class UIForgetPasswordSendButton : UIButtonHelper
 
         _button.interactable =  false;
 
-        GenericSingletonClass<FirebaseController>.Instance.SendRecoveryEmail(m_Email.text, (bool succeeded) =>
+        FirebaseController.Instance.SendRecoveryEmail(m_Email.text, (bool succeeded) =>
         {
             if (succeeded)
                 OnItemClicked();

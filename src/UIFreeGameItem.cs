@@ -35,7 +35,7 @@ public class UIFreeGameItem : MonoBehaviour
         m_CurrentGameItem = item;
         m_GameHeaderText.text = item.GameName;
         m_GameDescText.text = item.ShortDescription;
-        m_GameTypeBackgroundImage.sprite = GenericSingletonClass<GameCategoriesController>.Instance.GetSpecificGameCategoryItem(item.Category).FreeGameTypeInfoImage;
+        m_GameTypeBackgroundImage.sprite = GameCategoriesController.Instance.GetSpecificGameCategoryItem(item.Category).FreeGameTypeInfoImage;
         m_GameBackgroundImage.sprite = item.Tutorial;
     }
 

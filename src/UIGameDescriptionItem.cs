@@ -32,7 +32,7 @@ public class UIGameDescriptionItem : MonoBehaviour
     public void SetGameItem(GameItem item)
     {
         m_CurrentItem = item;
-        var categoryItem = GenericSingletonClass<GameCategoriesController>.Instance.GetSpecificGameCategoryItem(item.Category);
+        var categoryItem = GameCategoriesController.Instance.GetSpecificGameCategoryItem(item.Category);
         m_GameNameText.text = item.GameName;
         m_GameCategoryText.text = item.GameCategoryName;
         m_GameCategoryDescText.text = item.TutorialDescription;

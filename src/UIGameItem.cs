@@ -51,7 +51,7 @@ public class UIGameItem : MonoBehaviour
 
             if (m_CurrentGameItem != null)
             {
-                if (_IsPlayWithAdsAvaliable && GenericSingletonClass<FirebaseController>.Instance.HasAdsRemoved)
+                if (_IsPlayWithAdsAvaliable && FirebaseController.Instance.HasAdsRemoved)
                 {
                     return true;
                 }
@@ -95,8 +95,8 @@ public class UIGameItem : MonoBehaviour
         m_GameText.text = item.GameName;
         m_GameBackgroundImage.sprite = item.Icon;
 
-        _IsGameAvaliableForNormalUsers = GenericSingletonClass<FirebaseController>.Instance.GetIsGameAvaliableForNormalUsersOnSelectedGame(m_CurrentGameItem.GameCode);
-        _IsPlayWithAdsAvaliable = GenericSingletonClass<FirebaseController>.Instance.GetIsPlayWithAdsAvaliableForNormalUsersOnSelectedGame(m_CurrentGameItem.GameCode);
+        _IsGameAvaliableForNormalUsers = FirebaseController.Instance.GetIsGameAvaliableForNormalUsersOnSelectedGame(m_CurrentGameItem.GameCode);
+        _IsPlayWithAdsAvaliable = FirebaseController.Instance.GetIsPlayWithAdsAvaliableForNormalUsersOnSelectedGame(m_CurrentGameItem.GameCode);
 
 
         FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
@@ -163,14 +163,14 @@ public class UIGameItem : MonoBehaviour
    
     void ShowRewardedAds()
     {
-        GenericSingletonClass<AdmobController>.Instance.RequestRewardBasedVideo(OnRewardedAdsLoadStatusChanged);
+        AdmobController.Instance.RequestRewardBasedVideo(OnRewardedAdsLoadStatusChanged);
     }
 
     void OnRewardedAdsLoadStatusChanged(bool result)
     {
         if (result)
         {
-            GenericSingletonClass<AdmobController>.Instance.ShowRewardedAds(OnRewardedAdsReturns);
+            AdmobController.Instance.ShowRewardedAds(OnRewardedAdsReturns);
         }
     }
 
@@ -190,7 +190,7 @@ public class UIGameItem : MonoBehaviour
         _HasPlayWithAdsActivated = true;
         FirebaseController_OnPremiumActive(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
 
-        _AimedTime = Time.realtimeSinceStartup + (float)GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteDoubleValue(FirebaseRemoteConfigController.ConfigEnums.WatchedRewardedAdsActiveTimePeriod);
+        _AimedTime = Time.realtimeSinceStartup + (float)FirebaseRemoteConfigController.Instance.GetRemoteDoubleValue(FirebaseRemoteConfigController.ConfigEnums.WatchedRewardedAdsActiveTimePeriod);
         StartCountDown();
     }
 

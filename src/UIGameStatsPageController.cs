@@ -44,7 +44,7 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 
 	public void SetGameSkors()
 	{
-		List<FirebaseGameInfo> gameInfoList = GenericSingletonClass<FirebaseController>.Instance.GetGameHistoriesOfGivenType(GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.Game_Type).GetOrderedGameInfoList();
+		List<FirebaseGameInfo> gameInfoList = FirebaseController.Instance.GetGameHistoriesOfGivenType(FirebaseController.Instance.LatestPlayedGameInfo.Game_Type).GetOrderedGameInfoList();
 
 		bool isCurrentRecordAdded = false;
 
@@ -56,7 +56,7 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 
 				if (gameInfoList.Count > i)
 				{
-					if (gameInfoList[i].Game_Starting_Time.Equals(GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.Game_Starting_Time))
+					if (gameInfoList[i].Game_Starting_Time.Equals(FirebaseController.Instance.LatestPlayedGameInfo.Game_Starting_Time))
 					{
 						isCurrentRecordAdded = true;
 						isCurrentRecord = true;
@@ -83,7 +83,7 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 							}
 							else
 							{
-								m_ScoreItems[i].SetItem(UIGameStatasScoreItem.ItemTypes.Current, GetRankAmount(gameInfoList, GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.EndScore), GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.EndScore);
+								m_ScoreItems[i].SetItem(UIGameStatasScoreItem.ItemTypes.Current, GetRankAmount(gameInfoList, FirebaseController.Instance.LatestPlayedGameInfo.EndScore), FirebaseController.Instance.LatestPlayedGameInfo.EndScore);
 								isCurrentRecordAdded = true;
 							}
 						}
@@ -115,8 +115,8 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 			}
 		}
 
-		m_DifficultyText.text = GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.Game_Dificulty.ToString();
-		m_MaxDifficultyText.text = GenericSingletonClass<FirebaseController>.Instance.GetGameLevelMaxDifficultyOfGivenGame(GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameInfo.Game_Type).ToString();
+		m_DifficultyText.text = FirebaseController.Instance.LatestPlayedGameInfo.Game_Dificulty.ToString();
+		m_MaxDifficultyText.text = FirebaseController.Instance.GetGameLevelMaxDifficultyOfGivenGame(FirebaseController.Instance.LatestPlayedGameInfo.Game_Type).ToString();
 	}
 
 	private int GetRankAmount(List<FirebaseGameInfo> gameList, int score)
@@ -141,12 +141,12 @@ public class UIGameStatsPageController : MonoBehaviour, ICanvasHolder
 
 	private void SetRankInfo()
 	{
-		m_RankInfo.SetValues(GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameGlobalRank, GenericSingletonClass<FirebaseController>.Instance.LatestPlayedGameBetterThanOverAHundred, !GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur));
+		m_RankInfo.SetValues(FirebaseController.Instance.LatestPlayedGameGlobalRank, FirebaseController.Instance.LatestPlayedGameBetterThanOverAHundred, !FirebaseRemoteConfigController.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur));
 	}
 
 	private void SetGraphInfo()
 	{
-		m_GraphItem.SetValues((float)GenericSingletonClass<FirebaseController>.Instance.LatestGameGlobalAverage, !GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur));
+		m_GraphItem.SetValues((float)FirebaseController.Instance.LatestGameGlobalAverage, !FirebaseRemoteConfigController.Instance.GetRemoteValue(FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur));
 	}
 
 	private void FirebaseController_OnPremiumActived(bool obj)

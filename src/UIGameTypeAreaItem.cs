@@ -27,8 +27,8 @@ public class UIGameTypeAreaItem : MonoBehaviour
 
     private void Start()
     {
-        m_CategoryItem = GenericSingletonClass<GameCategoriesController>.Instance.GetSpecificGameCategoryItem(m_ItemCategory);
-        m_CategoryGames = GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(m_ItemCategory);
+        m_CategoryItem = GameCategoriesController.Instance.GetSpecificGameCategoryItem(m_ItemCategory);
+        m_CategoryGames = GameItemsController.Instance.GetGamesInGivenCategory(m_ItemCategory);
 
         SetCategoryGameItems();
         UpdateValues();

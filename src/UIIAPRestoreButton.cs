@@ -5,6 +5,6 @@ public class UIIAPRestoreButton : UIButtonHelper
     public override void OnClicked()
     {
         base.OnClicked();
-        GenericSingletonClass<IAPController>.Instance.RestoreButtonClick();
+        IAPController.Instance.RestoreButtonClick();
     }
 }

@@ -18,7 +18,7 @@ public class UILoginButton : UIButtonHelper
 
         _button.interactable = false;
 
-        GenericSingletonClass<FirebaseController>.Instance.SignInWithEmailCredential(m_Email.text, m_PasswordInput.text, (bool succeeded) =>
+        FirebaseController.Instance.SignInWithEmailCredential(m_Email.text, m_PasswordInput.text, (bool succeeded) =>
         {
             if (succeeded)
                 OnItemClicked();

@@ -74,7 +74,7 @@ public class UIMainMenuController : MonoBehaviour
 
 	public void ShowGamesPage()
 	{
-		GenericSingletonClass<FirebaseController>.Instance.StartWeeklyCompetitionCountDown();
+		FirebaseController.Instance.StartWeeklyCompetitionCountDown();
 		HideAllCanvases();
 		ChangeState(MainMenuTypes.Games);
         m_BottomBarController.SetActiveBottomItem(UIBottomTabBarController.BottomBottomTypes.Games);
@@ -230,13 +230,13 @@ public class UIMainMenuController : MonoBehaviour
 	private void ShowWorkoutGameScreen(WorkoutTypes workoutType)
 	{
 		m_CurrentGameDetailType = GameStyles.Workout;
-		selectedWorkoutGameList = GenericSingletonClass<FirebaseController>.Instance.GetWorkoutGameList(workoutType);
+		selectedWorkoutGameList = FirebaseController.Instance.GetWorkoutGameList(workoutType);
 
 		if (selectedWorkoutGameList.workoutList.Count > 0)
 		{
 			ChangeState(MainMenuTypes.StartGame);
 
-			m_StartGameController.SetDescriptionItem(GenericSingletonClass<GameItemsController>.Instance.GetSpecificGameItem(selectedWorkoutGameList.GetCurrentFirebaseWorkoutItem().gameType), selectedWorkoutGameList.CompletedWorkoutCount);
+			m_StartGameController.SetDescriptionItem(GameItemsController.Instance.GetSpecificGameItem(selectedWorkoutGameList.GetCurrentFirebaseWorkoutItem().gameType), selectedWorkoutGameList.CompletedWorkoutCount);
 		}
 	}
 

@@ -43,13 +43,13 @@ public class UIMainMenuStatsCompareController : MonoBehaviour, ICanvasHolder {
 	{
 		m_PremiumLockObject.SetActive(!GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
 
-		m_MemoryProgressBar.SetValue(GenericSingletonClass<FirebaseController>.Instance.GetCompareResultByGameCategory(GameCategories.MemoryGame));
-		m_ArithmeticProgressBar.SetValue(GenericSingletonClass<FirebaseController>.Instance.GetCompareResultByGameCategory(GameCategories.ArithmeticGame));
-		m_LogicProgressBar.SetValue(GenericSingletonClass<FirebaseController>.Instance.GetCompareResultByGameCategory(GameCategories.LogicGame));
-		m_VisualProgressBar.SetValue(GenericSingletonClass<FirebaseController>.Instance.GetCompareResultByGameCategory(GameCategories.VisualGame));
-		m_Graph.SetValues(GenericSingletonClass<FirebaseController>.Instance.PlayerGeneralGlobalRankRatio, false);
-		m_RankInfo.SetValues(GenericSingletonClass<FirebaseController>.Instance.PlayerGeneralGlobalRank, GenericSingletonClass<FirebaseController>.Instance.PlayerGeneralGlobalRankRatio);
-		m_TotalScoreProgressBar.SetValue(GenericSingletonClass<FirebaseController>.Instance.PlayerGeneralGlobalRankRatio);
+		m_MemoryProgressBar.SetValue(FirebaseController.Instance.GetCompareResultByGameCategory(GameCategories.MemoryGame));
+		m_ArithmeticProgressBar.SetValue(FirebaseController.Instance.GetCompareResultByGameCategory(GameCategories.ArithmeticGame));
+		m_LogicProgressBar.SetValue(FirebaseController.Instance.GetCompareResultByGameCategory(GameCategories.LogicGame));
+		m_VisualProgressBar.SetValue(FirebaseController.Instance.GetCompareResultByGameCategory(GameCategories.VisualGame));
+		m_Graph.SetValues(FirebaseController.Instance.PlayerGeneralGlobalRankRatio, false);
+		m_RankInfo.SetValues(FirebaseController.Instance.PlayerGeneralGlobalRank, FirebaseController.Instance.PlayerGeneralGlobalRankRatio);
+		m_TotalScoreProgressBar.SetValue(FirebaseController.Instance.PlayerGeneralGlobalRankRatio);
 	}
 
 	private void FirebaseController_OnPremiumActive(bool result)

@@ -34,7 +34,7 @@ public class UIMainMenuStatsGamesGameTypeItem : MonoBehaviour
 
     public float SetItem()
     {
-        m_GameItems = GenericSingletonClass<GameItemsController>.Instance.GetGamesInGivenCategory(m_GameCategory);
+        m_GameItems = GameItemsController.Instance.GetGamesInGivenCategory(m_GameCategory);
 
         var itemHeight = m_GameStateItemPrefab.GetComponent<RectTransform>().rect.height;
 
@@ -61,8 +61,8 @@ public class UIMainMenuStatsGamesGameTypeItem : MonoBehaviour
             m_Games[i].SetItem(
                 m_GameItems[i].GameStasIconSprite,
                 m_GameItems[i].GameName,
-                GenericSingletonClass<FirebaseController>.Instance.GetPlayerRankPercentageAtGivenGameType(m_GameItems[i].GameCode),
-                GenericSingletonClass<FirebaseController>.Instance.GetPlayerRankAtGivenGameType(m_GameItems[i].GameCode));
+                FirebaseController.Instance.GetPlayerRankPercentageAtGivenGameType(m_GameItems[i].GameCode),
+                FirebaseController.Instance.GetPlayerRankAtGivenGameType(m_GameItems[i].GameCode));
         }
     }
 }

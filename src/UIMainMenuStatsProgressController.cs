@@ -103,10 +103,10 @@ public class UIMainMenuStatsProgressController : MonoBehaviour, ICanvasHolder
     {
         if(GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {
-            m_RankItems[0].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.MemoryGame));
-            m_RankItems[1].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.ArithmeticGame));
-            m_RankItems[2].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.LogicGame));
-            m_RankItems[3].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.VisualGame));
+            m_RankItems[0].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.MemoryGame));
+            m_RankItems[1].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.ArithmeticGame));
+            m_RankItems[2].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.LogicGame));
+            m_RankItems[3].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.VisualGame));
         }
     }
 
@@ -114,10 +114,10 @@ public class UIMainMenuStatsProgressController : MonoBehaviour, ICanvasHolder
     {
         if (GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser)
         {
-            m_ScoreItems[0].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.MemoryGame));
-            m_ScoreItems[1].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.ArithmeticGame));
-            m_ScoreItems[2].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.LogicGame));
-            m_ScoreItems[3].SetItems(GenericSingletonClass<FirebaseController>.Instance.GetPlayedGameInfoByCategory(GameCategories.VisualGame));
+            m_ScoreItems[0].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.MemoryGame));
+            m_ScoreItems[1].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.ArithmeticGame));
+            m_ScoreItems[2].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.LogicGame));
+            m_ScoreItems[3].SetItems(FirebaseController.Instance.GetPlayedGameInfoByCategory(GameCategories.VisualGame));
         }
     }
 

@@ -59,25 +59,25 @@ public class UIMainMenuStatsScoreController : MonoBehaviour, ICanvasHolder
     {
         m_PremiumLockObject.SetActive(!GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser);
 
-        int memoryScore = GenericSingletonClass<FirebaseController>.Instance.GetAverageGameCategoryScore(GameCategories.MemoryGame);
-        int arithmeticScore = GenericSingletonClass<FirebaseController>.Instance.GetAverageGameCategoryScore(GameCategories.ArithmeticGame);
-        int logicScore = GenericSingletonClass<FirebaseController>.Instance.GetAverageGameCategoryScore(GameCategories.LogicGame);
-        int visualScore = GenericSingletonClass<FirebaseController>.Instance.GetAverageGameCategoryScore(GameCategories.VisualGame);
+        int memoryScore = FirebaseController.Instance.GetAverageGameCategoryScore(GameCategories.MemoryGame);
+        int arithmeticScore = FirebaseController.Instance.GetAverageGameCategoryScore(GameCategories.ArithmeticGame);
+        int logicScore = FirebaseController.Instance.GetAverageGameCategoryScore(GameCategories.LogicGame);
+        int visualScore = FirebaseController.Instance.GetAverageGameCategoryScore(GameCategories.VisualGame);
 
         m_BrainAnimation.StartBrainShowinAnimationOnSpecificPart(0, memoryScore.ToString());
         m_BrainAnimation.StartBrainShowinAnimationOnSpecificPart(1, arithmeticScore.ToString());
         m_BrainAnimation.StartBrainShowinAnimationOnSpecificPart(2, logicScore.ToString());
         m_BrainAnimation.StartBrainShowinAnimationOnSpecificPart(3, visualScore.ToString());
 
-        m_MemoryProgressBar.SetValue((float)memoryScore / GenericSingletonClass<FirebaseController>.Instance.StaticValues.MaxGameScore, memoryScore);
-        m_ArithmeticProgressBar.SetValue((float)arithmeticScore / GenericSingletonClass<FirebaseController>.Instance.StaticValues.MaxGameScore, arithmeticScore);
-        m_LogicProgressBar.SetValue((float)logicScore / GenericSingletonClass<FirebaseController>.Instance.StaticValues.MaxGameScore, logicScore);
-        m_VisualProgressBar.SetValue((float)visualScore / GenericSingletonClass<FirebaseController>.Instance.StaticValues.MaxGameScore, visualScore);
+        m_MemoryProgressBar.SetValue((float)memoryScore / FirebaseController.Instance.StaticValues.MaxGameScore, memoryScore);
+        m_ArithmeticProgressBar.SetValue((float)arithmeticScore / FirebaseController.Instance.StaticValues.MaxGameScore, arithmeticScore);
+        m_LogicProgressBar.SetValue((float)logicScore / FirebaseController.Instance.StaticValues.MaxGameScore, logicScore);
+        m_VisualProgressBar.SetValue((float)visualScore / FirebaseController.Instance.StaticValues.MaxGameScore, visualScore);
 
 
         m_TotalScoreProgressBar.SetValue(
-            GenericSingletonClass<FirebaseController>.Instance.PlayerAvarageTotalGamesScorePercantage,
-            GenericSingletonClass<FirebaseController>.Instance.PlayerAvarageTotalGamesScore);
+            FirebaseController.Instance.PlayerAvarageTotalGamesScorePercantage,
+            FirebaseController.Instance.PlayerAvarageTotalGamesScore);
     }
 
 

@@ -29,8 +29,8 @@ public class UIMoreController : MonoBehaviour, ICanvasHolder
         m_GameSound.OnItemClicked += GameSound_OnItemClicked;
         m_Notification.OnItemClicked += Notification_OnItemClicked;
 
-        m_GameSound.SetItemState(GenericSingletonClass<FirebaseController>.Instance.Current_Player.isGameSoundsEnabled);
-        m_Notification.SetItemState(GenericSingletonClass<FirebaseController>.Instance.Current_Player.isNotificationsEnabled);
+        m_GameSound.SetItemState(FirebaseController.Instance.Current_Player.isGameSoundsEnabled);
+        m_Notification.SetItemState(FirebaseController.Instance.Current_Player.isNotificationsEnabled);
     }
 
     private void OnDisable()
@@ -69,7 +69,7 @@ public class UIMoreController : MonoBehaviour, ICanvasHolder
         if (isStatesDirty)
         {
             isStatesDirty = false;
-            GenericSingletonClass<FirebaseController>.Instance.UpdateSettings();
+            FirebaseController.Instance.UpdateSettings();
         }
     }
     #endregion
@@ -94,13 +94,13 @@ public class UIMoreController : MonoBehaviour, ICanvasHolder
 
     private void GameSound_OnItemClicked(bool state)
     {
-        GenericSingletonClass<FirebaseController>.Instance.Current_Player.isGameSoundsEnabled = state;
+        FirebaseController.Instance.Current_Player.isGameSoundsEnabled = state;
         isStatesDirty = true;
     }
 
     private void Notification_OnItemClicked(bool state)
     {
-        GenericSingletonClass<FirebaseController>.Instance.Current_Player.isNotificationsEnabled = state;
+        FirebaseController.Instance.Current_Player.isNotificationsEnabled = state;
         isStatesDirty = true;
     }
     #endregion

@@ -54,7 +54,7 @@ public class UIPremiumPurchaseCanvasController : MonoBehaviour
     private IEnumerator Start()
     {
         yield return new WaitForSeconds(1f);
-        GenericSingletonClass<FirebaseCloudMessageController>.Instance.StartListening();
+        FirebaseCloudMessageController.Instance.StartListening();
     }
     #endregion
 

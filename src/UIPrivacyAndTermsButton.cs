@@ -11,6 +11,6 @@ public class UIPrivacyAndTermsButton : UIButtonHelper
         base.OnClicked();
         OnItemClicked();
 
-        Application.OpenURL(GenericSingletonClass<FirebaseController>.Instance.StaticValues.PrivacyLink);
+        Application.OpenURL(FirebaseController.Instance.StaticValues.PrivacyLink);
     }
 }

@@ -125,7 +125,7 @@ public class UIProgressBarItem : MonoBehaviour
 
     private void UpdateTargetAmountText(int finalValue, string prefix = "")
     {
-        finalValue = Mathf.Min(finalValue, GenericSingletonClass<FirebaseController>.Instance.StaticValues.MaxGameScore);
+        finalValue = Mathf.Min(finalValue, FirebaseController.Instance.StaticValues.MaxGameScore);
 
         targetAmountTextTween = DOTween.To(() => targetAmount, x => targetAmount = x, finalValue, animationDuration).SetEase(m_EaseType);
         targetAmountTextTween.OnUpdate(() =>

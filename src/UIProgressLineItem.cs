@@ -97,14 +97,14 @@ public class UIProgressLineItem : MonoBehaviour
         if (isBetter) { m_FinalDotImage.sprite = m_FinalScoreSprites[1]; } else { m_FinalDotImage.sprite = m_FinalScoreSprites[0]; }
         HidePeak();
 
-        float ratio = NormalizedRatio(score, GenericSingletonClass<FirebaseController>.Instance.MaxGameScore, 0);
+        float ratio = NormalizedRatio(score, FirebaseController.Instance.MaxGameScore, 0);
 
         float y = h * ratio;
         m_FinalDotImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, y);
 
         if (previousScore >= 0)
         {
-            float previousScoreRatio = NormalizedRatio(previousScore, GenericSingletonClass<FirebaseController>.Instance.MaxGameScore, 0);
+            float previousScoreRatio = NormalizedRatio(previousScore, FirebaseController.Instance.MaxGameScore, 0);
             Vector2 difVector;
             float height = 1;
             if (previousScore > score)
@@ -151,14 +151,14 @@ public class UIProgressLineItem : MonoBehaviour
         if (isBetter) { m_FinalDotImage.sprite = m_FinalScoreSprites[1]; } else { m_FinalDotImage.sprite = m_FinalScoreSprites[0]; }
         HidePeak();
 
-        float ratio = 1 - NormalizedRatio(rank, GenericSingletonClass<FirebaseController>.Instance.TotalPlayerAmountOnGivenGameCategory(gameCategory), 0);
+        float ratio = 1 - NormalizedRatio(rank, FirebaseController.Instance.TotalPlayerAmountOnGivenGameCategory(gameCategory), 0);
 
         float y = h * ratio;
         m_FinalDotImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, y);
 
         if (previousRank >= 0)
         {
-            float previousScoreRatio = 1 - NormalizedRatio(previousRank, GenericSingletonClass<FirebaseController>.Instance.TotalPlayerAmountOnGivenGameCategory(gameCategory), 0);
+            float previousScoreRatio = 1 - NormalizedRatio(previousRank, FirebaseController.Instance.TotalPlayerAmountOnGivenGameCategory(gameCategory), 0);
             Vector2 difVector;
             float height = 1;
             if (previousRank <= rank)

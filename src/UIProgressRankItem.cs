@@ -100,7 +100,7 @@ public class UIProgressRankItem : MonoBehaviour
     {
         GameObject item = Instantiate(m_ProgressItemPrefab, m_ScrollContent.transform, true);
         item.GetComponent<RectTransform>().anchoredPosition = new Vector2(m_itemSizeX * orderNumber, 0.0f);
-        item.GetComponent<UIProgressLineItem>().SetGlobalRankLineItem(orderNumber, previousRank, rank, startingTime, GenericSingletonClass<GameItemsController>.Instance.GetGameCategoryFromType(gameType));
+        item.GetComponent<UIProgressLineItem>().SetGlobalRankLineItem(orderNumber, previousRank, rank, startingTime, GameItemsController.Instance.GetGameCategoryFromType(gameType));
         item.GetComponent<UIProgressLineItem>().SetParentListener(this);
         item.transform.localScale = new Vector3(1.0f, 1.0f);
         m_ScrollContent.GetComponent<RectTransform>().sizeDelta = new Vector2(m_itemSizeX * (orderNumber + 2), m_ScrollContent.GetComponent<RectTransform>().sizeDelta.y);

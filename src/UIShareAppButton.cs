@@ -11,7 +11,7 @@ public class UIShareAppButton : UIButtonHelper
         base.OnClicked();
         OnItemClicked();
 
-        NatShare.ShareText(GenericSingletonClass<FirebaseController>.Instance.StaticValues.ShareLink, HandleShareCallback);
+        NatShare.ShareText(FirebaseController.Instance.StaticValues.ShareLink, HandleShareCallback);
     }
 
     void HandleShareCallback()

@@ -21,7 +21,7 @@ public class UISignUpButton : UIButtonHelper
 
         _button.interactable = false;
 
-        GenericSingletonClass<FirebaseController>.Instance.CreateNewAccountWithEmail(m_Email.text, m_PasswordInput.text, m_Name.text, (bool succeeded) =>
+        FirebaseController.Instance.CreateNewAccountWithEmail(m_Email.text, m_PasswordInput.text, m_Name.text, (bool succeeded) =>
         {
             if (succeeded)
                 OnItemClicked();

@@ -38,16 +38,16 @@ public class UIStartGameController : MonoBehaviour, ICanvasHolder {
         m_DescriptionItem.SetGameItem( item );
 
         float value = 0;
-        if(  GenericSingletonClass<FirebaseController>.Instance.GetBestScoreOfGivenType( item.GameCode ) > 0 ) {
+        if(  FirebaseController.Instance.GetBestScoreOfGivenType( item.GameCode ) > 0 ) {
             value = 1;
         } else {
             value = 0;
         }
-        m_BestScoreProgressBar.SetValue( value , GenericSingletonClass<FirebaseController>.Instance.GetBestScoreOfGivenType( item.GameCode ) );
+        m_BestScoreProgressBar.SetValue( value , FirebaseController.Instance.GetBestScoreOfGivenType( item.GameCode ) );
 
-        float difficultyPercent = (float)GenericSingletonClass<FirebaseController>.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame( item.GameCode ) / (float)GenericSingletonClass<FirebaseController>.Instance.GetGameLevelMaxDifficultyOfGivenGame( item.GameCode );
+        float difficultyPercent = (float)FirebaseController.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame( item.GameCode ) / (float)FirebaseController.Instance.GetGameLevelMaxDifficultyOfGivenGame( item.GameCode );
         m_DifficultyProgressBar.SetValue( Mathf.Max(difficultyPercent,0.1f)
-            , GenericSingletonClass<FirebaseController>.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame( item.GameCode ) );
+            , FirebaseController.Instance.GetPlayerAchievedMaxDifficultyOfGivenGame( item.GameCode ) );
 
         m_progressItem.SetCompletedWorkout( amount );
     }

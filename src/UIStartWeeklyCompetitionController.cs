@@ -44,39 +44,39 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
     }
 
     private void UpdateInfo() {
-        if( GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestScore == 0 ) {
+        if( FirebaseController.Instance.WeeklyCompetitionBestScore == 0 ) {
             m_BestScore.text = string.Format( "{0} : {1}", I2.Loc.LocalizationManager.GetTranslation( "UI_BestScore" ), "-" );
         } else {
-            m_BestScore.text = string.Format( "{0} : {1}", I2.Loc.LocalizationManager.GetTranslation( "UI_BestScore" ), GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestScore );
+            m_BestScore.text = string.Format( "{0} : {1}", I2.Loc.LocalizationManager.GetTranslation( "UI_BestScore" ), FirebaseController.Instance.WeeklyCompetitionBestScore );
         }
 
         SetCurrentPlayerUsername();
 
-        if( m_IsShowingLatestScore || GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.UpdateWeeklyCompetitionTopTenEverytime ) ) {
+        if( m_IsShowingLatestScore || FirebaseRemoteConfigController.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.UpdateWeeklyCompetitionTopTenEverytime ) ) {
             StartLoadingIndicator();
-            GenericSingletonClass<FirebaseController>.Instance.GetWeeklyCompetitionTopTenPlayersFromFirebase( OnTopTenRetrieved );
-            GenericSingletonClass<FirebaseController>.Instance.GetWeeklyCompetitionBestResultFromFirebase( OnCurrentPlayerBestScoreRetrieved );
+            FirebaseController.Instance.GetWeeklyCompetitionTopTenPlayersFromFirebase( OnTopTenRetrieved );
+            FirebaseController.Instance.GetWeeklyCompetitionBestResultFromFirebase( OnCurrentPlayerBestScoreRetrieved );
         } else {
-            SetCompetitors( GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionTopTenPlayers );
+            SetCompetitors( FirebaseController.Instance.WeeklyCompetitionTopTenPlayers );
         }
     }
 
     private void OnTopTenRetrieved() {
         TerminateLoadingIndicator();
         if( m_CanvasGroup.alpha < 1f ) return;
-        SetCompetitors( GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionTopTenPlayers );
+        SetCompetitors( FirebaseController.Instance.WeeklyCompetitionTopTenPlayers );
     }
 
     private void SetCurrentPlayerUsername() {
-        m_OwnPlayerItem.SetCurrentPlayerUsername( GenericSingletonClass<FirebaseController>.Instance.Current_Player.username );
+        m_OwnPlayerItem.SetCurrentPlayerUsername( FirebaseController.Instance.Current_Player.username );
     }
 
     private void OnCurrentPlayerBestScoreRetrieved() {
         if( m_IsShowingLatestScore ) return;
-        m_OwnPlayerItem.SetItem( GenericSingletonClass<FirebaseController>.Instance.Current_Player.username
-                , GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestScore
-            , GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestRank
-            , GenericSingletonClass<FirebaseController>.Instance.FacebookPlayerPhotoSprite , true );
+        m_OwnPlayerItem.SetItem( FirebaseController.Instance.Current_Player.username
+                , FirebaseController.Instance.WeeklyCompetitionBestScore
+            , FirebaseController.Instance.WeeklyCompetitionBestRank
+            , FirebaseController.Instance.FacebookPlayerPhotoSprite , true );
     }
 
     private void DestroyCreateItems() {
@@ -92,17 +92,17 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
             foreach( var friend in users ) {
                 if( string.IsNullOrEmpty( friend.username ) == false ) {
 
-                    if( friend.playerId == GenericSingletonClass<FirebaseController>.Instance.Current_Player.user_id && isMeFounded ) {
+                    if( friend.playerId == FirebaseController.Instance.Current_Player.user_id && isMeFounded ) {
                         continue;
-                    }else if( friend.playerId == GenericSingletonClass<FirebaseController>.Instance.Current_Player.user_id && !isMeFounded ) {
+                    }else if( friend.playerId == FirebaseController.Instance.Current_Player.user_id && !isMeFounded ) {
                         isMeFounded = true;
                     }
 
-                    if( isMeFounded == false && GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestScore >= friend.score ) {
+                    if( isMeFounded == false && FirebaseController.Instance.WeeklyCompetitionBestScore >= friend.score ) {
                         FirebaseCompetitionUserItem me = new FirebaseCompetitionUserItem();
                         me.order = m_CreatedFriendsItems.Count + 1;
-                        me.score = GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionBestScore;
-                        me.username = GenericSingletonClass<FirebaseController>.Instance.Current_Player.username;
+                        me.score = FirebaseController.Instance.WeeklyCompetitionBestScore;
+                        me.username = FirebaseController.Instance.Current_Player.username;
                         AddCompetitorsInfo( me , true );
                         isMeFounded = true;
                     }
@@ -114,9 +114,9 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
         }
         
         if( m_IsShowingLatestScore ) {
-            m_OwnPlayerItem.SetItem( GenericSingletonClass<FirebaseController>.Instance.Current_Player.username , GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionLatestGameResult.Player_Score
-                ,GenericSingletonClass<FirebaseController>.Instance.WeeklyCompetitionLatestGameResult.Player_Global_Rank
-                 , GenericSingletonClass<FirebaseController>.Instance.FacebookPlayerPhotoSprite , true );
+            m_OwnPlayerItem.SetItem( FirebaseController.Instance.Current_Player.username , FirebaseController.Instance.WeeklyCompetitionLatestGameResult.Player_Score
+                ,FirebaseController.Instance.WeeklyCompetitionLatestGameResult.Player_Global_Rank
+                 , FirebaseController.Instance.FacebookPlayerPhotoSprite , true );
         } else {
             OnCurrentPlayerBestScoreRetrieved();
         }
@@ -128,7 +128,7 @@ public class UIStartWeeklyCompetitionController : MonoBehaviour , ICanvasHolder 
         GameObject item = Instantiate( m_ComptitorItemPrefab, m_ParentTransform , true );
         item.GetComponent<RectTransform>().anchoredPosition = new Vector2( 0 , -( friendItemHeight + friendItemSpace ) * m_CreatedFriendsItems.Count  -  friendItemSpace);
         if( isMe ) {
-            item.GetComponent<UICompetitorsItem>().SetItem( friend.username , friend.score , friend.order , GenericSingletonClass<FirebaseController>.Instance.FacebookPlayerPhotoSprite , false );
+            item.GetComponent<UICompetitorsItem>().SetItem( friend.username , friend.score , friend.order , FirebaseController.Instance.FacebookPlayerPhotoSprite , false );
         } else {
             item.GetComponent<UICompetitorsItem>().SetItem( friend.username , friend.score , friend.order , friend.photoUrl , false );
         }

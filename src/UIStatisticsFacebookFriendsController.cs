@@ -54,13 +54,13 @@ public class UIStatisticsFacebookFriendsController : MonoBehaviour , ICanvasHold
 
     public void SetFriends( List<FirebaseFacebookFriend> friends , bool isAdjustmentResults = false ) {
         if( isAdjustmentResults ) {
-            if( GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.AdjustmentTestResultIsBlur ) ) {
+            if( FirebaseRemoteConfigController.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.AdjustmentTestResultIsBlur ) ) {
                 FirebaseController_OnPremiumActive( GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser );
             } else {
                 FirebaseController_OnPremiumActive( true );
             }
         } else {
-            if( GenericSingletonClass<FirebaseRemoteConfigController>.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur ) ) {
+            if( FirebaseRemoteConfigController.Instance.GetRemoteValue( FirebaseRemoteConfigController.ConfigEnums.StandartTestResultIsBlur ) ) {
                 FirebaseController_OnPremiumActive( GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser );
             } else {
                 FirebaseController_OnPremiumActive( true );
@@ -108,7 +108,7 @@ public class UIStatisticsFacebookFriendsController : MonoBehaviour , ICanvasHold
         m_BlurImage.gameObject.SetActive( !isPremium );
         m_GetPremiumArea.SetActive( !isPremium );
 
-        if( GenericSingletonClass<FirebaseController>.Instance.IsFacebookLogin ) {
+        if( FirebaseController.Instance.IsFacebookLogin ) {
             m_FacebookShareButton.SetActive( GenericSingletonClass<FirebaseController>.Instance.IsPremiumUser );
         } else {
             m_FacebookShareButton.SetActive( false );

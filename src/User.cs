@@ -76,7 +76,7 @@ public class User
         if (!string.IsNullOrEmpty(facebook_id))
         {
             var url = "http://graph.facebook.com/" + facebook_id + "/picture?width=512&height=512&type=square&redirect=true";
-            GenericSingletonClass<ImageDownloader>.Instance.DownloadImageFromLink(url, OnImageLoaded);
+            ImageDownloader.Instance.DownloadImageFromLink(url, OnImageLoaded);
         }
     }
 

@@ -91,7 +91,7 @@ public class TimerController : MonoBehaviour {
     }
 
     IEnumerator ClockProcess() {
-        float durationTime = (float)_seconds;
+        float durationTime = _seconds;
         float clockStartingTime = Time.realtimeSinceStartup;
         float clockEndTime = Time.realtimeSinceStartup + durationTime;
         

@@ -269,8 +269,7 @@ public class ChooseBiggerController : MonoBehaviour {
         if (equationValues == null)
 
         {
-            int number;
-            number = int.Parse(val);
+            int number = int.Parse(val);
             int a = Random.Range(1, number);
             int b = number - a;
             return a +"+"+  b;
@@ -346,7 +345,7 @@ public class ChooseBiggerController : MonoBehaviour {
         {
             int number = int.Parse(val);
 
-            System.Collections.Generic.IEnumerable<int> factor = GetFactors(int.Parse(val));
+            System.Collections.Generic.IEnumerable<int> factor = GetFactors(number);
 
             int a = factor.ToList()[Random.Range(0, factor.ToList().Count)];
             int b = number / a;

@@ -566,7 +566,7 @@ public class MultipleCalculationController : MonoBehaviour
         {
             var product = int.Parse(val);
 
-            var factors = GetFactors(int.Parse(val)).ToList();
+            var factors = GetFactors(product).ToList();
             int rand = factors[Random.Range(0, factors.Count)];
             var third = product / rand;
 
